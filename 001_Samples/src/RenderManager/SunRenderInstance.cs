@@ -1,0 +1,6 @@
+namespace RenveBex.Torque.RenderManager
+{
+    public class SunRenderInstance : RenderInstance
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using RenveBex.Torque.GameUtil;
+
+namespace ArcadeWrestling
+{
+    /// <summary>
+    /// The main step for our world.
+    /// </summary>
+    public partial class Game : TorqueGame
+    {
+    }
+}
