@@ -2,7 +2,6 @@ using System;
 using RenveBex.Torque.GameUtil;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.T2D;
-using RenveBex.Torque.PackageManager;
 using Microsoft.Xna.Framework.Input;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.GUI;
@@ -10,7 +9,6 @@ using RenveBex.Torque.TS;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using RenveBex.Torque.XNA;
-using RenveBex.Torque.T3D;
 using System.IO;
 
 namespace ArcadeWrestling

@@ -4,11 +4,9 @@ using Microsoft.Xna.Framework.GamerServices;
 using RenveBex.Torque.Util;
 
 using Microsoft.Xna.Framework;
-using RenveBex.Torque.ResourceManager;
 
 using RenveBex.Torque.TS;
 
-using BasicArcadeTwo;
 using RenveBex.Torque.Sim;
 
 using RenveBex.Torque.GameUtil;
@@ -29,8 +27,8 @@ namespace ArcadeWrestling
     public partial class Game : TorqueGame
     {
         static Game _myGame;
-        public static string _shapeFile;
-        public static string _shapeFileFat;
+        public static string _shapeFile = "data/shapes/testguy.dts";
+        public static string _shapeFileFat = "data/shapes/testguyfat.dts";
         public static FileStream fs;
         public static FileInfo fi;
         public static ShapeReader reader;
@@ -76,8 +74,8 @@ namespace ArcadeWrestling
         public static Microsoft.Xna.Framework.Graphics.Color MySkin = new Microsoft.Xna.Framework.Graphics.Color(208, 120, 75);
         public static Microsoft.Xna.Framework.Graphics.Color MyGreen = new Microsoft.Xna.Framework.Graphics.Color(0, 104, 0);
 
-        public static Microsoft.Xna.Framework.Graphics.Color[] theColors;
-        public static string[] theColorNames;
+        public static Microsoft.Xna.Framework.Graphics.Color[] theColors = { Microsoft.Xna.Framework.Graphics.Color.White, MySkin, DarkBrown, new Microsoft.Xna.Framework.Graphics.Color(160, 100, 60), MyBlack, new Microsoft.Xna.Framework.Graphics.Color(200, 20, 20), new Microsoft.Xna.Framework.Graphics.Color(20, 40, 200), new Microsoft.Xna.Framework.Graphics.Color(240, 220, 30), MyGreen, new Microsoft.Xna.Framework.Graphics.Color(240, 130, 20), new Microsoft.Xna.Framework.Graphics.Color(120, 30, 160), new Microsoft.Xna.Framework.Graphics.Color(240, 120, 180), new Microsoft.Xna.Framework.Graphics.Color(110, 70, 30), MyGray, new Microsoft.Xna.Framework.Graphics.Color(10, 20, 90), new Microsoft.Xna.Framework.Graphics.Color(240, 210, 120), new Microsoft.Xna.Framework.Graphics.Color(110, 10, 20), new Microsoft.Xna.Framework.Graphics.Color(210, 170, 40), new Microsoft.Xna.Framework.Graphics.Color(190, 190, 200), new Microsoft.Xna.Framework.Graphics.Color(230, 170, 130), new Microsoft.Xna.Framework.Graphics.Color(60, 200, 230), new Microsoft.Xna.Framework.Graphics.Color(140, 230, 60), new Microsoft.Xna.Framework.Graphics.Color(20, 100, 100), new Microsoft.Xna.Framework.Graphics.Color(128, 128, 128), new Microsoft.Xna.Framework.Graphics.Color(40, 40, 40), new Microsoft.Xna.Framework.Graphics.Color(170, 40, 100), new Microsoft.Xna.Framework.Graphics.Color(80, 110, 40), new Microsoft.Xna.Framework.Graphics.Color(250, 250, 230) };
+        public static string[] theColorNames = { "White", "Skin", "Dark Brown", "Tan", "Black", "Red", "Blue", "Yellow", "Green", "Orange", "Purple", "Pink", "Brown", "Gray", "Navy", "Blonde", "Maroon", "Gold", "Silver", "Peach", "Sky Blue", "Lime", "Teal", "Mid Gray", "Charcoal", "Magenta", "Olive", "Cream" };
         public static int[] currentCAWPositions = new int[33];
 
         public static Microsoft.Xna.Framework.Graphics.Color skinColor;
@@ -139,7 +137,7 @@ namespace ArcadeWrestling
         public static WrestlerMaterial wmaterial3;
         public static WrestlerMaterial wmaterial4;
 
-        public static WrestlerMaterial[] wmaterials;
+        public static WrestlerMaterial[] wmaterials = new WrestlerMaterial[4];
 
         public static string DebugText;
         public static string sceneToLoad;
@@ -149,13 +147,19 @@ namespace ArcadeWrestling
         public static int currArenaAttribute;
         public static int currArenaAttributeValue;
 
-        public static string[] controls;
+        public static string[] controls = new string[4];
 
 
-        public static int[][] Arenas =  new int[4][] { new int[] {400, 100, 100000, 400, 400, 400, 400, 400, 400, 400},
+        public static int[][] Arenas =  new int[10][] { new int[] {400, 100, 100000, 400, 400, 400, 400, 400, 400, 400},
                                             new int[] {400, 100, 100000, 400, 400, 400, 400, 400, 400, 400},
                                             new int[] {400, 100, 100000, 600, 600, 600, 600, 400, 400, 400},
-                                            new int[] {400, 100, 100000, 400, 400, 0, 400, 400, 400, 400}};
+                                            new int[] {400, 100, 100000, 400, 400, 0, 400, 400, 400, 400},
+                                            new int[] {401, 101, 100001, 401, 401, 401, 400, 400, 400, 400},
+                                            new int[] {402, 102, 100002, 402, 402, 402, 400, 400, 400, 400},
+                                            new int[] {403, 103, 100003, 403, 403, 403, 400, 400, 400, 400},
+                                            new int[] {404, 104, 100001, 401, 402, 400, 400, 400, 400, 400},
+                                            new int[] {402, 100, 100002, 403, 400, 401, 400, 400, 400, 400},
+                                            new int[] {401, 103, 100000, 402, 403, 402, 400, 400, 400, 400}};
                                         
 
       
@@ -163,14 +167,14 @@ namespace ArcadeWrestling
 
 
 
-        public static int damage;
+        public static int damage = 1;
         public static int singleChampNum;
         public static int tagChampNum;
         public static int shakeCount;
         public static int shakeDirection;
         public static string difficulty;
-        public static string difficultyOriginal;
-        public static string grapplestyle;
+        public static string difficultyOriginal = "medium";
+        public static string grapplestyle = "original";
         public static bool cameraIsShaking;
         public static bool singlechampMode;
         public static bool tagchampMode;
@@ -380,6 +384,11 @@ namespace ArcadeWrestling
             PreDrawManager.Instance.Register(wmaterials[1]);
             PreDrawManager.Instance.Register(wmaterials[2]);
             PreDrawManager.Instance.Register(wmaterials[3]);
+
+            fs = new FileStream(_shapeFile, FileMode.Open, FileAccess.Read);
+            fi = new FileInfo(_shapeFile);
+            reader = new ShapeReader();
+            gameShape = new T2DShape3D();
 
 
 

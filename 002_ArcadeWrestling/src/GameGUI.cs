@@ -1,4 +1,3 @@
-using RenveBex.Torque.Core.MUI;
 using RenveBex.Torque.MathUtil;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.Materials;

@@ -10,15 +10,12 @@ using RenveBex.Torque.GameUtil;
 using RenveBex.Torque.Util;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.XNA;
-using RenveBex.Torque.XNA.SFX;
 using RenveBex.Torque.T2D;
 using RenveBex.Torque.SceneGraph;
 using RenveBex.Torque.MathUtil;
-using RenveBex.Torque.MBG;
 using RenveBex.Torque.Sim;
 using System.Xml.Serialization;
 using RenveBex.Torque.GUI;
-using RenveBex.Torque.Platform;
 
 #endregion
 
@@ -36,7 +33,7 @@ namespace ArcadeWrestling
         {
             InputHelper.Update();
 
-            if (this.state == "nextchal")
+            if (state == "nextchal")
             {
                 if (wrestlers[0].pcondition == "champ")
                 {
@@ -55,7 +52,7 @@ namespace ArcadeWrestling
                 }
             }
 
-            if (this.state == "matchover2")
+            if (state == "matchover2")
             {
                 T2DSceneObject target1 = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("camTarget");
                 target1.Position = new Vector2(0.0f, 0.0f);
@@ -73,7 +70,7 @@ namespace ArcadeWrestling
                 StartTheGame();
             }
 
-            if (this.state == "matchover")
+            if (state == "matchover")
             {
                 T2DSceneObject target1 = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("camTarget");
                 target1.Position = new Vector2(0.0f, 0.0f);
@@ -101,7 +98,7 @@ namespace ArcadeWrestling
                     {
                         Match.message = "data/images/champ.png";
                         T2DParticleEffect objparticles1 = TorqueObjectDatabase.Instance.FindObject("confetti") as T2DParticleEffect;
-                        this.state = "nextchal";
+                        state = "nextchal";
 
                         objparticles1.PlayEffect(true);
 
@@ -149,9 +146,9 @@ namespace ArcadeWrestling
 
                         Audio.Play("next");
 
-                        this.Engine.RealTimeSchedule.Schedule(5000, new ScheduledEventDelegate(this.StartTheNextChampTag));
+                        this.Engine.RealTimeSchedule.Schedule(5000, new ScheduledEventDelegate(StartTheNextChampTag));
 
-                        this.state = "nextchal";
+                        state = "nextchal";
 
                         wrestlers[0].pmodel.MarkForDelete = true;
                         wrestlers[1].pmodel.MarkForDelete = true;
@@ -204,7 +201,7 @@ namespace ArcadeWrestling
                     {
                         Match.message = "data/images/champ.png";
                         T2DParticleEffect objparticles1 = TorqueObjectDatabase.Instance.FindObject("confetti") as T2DParticleEffect;
-                        this.state = "nextchal";
+                        state = "nextchal";
 
                         objparticles1.PlayEffect(true);
 
@@ -263,9 +260,9 @@ namespace ArcadeWrestling
                             Match.name = "single";
                             Match.pin = true;
                         }
-                        this.Engine.RealTimeSchedule.Schedule(5000, new ScheduledEventDelegate(this.StartTheNextChampSingle));
+                        this.Engine.RealTimeSchedule.Schedule(5000, new ScheduledEventDelegate(StartTheNextChampSingle));
 
-                        this.state = "nextchal";
+                        state = "nextchal";
 
                         wrestlers[0].pmodel.MarkForDelete = true;
                         wrestlers[1].pmodel.MarkForDelete = true;
@@ -288,7 +285,7 @@ namespace ArcadeWrestling
                 }
             }
 
-            if (this.state == "nextchal")
+            if (state == "nextchal")
             {
                 for (int i = 0; i < wrestlers.Length; i++)
                 {
@@ -740,7 +737,7 @@ namespace ArcadeWrestling
                         wrestlers[2].pcontrol = singleChampWrestlers[2].pcontrol;
                         wrestlers[3].pcontrol = singleChampWrestlers[3].pcontrol;
 
-                        this.state = "settingupmatch";
+                        state = "settingupmatch";
                         T2DSceneObject rumbleOptions = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("rumbleOptions");
                         rumbleOptions.Visible = false;
 
@@ -770,14 +767,14 @@ namespace ArcadeWrestling
                         T2DSceneObject rumbleOptions = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("rumbleOptions");
                         rumbleOptions.Visible = false;
 
-                        this.state = "settingupmatch";
+                        state = "settingupmatch";
                         this.loadNextScene("data\\levels\\match.txscene", true);
                     }
                 }
             }
 
 
-            if (this.state == "controllerselect")
+            if (state == "controllerselect")
             {
 
                 T2DSceneObject popUp = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("controllerPopUp");
@@ -857,8 +854,8 @@ namespace ArcadeWrestling
                     if (selectPressed)
                     {
                         Audio.Play("titleselectsfx");
-                        this.Ahit = true;
-                        this.state = "wselect";
+                        Ahit = true;
+                        state = "wselect";
                         popUp.Visible = false;
                     }
                 }
@@ -1251,7 +1248,7 @@ namespace ArcadeWrestling
                 }
             }
 
-            if (this.state == "wselect")
+            if (state == "wselect")
             {
                 T2DSceneObject subload = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("subload");
                 if (singlechampMode == true && Xhit == false)
@@ -1265,7 +1262,7 @@ namespace ArcadeWrestling
                             Audio.Play("titleselectsfx");
                             T2DSceneObject rumbleOptions = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("rumbleOptions");
                             rumbleOptions.Visible = true;
-                            this.state = "rumbleoptions";
+                            state = "rumbleoptions";
                         }
                         else
                         {
@@ -1285,7 +1282,7 @@ namespace ArcadeWrestling
                                     wrestlers[2] = singleChampWrestlers[2];
                                     wrestlers[3] = singleChampWrestlers[3];
                                 }
-                                this.state = "settingupmatch";
+                                state = "settingupmatch";
                                 audioCue.Stop(AudioStopOptions.Immediate);
                                 this.loadNextScene("data\\levels\\match.txscene", true);
                             }
@@ -1312,7 +1309,7 @@ namespace ArcadeWrestling
 
                             wrestlers[2].pcontrol = "cpu";
                             wrestlers[3].pcontrol = "cpu";
-                            this.state = "settingupmatch";
+                            state = "settingupmatch";
                             audioCue.Stop(AudioStopOptions.Immediate);
                             this.loadNextScene("data\\levels\\match.txscene", true);
 
@@ -1430,7 +1427,7 @@ namespace ArcadeWrestling
                     if (selectPressed)
                     {
                         Audio.Play("titleselectsfx");
-                        this.Ahit = true;
+                        Ahit = true;
                         if (singlechampMode == true)
                         {
                             if (currentWrestlerSelect > 1)
@@ -1514,7 +1511,7 @@ namespace ArcadeWrestling
                                 if (singleChampWrestlers.Length == 1)
                                 {
                                     playerControl = "Computer AI";
-                                    this.state = "controllerselect";
+                                    state = "controllerselect";
                                 }
                                 else
                                 {
@@ -1531,7 +1528,7 @@ namespace ArcadeWrestling
                             isCawNew = false;
                             T2DSceneObject flash = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("flash");
                             flash.Visible = true;
-                            this.Engine.RealTimeSchedule.Schedule(200, new ScheduledEventDelegate(this.stopflashing));
+                            this.Engine.RealTimeSchedule.Schedule(200, new ScheduledEventDelegate(stopflashing));
                             T2DSceneObject impact = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("impact");
                             T2DSceneObject impactA = impact.Clone() as T2DSceneObject;
                             Vector2 sizepos = new Vector2(-15, -22);
@@ -1583,7 +1580,7 @@ namespace ArcadeWrestling
                                 if (tagChampWrestlers.Length == 1)
                                 {
                                     wSelectText = "Select your partner";
-                                    this.state = "controllerselect";
+                                    state = "controllerselect";
                                 }
 
                                 if (tagAB == 1)
@@ -1613,7 +1610,7 @@ namespace ArcadeWrestling
 
                                 T2DSceneObject flash = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("flash");
                                 flash.Visible = true;
-                                this.Engine.RealTimeSchedule.Schedule(200, new ScheduledEventDelegate(this.stopflashing));
+                                this.Engine.RealTimeSchedule.Schedule(200, new ScheduledEventDelegate(stopflashing));
                                 T2DSceneObject impact = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("impact");
                                 T2DSceneObject impactA = impact.Clone() as T2DSceneObject;
                                 Vector2 sizepos = new Vector2(-15, -22);
@@ -1654,8 +1651,8 @@ namespace ArcadeWrestling
                                 if (currentWrestlerSelect == Match.numberOfWrestlers)
                                 {
                                     audioCue.Stop(AudioStopOptions.Immediate);
-                                    this.Ahit = true;
-                                    this.state = "settingupmatch";
+                                    Ahit = true;
+                                    state = "settingupmatch";
                                     this.loadNextScene("data\\levels\\match.txscene", true);
                                 }
                                 else
@@ -1671,7 +1668,7 @@ namespace ArcadeWrestling
 
                                     T2DSceneObject flash = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("flash");
                                     flash.Visible = true;
-                                    this.Engine.RealTimeSchedule.Schedule(200, new ScheduledEventDelegate(this.stopflashing));
+                                    this.Engine.RealTimeSchedule.Schedule(200, new ScheduledEventDelegate(stopflashing));
                                     currentCAW = WrestlerConvert.SaveToWrestler(myWrestlers, cawYsPos);
                                     currentCAWPositions = currentCAW.myAppearanceAttributes;
                                     isCawNew = false;
@@ -1682,7 +1679,7 @@ namespace ArcadeWrestling
                                         {
                                             wSelectText = "Select your opponent.";
                                             playerControl = "Computer AI";
-                                            this.state = "controllerselect";
+                                            state = "controllerselect";
                                         }
                                     }
                                     if (Match.name == "tag")
@@ -1691,7 +1688,7 @@ namespace ArcadeWrestling
                                         {
                                             wSelectText = "Select your partner.";
                                             playerControl = "Controller 1";
-                                            this.state = "controllerselect";
+                                            state = "controllerselect";
                                         }
 
                                         if (currentWrestlerSelect == 3)
@@ -1699,7 +1696,7 @@ namespace ArcadeWrestling
                                             wSelectText = "Select your opponent.";
                                             playerControl = "Computer AI";
                                             if (wrestlers[0].pcontrol == wrestlers[1].pcontrol || wrestlers[0].pcontrol == "cpu" || wrestlers[1].pcontrol == "cpu")
-                                                this.state = "controllerselect";
+                                                state = "controllerselect";
                                         }
 
                                         if (currentWrestlerSelect == 4)
@@ -1707,7 +1704,7 @@ namespace ArcadeWrestling
                                             wSelectText = "Select your opponent's partner.";
                                             playerControl = "Computer AI";
                                             if (wrestlers[0].pcontrol == wrestlers[1].pcontrol || wrestlers[0].pcontrol == "cpu" || wrestlers[1].pcontrol == "cpu")
-                                                this.state = "controllerselect";
+                                                state = "controllerselect";
                                         }
                                     }
                                     if (Match.name == "royal")
@@ -1716,7 +1713,7 @@ namespace ArcadeWrestling
                                         {
                                             wSelectText = "Select your opponent.";
                                             playerControl = "Computer AI";
-                                            this.state = "controllerselect";
+                                            state = "controllerselect";
                                         }
                                         if (currentWrestlerSelect == 3)
                                         {
@@ -1735,7 +1732,7 @@ namespace ArcadeWrestling
                                         {
                                             wSelectText = "Select your opponent.";
                                             playerControl = "Computer AI";
-                                            this.state = "controllerselect";
+                                            state = "controllerselect";
                                         }
                                         if (currentWrestlerSelect == 3)
                                         {
@@ -1902,7 +1899,7 @@ namespace ArcadeWrestling
                 }
             }
 
-            if (this.state == "begin")
+            if (state == "begin")
             {
                 if (!Guide.IsVisible)
                 {
@@ -1916,8 +1913,8 @@ namespace ArcadeWrestling
                 {
                     if (result.IsCompleted)
                     {
-                        this.state = "begun";
-                        this.Engine.RealTimeSchedule.Schedule(2000, new ScheduledEventDelegate(this.timedStart));
+                        state = "begun";
+                        this.Engine.RealTimeSchedule.Schedule(2000, new ScheduledEventDelegate(timedStart));
 
                         device = Guide.EndShowStorageDeviceSelector(result);
 
@@ -2205,7 +2202,7 @@ namespace ArcadeWrestling
                 }
             }
 
-            if (this.state == "cawsaved")
+            if (state == "cawsaved")
             {
                 T2DSceneObject subload = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("subload");
                 T2DSceneObject savedTB = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("saved");
@@ -2232,17 +2229,17 @@ namespace ArcadeWrestling
                         savedTB.Visible = false;
                         T2DSceneObject carrotCAW = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("CAWcarrot");
                         carrotCAW.Visible = false;
-                        this.state = "cawload";
+                        state = "cawload";
                         caws = "";
                         Ahit = true;
                         cawYsPos = 0;
                         CawListPos.Y = 368f;
                         this.loadNextScene("data\\levels\\caw.txscene", true);
-                        this.Engine.RealTimeSchedule.Schedule(200, new ScheduledEventDelegate(this.populateCawList));
+                        this.Engine.RealTimeSchedule.Schedule(200, new ScheduledEventDelegate(populateCawList));
                     }
                 }
             }
-            if (this.state == "cawnotsaved")
+            if (state == "cawnotsaved")
             {
                 T2DSceneObject subload = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("subload");
                 T2DSceneObject notsavedTB = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("notsaved");
@@ -2269,17 +2266,17 @@ namespace ArcadeWrestling
                         notsavedTB.Visible = false;
                         T2DSceneObject carrotCAW = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("CAWcarrot");
                         carrotCAW.Visible = false;
-                        this.state = "cawload";
+                        state = "cawload";
                         caws = "";
                         Ahit = true;
                         cawYsPos = 0;
                         CawListPos.Y = 368f;
                         this.loadNextScene("data\\levels\\caw.txscene", true);
-                        this.Engine.RealTimeSchedule.Schedule(200, new ScheduledEventDelegate(this.populateCawList));
+                        this.Engine.RealTimeSchedule.Schedule(200, new ScheduledEventDelegate(populateCawList));
                     }
                 }
             }
-            if (this.state == "cawsavedfrommove")
+            if (state == "cawsavedfrommove")
             {
                 T2DSceneObject subload = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("subload");
                 T2DSceneObject savedTB = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("saved");
@@ -2304,17 +2301,17 @@ namespace ArcadeWrestling
                         preva.pmodel.MarkForDelete = true;
                         prevb.pmodel.MarkForDelete = true;
                         savedTB.Visible = false;
-                        this.state = "cawload";
+                        state = "cawload";
                         caws = "";
                         Ahit = true;
                         cawYsPos = 0;
                         CawListPos.Y = 368f;
                         this.loadNextScene("data\\levels\\caw.txscene", true);
-                        this.Engine.RealTimeSchedule.Schedule(200, new ScheduledEventDelegate(this.populateCawList));
+                        this.Engine.RealTimeSchedule.Schedule(200, new ScheduledEventDelegate(populateCawList));
                     }
                 }
             }
-            if (this.state == "type")
+            if (state == "type")
             {
                 T2DSceneObject subload = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("subload");
                 if (Ahit == false && subload.Position.X < 0)
@@ -2357,7 +2354,7 @@ namespace ArcadeWrestling
                                 T2DSceneObject inDirect = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("purchaseIndirect");
                                 inDirect.Visible = true;
                             }
-                            this.state = "Selecttrial";
+                            state = "Selecttrial";
                         }
                         else
                         {
@@ -2471,7 +2468,7 @@ namespace ArcadeWrestling
 
                             state = "controllerselect";
 
-                            this.Engine.RealTimeSchedule.Schedule(300, new ScheduledEventDelegate(this.applyAttsPrev));
+                            this.Engine.RealTimeSchedule.Schedule(300, new ScheduledEventDelegate(applyAttsPrev));
                             T2DSceneObject popUp = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("controllerPopUp");
 
                             popUp.Visible = true;
@@ -2522,7 +2519,7 @@ namespace ArcadeWrestling
 
                     if (types != null)
                     {
-                        this.subYsPos++;
+                        subYsPos++;
                         if (subYsPos > 10)
                         {
                             subYsPos--;
@@ -2550,7 +2547,7 @@ namespace ArcadeWrestling
 
                     if (types != null)
                     {
-                        this.subYsPos--;
+                        subYsPos--;
                         if (subYsPos < 0)
                         {
                             subYsPos = 0;
@@ -2572,7 +2569,7 @@ namespace ArcadeWrestling
                 {
                     if (result.IsCompleted)
                     {
-                        this.state = "menu";
+                        state = "menu";
                         device = Guide.EndShowStorageDeviceSelector(result);
 
                         if (device == null)
@@ -2672,7 +2669,7 @@ namespace ArcadeWrestling
                 }
             }
 
-            if (this.state == "oops")
+            if (state == "oops")
             {
                 if (Bhit == false)
                 {
@@ -2682,7 +2679,7 @@ namespace ArcadeWrestling
                     if (EnterGamePadButts.B == ButtonState.Pressed || currentKeyboardState.IsKeyDown(Keys.K))
                     {
                         Bhit = true;
-                        this.state = "menu";
+                        state = "menu";
 
                         T2DSceneObject storage = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("storage");
                         storage.Visible = false;
@@ -2708,13 +2705,13 @@ namespace ArcadeWrestling
                                 result = Guide.BeginShowStorageDeviceSelector(controllingPlayer, null, null);
                             }
                         }
-                        this.state = "oops2";
+                        state = "oops2";
                     }
                 }
             }
 
 
-            if (this.state == "options")
+            if (state == "options")
             {
 
                 T2DSceneObject easy = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("easy");
@@ -2832,7 +2829,7 @@ namespace ArcadeWrestling
 
 
                         XML.SaveHighScores(scoreData2);
-                        this.state = "menusave";
+                        state = "menusave";
 
                         md1.Visible = false;
                         md2.Visible = false;
@@ -2846,13 +2843,13 @@ namespace ArcadeWrestling
                         subOption.Visible = false;
                         T2DSceneObject save = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("optionsSave");
                         save.Visible = true;
-                        this.Engine.RealTimeSchedule.Schedule(4200, new ScheduledEventDelegate(this.changeMenu));
+                        this.Engine.RealTimeSchedule.Schedule(4200, new ScheduledEventDelegate(changeMenu));
                     }
                 }
             }
 
 
-            if (this.state == "editwhat")
+            if (state == "editwhat")
             {
                 if (Ahit == false)
                 {
@@ -2862,7 +2859,7 @@ namespace ArcadeWrestling
                     if (EnterGamePadButts.A == ButtonState.Pressed || currentKeyboardState.IsKeyDown(Keys.M))
                     {
                         Ahit = true;
-                        this.state = "cawload";
+                        state = "cawload";
                         cawYsPos = 0;
                         CawListPos.Y = 368f;
                         T2DSceneObject ew = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("editwhat");
@@ -2880,7 +2877,7 @@ namespace ArcadeWrestling
                     if (EnterGamePadButts.X == ButtonState.Pressed || currentKeyboardState.IsKeyDown(Keys.J))
                     {
                         Xhit = true;
-                        this.state = "arenaeditload";
+                        state = "arenaeditload";
                         CawListPos.Y = -28.7f;
                         T2DSceneObject ew = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("editwhat");
                         ew.Visible = false;
@@ -2897,14 +2894,14 @@ namespace ArcadeWrestling
                     if (EnterGamePadButts.B == ButtonState.Pressed || currentKeyboardState.IsKeyDown(Keys.K))
                     {
                         T2DSceneObject ew = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("editwhat");
-                        this.state = "menu";
+                        state = "menu";
                         ew.Visible = false;
                         Audio.Play("titleselectsfx");
                     }
                 }
             }
 
-            if (this.state == "arenaedit")
+            if (state == "arenaedit")
             {
                 if (Bhit == false)
                 {
@@ -2914,7 +2911,7 @@ namespace ArcadeWrestling
                     if (EnterGamePadButts.B == ButtonState.Pressed || currentKeyboardState.IsKeyDown(Keys.K))
                     {
                         Audio.Play("titleselectsfx");
-                        this.state = "arenasave";
+                        state = "arenasave";
                         Bhit = true;
                         XML.HighScoreData scoreData2 = new XML.HighScoreData(1);
                         for (int i = 0; i < numberOfCaws; i++)
@@ -3033,7 +3030,7 @@ namespace ArcadeWrestling
                 }
             }
 
-            if (this.state == "menu")
+            if (state == "menu")
             {
                 T2DSceneObject subload = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("subload");
 
@@ -3053,7 +3050,7 @@ namespace ArcadeWrestling
                             Audio.Play("titleselectsfx");
                             subYsPos = 0;
                             this.loadNextScene("data\\levels\\subselect.txscene", true);
-                            this.state = "type";
+                            state = "type";
 
                             controls[0] = "cpu";
                             controls[1] = "cpu";
@@ -3068,7 +3065,7 @@ namespace ArcadeWrestling
                             Audio.Play("titleselectsfx");
                             T2DSceneObject ew = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("editwhat");
                             ew.Visible = true;
-                            this.state = "editwhat";
+                            state = "editwhat";
                         }
 
                         if (titleYsPos == 2) //options
@@ -3076,7 +3073,7 @@ namespace ArcadeWrestling
                             Audio.Play("titleselectsfx");
                             T2DSceneObject subOption = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("MMsuboptions");
                             subOption.Visible = true;
-                            this.state = "options";
+                            state = "options";
                             Ahit = true;
                         }
 
@@ -3129,7 +3126,7 @@ namespace ArcadeWrestling
                 }
             }
 
-            if (this.state == "cawmove")
+            if (state == "cawmove")
             {
                 T2DSceneObject subload = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("subload");
                 Vector2 objposition = new Vector2(-10000.0f, 00.0f);
@@ -3143,7 +3140,7 @@ namespace ArcadeWrestling
                     {
                         Xhit = true;
 
-                        this.state = "cawlook";
+                        state = "cawlook";
                         Audio.Play("titleselectsfx");
 
                         T2DSceneObject movesbgm = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("movesbg");
@@ -3207,7 +3204,7 @@ namespace ArcadeWrestling
                 }
             }
 
-            if (this.state == "areyousure")
+            if (state == "areyousure")
             {
                 GamePadState currentGPState = GamePad.GetState(controllingPlayer);
                 GamePadButtons currentGamePadButtons = currentGPState.Buttons;
@@ -3228,7 +3225,7 @@ namespace ArcadeWrestling
 
                     T2DSceneObject carrotCAW = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("CAWcarrot");
                     carrotCAW.Visible = false;
-                    this.state = "cawload";
+                    state = "cawload";
                     caws = "";
                     Bhit = true;
                     cawYsPos = 0;
@@ -3241,7 +3238,7 @@ namespace ArcadeWrestling
                 {
                     if (currentGamePadButtons.B == ButtonState.Pressed || currentKeyboardState.IsKeyDown(Keys.K))
                     {
-                        this.state = "cawlook";
+                        state = "cawlook";
                         T2DSceneObject sure = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("sure");
                         sure.Visible = false;
                         Bhit = true;
@@ -3250,7 +3247,7 @@ namespace ArcadeWrestling
                 }
             }
 
-            if (this.state == "nameOops")
+            if (state == "nameOops")
             {
                 GamePadState currentGPState = GamePad.GetState(controllingPlayer);
                 GamePadButtons currentGamePadButtons = currentGPState.Buttons;
@@ -3259,14 +3256,14 @@ namespace ArcadeWrestling
                 {
                     T2DSceneObject sure = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("nameOops");
                     sure.Visible = false;
-                    this.state = "cawlook";
+                    state = "cawlook";
                     currentCAW.myName = tempName;
                     CreateCawDisplay();
                 }
             }
 
 
-            if (this.state == "cawlook")
+            if (state == "cawlook")
             {
                 GamePadState currentGPState = GamePad.GetState(controllingPlayer);
                 GamePadButtons currentGamePadButtons = currentGPState.Buttons;
@@ -3284,7 +3281,7 @@ namespace ArcadeWrestling
                 {
                     if (currentGamePadButtons.B == ButtonState.Pressed || currentKeyboardState.IsKeyDown(Keys.K))
                     {
-                        this.state = "areyousure";
+                        state = "areyousure";
                         T2DSceneObject sure = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("sure");
                         sure.Visible = true;
                         Audio.Play("selectsfx");
@@ -3304,7 +3301,7 @@ namespace ArcadeWrestling
                         previewCAW.MarkForDelete = true;
                         currentCawMoveEdits = cawYsPos;
                         Audio.Play("titleselectsfx");
-                        this.state = "cawmove";
+                        state = "cawmove";
                         caws = "";
                         Xhit = true;
                         cawmoveYsPos = 0;
@@ -3371,8 +3368,8 @@ namespace ArcadeWrestling
                         };
                         previewA.myName = "preva";
                         previewB.myName = "prevb";
-                        this.preva = previewA;
-                        this.prevb = previewB;
+                        preva = previewA;
+                        prevb = previewB;
                         previewA.myAppearanceAttributes = currentAttributes;
                         previewB.myAppearanceAttributes = currentAttributesB;
                         int[] currentColors = new int[]
@@ -3426,10 +3423,10 @@ namespace ArcadeWrestling
 
                 if (currentGamePadButtons.Y == ButtonState.Pressed)
                 {
-                    this.state = "keyboard";
+                    state = "keyboard";
                     if (currentGamePadButtons.Y == ButtonState.Pressed)
                     {
-                        this.state = "keyboard";
+                        state = "keyboard";
                         string title = "Name.";
                         string description = "Please enter your wrestler's name.";
                         string defaultText = currentCAW.myName;
@@ -3541,12 +3538,12 @@ namespace ArcadeWrestling
                                 T2DSceneObject inDirect = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("purchaseIndirect");
                                 inDirect.Visible = true;
                             }
-                            this.state = "CAWtrial";
+                            state = "CAWtrial";
                         }
                         else
                         {
                             Audio.Play("save");
-                            this.Starthit = true;
+                            Starthit = true;
                             int[] currentAttributes = new int[]
                             {
                                     0,
@@ -3673,10 +3670,10 @@ namespace ArcadeWrestling
                                     }
                             };
 
-                            myWrestlers.pmyAttribues[currentWrestlerSelect] = WrestlerConvert.AttributesToString(this.currentCAWPositions);
-                            myWrestlers.pmyColors[currentWrestlerSelect] = WrestlerConvert.ColorsToString(this.currentCAWColors);
-                            myWrestlers.pmyName[currentWrestlerSelect] = this.currentCAW.myName;
-                            myWrestlers.pmyMoves[currentWrestlerSelect] = WrestlerConvert.MovesToString(this.currentCAW.myMoves);
+                            myWrestlers.pmyAttribues[currentWrestlerSelect] = WrestlerConvert.AttributesToString(currentCAWPositions);
+                            myWrestlers.pmyColors[currentWrestlerSelect] = WrestlerConvert.ColorsToString(currentCAWColors);
+                            myWrestlers.pmyName[currentWrestlerSelect] = currentCAW.myName;
+                            myWrestlers.pmyMoves[currentWrestlerSelect] = WrestlerConvert.MovesToString(currentCAW.myMoves);
 
                             state = "cawsaved";
 
@@ -3747,7 +3744,7 @@ namespace ArcadeWrestling
                     }
                 }
             }
-            if (this.state == "CAWtrial")
+            if (state == "CAWtrial")
             {
                 T2DSceneObject direct = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("purchaseDirect");
                 T2DSceneObject inDirect = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("purchaseIndirect");
@@ -3779,7 +3776,7 @@ namespace ArcadeWrestling
                     if (EnterGamePadButts.A == ButtonState.Pressed || currentKeyboardState.IsKeyDown(Keys.M))
                     {
                         Ahit = true;
-                        this.state = "cawlook";
+                        state = "cawlook";
                         Audio.Play("selectsfx");
                         T2DSceneObject carrotCAW = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("CAWcarrot");
                         carrotCAW.Visible = true;
@@ -3804,7 +3801,7 @@ namespace ArcadeWrestling
                 }
             }
 
-            if (this.state == "Selecttrial")
+            if (state == "Selecttrial")
             {
                 T2DSceneObject direct = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("purchaseDirect");
                 T2DSceneObject inDirect = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("purchaseIndirect");
@@ -3836,7 +3833,7 @@ namespace ArcadeWrestling
                     if (EnterGamePadButts.A == ButtonState.Pressed || currentKeyboardState.IsKeyDown(Keys.M))
                     {
                         Ahit = true;
-                        this.state = "type";
+                        state = "type";
                         Audio.Play("selectsfx");
 
                         direct.Visible = false;
@@ -3861,7 +3858,7 @@ namespace ArcadeWrestling
             }
 
 
-            if (this.state == "cawload")
+            if (state == "cawload")
             {
                 audioCue.Stop(AudioStopOptions.Immediate);
                 T2DSceneObject subload = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("subload");
@@ -3909,7 +3906,7 @@ namespace ArcadeWrestling
                     KeyboardState currentKeyboardState = Keyboard.GetState(controllingPlayer);
                     if (EnterGamePadButts.A == ButtonState.Pressed || currentKeyboardState.IsKeyDown(Keys.M))
                     {
-                        this.state = "cawlook";
+                        state = "cawlook";
                         Audio.Play("titleselectsfx");
                         currentCAW = WrestlerConvert.SaveToWrestler(myWrestlers, cawYsPos);
                         currentCAWPositions = currentCAW.myAppearanceAttributes;
@@ -3990,7 +3987,7 @@ namespace ArcadeWrestling
                 base.Update(gameTime);
                 if (InputHelper.IsNewPress(Buttons.Start))
                 {
-                    if (this.state == "playing")
+                    if (state == "playing")
                     {
                         Audio.Play("selectsfx");
                         paused = true;
@@ -4006,13 +4003,13 @@ namespace ArcadeWrestling
                     {
                         if (Starthit == false)
                         {
-                            this.instructions = false;
+                            instructions = false;
                             paused = false;
                             Audio.Play("selectsfx");
                         }
                     }
                 }
-                if (this.state == "beforebegin")
+                if (state == "beforebegin")
                 {
                     base.Update(gameTime);
                     for (PlayerIndex i = controllingPlayer; i <= PlayerIndex.Four; i++)
@@ -4023,13 +4020,13 @@ namespace ArcadeWrestling
                             GuiLoading loading = new GuiLoading();
                             GUICanvas.Instance.SetContentControl(loading);
                             controllingPlayer = i;
-                            this.state = "begin";
-                            this.paused = false;
+                            state = "begin";
+                            paused = false;
                             break;
                         }
                     }
                 }
-                if (this.state == "playing" || this.state == "match")
+                if (state == "playing" || state == "match")
                 {
                     GamePadState current = GamePad.GetState(controllingPlayer);
                     if (current.Buttons.A == ButtonState.Released)
@@ -4052,7 +4049,7 @@ namespace ArcadeWrestling
                     {
                         if (InputHelper.IsNewPress(Buttons.Start))
                         {
-                            this.paused = false;
+                            paused = false;
                             Starthit = true;
                             instructions = false;
                             Audio.Play("selectsfx");
@@ -4064,15 +4061,15 @@ namespace ArcadeWrestling
                         {
                             Audio.Play("selectsfx");
                             Xhit = true;
-                            if (this.grapplestyle == "original")
+                            if (grapplestyle == "original")
                             {
                                 grapplestyle = "japan";
                             }
-                            else if (this.grapplestyle == "japan")
+                            else if (grapplestyle == "japan")
                             {
                                 grapplestyle = "american";
                             }
-                            else if (this.grapplestyle == "american")
+                            else if (grapplestyle == "american")
                             {
                                 grapplestyle = "original";
                             }
@@ -4084,13 +4081,13 @@ namespace ArcadeWrestling
                         {
                             Audio.Play("selectsfx");
                             Ahit = true;
-                            if (this.instructions == true)
+                            if (instructions == true)
                             {
-                                this.instructions = false;
+                                instructions = false;
                             }
                             else
                             {
-                                this.instructions = true;
+                                instructions = true;
                             }
                         }
                     }

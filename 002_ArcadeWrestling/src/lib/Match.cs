@@ -3,18 +3,12 @@ using Microsoft.Xna.Framework.Graphics;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.GUI;
 using RenveBex.Torque.Sim;
-using RenveBex.Torque.Gameplay;
 using RenveBex.Torque.T2D;
 using RenveBex.Torque.SceneGraph;
-using RenveBex.Torque.Scripting;
 using Microsoft.Xna.Framework.Content;
-using RenveBex.Torque.GUI.T2D;
 using Microsoft.Xna.Framework;
-using RenveBex.Torque.Core.Xml;
 using RenveBex.Torque.MathUtil;
 
-using RenveBex.Torque.Platform;
-using RenveBex.Torque.Text;
 using RenveBex.Torque.GFX;
 
 namespace ArcadeWrestling

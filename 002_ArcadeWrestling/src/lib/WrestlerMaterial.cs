@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using RenveBex.Torque.XNA;
 
-using RenveBex.Torque.Materials.hlsl;
 
 namespace ArcadeWrestling
 {

@@ -6,9 +6,6 @@ using RenveBex.Torque.MathUtil;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.Util;
 using RenveBex.Torque.T2D;
-using RenveBex.Torque.T3D;
-using RenveBex.Torque.Platform.X360;
-using RenveBex.Torque.Platform;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
@@ -309,10 +306,10 @@ namespace ArcadeWrestling
                                     animate("backdropoutrec", true);
                                     Vector2 temposr = new Vector2(pfocus.pmodel.MyRealX, pfocus.pmodel.Position.Y);
                                     pfocus.pmodel.Position = temposr;
-                                    float xLine = pboundsXRight - 15;
+                                    float xLine = (float)(pboundsXRight - 15);
                                     if (pDirection == -1)
                                     {
-                                        xLine = pboundsXLeft + 15;
+                                        xLine = (float)(pboundsXLeft + 15);
                                     }
                                     Vector2 temposl = new Vector2(xLine, pmodel.Position.Y);
                                     pmodel.Position = temposl;

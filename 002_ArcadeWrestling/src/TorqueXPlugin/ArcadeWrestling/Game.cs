@@ -16,14 +16,11 @@ using RenveBex.Torque.Util;
 using RenveBex.Torque.T2D;
 using RenveBex.Torque.Lighting;
 using RenveBex.Torque.GameUtil;
-using RenveBex.Torque.SFX;
 using RenveBex.Torque.GFX;
 using RenveBex.Torque.XNA;
 #endregion
 using System.IO;
 using System.Xml.Serialization;
-using ArcadeWrestling.XML;
-using RenveBex.Torque.Util.XmlSerialTypes;
 using RenveBex.Torque.TS;
 namespace ArcadeWrestling
 {

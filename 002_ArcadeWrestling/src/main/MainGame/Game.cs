@@ -8,9 +8,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using RenveBex.Torque.GFX;
-using RenveBex.Torque.T2D.Modules;
-using RenveBex.Torque.SFX;
-using RenveBex.Torque.Serialization;
 
 namespace ArcadeWrestling
 {

@@ -12,7 +12,6 @@ using RenveBex.Torque.RenderManager;
 using RenveBex.Torque.Util;
 using RenveBex.Torque.T2D;
 using Microsoft.Xna.Framework.Audio;
-using RenveBex.Torque.XBox;
 #endregion
 
 namespace ArcadeWrestling {
@@ -865,7 +864,7 @@ namespace ArcadeWrestling {
                 this.pcurrentlyhot = false;
                 // Rumble entrants switch later; everyone else starts standing
                 if (Game.Match.name == "rumble" && pstate == "enter") {
-                    Game.Instance.Engine.RealTimeSchedule.Schedule(10, new ScheduledEventDelegate(this.timeToSwitch), this);
+                    Game.Instance.Engine.RealTimeSchedule.Schedule(10, new ScheduledEventDelegate(timeToSwitch), this);
                 } else {
                     this.pcondition = "fine";
                     this.animate("stand", false);

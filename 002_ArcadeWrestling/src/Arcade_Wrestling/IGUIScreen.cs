@@ -1,0 +1,7 @@
+namespace ArcadeWrestling
+{
+    // Marks the game's full-screen GUI controls.
+    interface IGUIScreen
+    {
+    }
+}

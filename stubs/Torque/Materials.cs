@@ -1,0 +1,103 @@
+// Stand-in for Torque X materials (RenveBex.Torque.Materials): render materials keep their textures and
+// effect names; the effect passes and parameters are set up as the engine would call them, nothing is drawn.
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using RenveBex.Torque.RenderManager;
+using RenveBex.Torque.SceneGraph;
+
+namespace RenveBex.Torque.Materials
+{
+    public class MaterialInstanceData
+    {
+    }
+
+    public class RenderMaterial
+    {
+        private Effect _effect;
+        protected int _nextPass;
+
+        public Effect Effect
+        {
+            get { return _effect; }
+        }
+
+        protected virtual string _SetupEffect(SceneRenderState srs, MaterialInstanceData materialData)
+        {
+            return string.Empty;
+        }
+
+        protected virtual void _SetupGlobalParameters(SceneRenderState srs, MaterialInstanceData materialData)
+        {
+        }
+
+        protected virtual void _SetupObjectParameters(RenderInstance renderInstance, SceneRenderState srs)
+        {
+        }
+
+        protected virtual void _LoadParameters()
+        {
+        }
+
+        protected virtual void _ClearParameters()
+        {
+        }
+
+        /// <summary>Moves on to the next pass of the effect; false when there is none.</summary>
+        public virtual bool SetupPass()
+        {
+            if (_nextPass >= 1)
+                return false;
+            _nextPass++;
+            return true;
+        }
+    }
+
+    public class SimpleMaterial : RenderMaterial
+    {
+        private Texture _texture;
+
+        public Texture Texture
+        {
+            get { return _texture; }
+        }
+
+        public void SetTexture(Texture texture)
+        {
+            _texture = texture;
+        }
+    }
+
+    public class LightingMaterial : SimpleMaterial
+    {
+    }
+
+    public class PostProcessMaterial : RenderMaterial
+    {
+        public string EffectFilename;
+    }
+
+    public static class EffectManager
+    {
+        public static EffectParameter GetParameter(Effect effect, string name)
+        {
+            if (effect == null)
+                return null;
+            EffectParameter parameter = new EffectParameter();
+            parameter.Name = name;
+            return parameter;
+        }
+
+        public static void SetParameter(EffectParameter parameter, float value) { _Set(parameter, value); }
+        public static void SetParameter(EffectParameter parameter, Vector2 value) { _Set(parameter, value); }
+        public static void SetParameter(EffectParameter parameter, Vector4 value) { _Set(parameter, value); }
+        public static void SetParameter(EffectParameter parameter, Matrix value) { _Set(parameter, value); }
+
+        private static void _Set(EffectParameter parameter, object value)
+        {
+            if (parameter != null)
+                parameter.Value = value;
+        }
+    }
+}

@@ -1,0 +1,180 @@
+// Stand-in for XNA Framework 3.1 graphics (Microsoft.Xna.Framework.Graphics): Color (which 3.1 kept in this
+// namespace), textures, render targets, the device and its render state, SpriteBatch, effects.
+// Nothing is drawn: these keep the state they are given.
+using System;
+
+namespace Microsoft.Xna.Framework.Graphics
+{
+    [Serializable]
+    public struct Color : IEquatable<Color>
+    {
+        public byte R, G, B, A;
+
+        public Color(int r, int g, int b)
+            : this(r, g, b, 255)
+        {
+        }
+
+        public Color(int r, int g, int b, int a)
+        {
+            R = _Byte(r);
+            G = _Byte(g);
+            B = _Byte(b);
+            A = _Byte(a);
+        }
+
+        public Color(float r, float g, float b, float a)
+            : this((int)Math.Round(r * 255), (int)Math.Round(g * 255), (int)Math.Round(b * 255), (int)Math.Round(a * 255))
+        {
+        }
+
+        public static Color White { get { return new Color(255, 255, 255); } }
+        public static Color Black { get { return new Color(0, 0, 0); } }
+        public static Color TransparentBlack { get { return new Color(0, 0, 0, 0); } }
+
+        public Vector4 ToVector4()
+        {
+            return new Vector4(R / 255.0f, G / 255.0f, B / 255.0f, A / 255.0f);
+        }
+
+        public static bool operator ==(Color a, Color b) { return a.R == b.R && a.G == b.G && a.B == b.B && a.A == b.A; }
+        public static bool operator !=(Color a, Color b) { return !(a == b); }
+        public bool Equals(Color other) { return this == other; }
+        public override bool Equals(object obj) { return obj is Color && this == (Color)obj; }
+        public override int GetHashCode() { return (R << 24) | (G << 16) | (B << 8) | A; }
+        public override string ToString() { return "{R:" + R + " G:" + G + " B:" + B + " A:" + A + "}"; }
+
+        private static byte _Byte(int value)
+        {
+            return (byte)Math.Min(Math.Max(value, 0), 255);
+        }
+    }
+
+    public enum SurfaceFormat
+    {
+        Color
+    }
+
+    [Flags]
+    public enum ClearOptions
+    {
+        Target = 1,
+        DepthBuffer = 2,
+        Stencil = 4
+    }
+
+    public enum CullMode
+    {
+        None,
+        CullClockwiseFace,
+        CullCounterClockwiseFace
+    }
+
+    public class RenderState
+    {
+        public CullMode CullMode = CullMode.CullCounterClockwiseFace;
+    }
+
+    public class GraphicsDevice
+    {
+        private RenderState _renderState = new RenderState();
+        private RenderTarget2D[] _renderTargets = new RenderTarget2D[4];
+
+        public RenderState RenderState
+        {
+            get { return _renderState; }
+        }
+
+        public void SetRenderTarget(int renderTargetIndex, RenderTarget2D renderTarget)
+        {
+            _renderTargets[renderTargetIndex] = renderTarget;
+        }
+
+        public void Clear(ClearOptions options, Color color, float depth, int stencil)
+        {
+            RenderTarget2D target = _renderTargets[0];
+            if (target != null && (options & ClearOptions.Target) != 0)
+                target.ClearColor = color;
+        }
+    }
+
+    public abstract class GraphicsResource
+    {
+    }
+
+    public abstract class Texture : GraphicsResource
+    {
+    }
+
+    public class Texture2D : Texture
+    {
+        private int _width;
+        private int _height;
+
+        public Texture2D()
+        {
+        }
+
+        public Texture2D(GraphicsDevice graphicsDevice, int width, int height)
+        {
+            _width = width;
+            _height = height;
+        }
+
+        public int Width { get { return _width; } }
+        public int Height { get { return _height; } }
+    }
+
+    public class RenderTarget2D : GraphicsResource
+    {
+        private Texture2D _texture;
+        internal Color ClearColor;
+
+        public RenderTarget2D(GraphicsDevice graphicsDevice, int width, int height, int numberLevels, SurfaceFormat format)
+        {
+            _texture = new Texture2D(graphicsDevice, width, height);
+        }
+
+        public Texture2D GetTexture()
+        {
+            return _texture;
+        }
+    }
+
+    public class SpriteBatch : GraphicsResource
+    {
+        private GraphicsDevice _graphicsDevice;
+        private bool _begun;
+
+        public SpriteBatch(GraphicsDevice graphicsDevice)
+        {
+            _graphicsDevice = graphicsDevice;
+        }
+
+        public void Begin()
+        {
+            _begun = true;
+        }
+
+        public void Draw(Texture2D texture, Vector2 position, Color color)
+        {
+            if (!_begun)
+                throw new InvalidOperationException("Begin must be called before Draw.");
+        }
+
+        public void End()
+        {
+            _begun = false;
+        }
+    }
+
+    public class EffectParameter
+    {
+        public string Name;
+        public object Value;
+    }
+
+    public class Effect : GraphicsResource
+    {
+    }
+}
