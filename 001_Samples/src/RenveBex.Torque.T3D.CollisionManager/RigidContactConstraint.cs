@@ -100,7 +100,7 @@ namespace RenveBex.Torque.T3D.RigidCollision
                 float largeDepth = _contactList[i].Depth;    // depth of the largest element
                 for (int j = i + 1; j < _count; j++)
                 {
-                    if (_contactList[j].Depth > largeDepth)
+                    if (_contactList[j].Depth < largeDepth)
                     {
                         largeIdx = j;
                         largeDepth = _contactList[j].Depth;

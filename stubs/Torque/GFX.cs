@@ -1,0 +1,74 @@
+// Stand-in for the graphics layer of the Torque X engine (RenveBex.Torque.GFX): the device, the vertex format and
+// the resource profiles, with only the members this code base calls. It draws nothing.
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace RenveBex.Torque.GFX
+{
+    public class GFXDevice
+    {
+        private static GFXDevice _instance = new GFXDevice();
+        private GraphicsDevice _device = new GraphicsDevice();
+
+        public static GFXDevice Instance
+        {
+            get { return _instance; }
+        }
+
+        public GraphicsDevice Device
+        {
+            get { return _device; }
+        }
+    }
+
+    /// <summary>
+    /// The engine's vertex format: position, color, two texture coordinates, tangent and normal.
+    /// </summary>
+    public static class GFXVertexFormat
+    {
+        public struct PCTTBN
+        {
+            public Vector3 Position;
+            public Color Color;
+            public Vector2 TextureCoordinate;
+            public Vector2 TextureCoordinate2;
+            public Vector4 Tangent;
+            public Vector4 Normal;
+
+            public PCTTBN(Vector3 position, Color color, Vector2 uv0, Vector2 uv1, Vector4 tangent, Vector4 normal)
+            {
+                Position = position;
+                Color = color;
+                TextureCoordinate = uv0;
+                TextureCoordinate2 = uv1;
+                Tangent = tangent;
+                Normal = normal;
+            }
+        }
+
+        private static Dictionary<GraphicsDevice, VertexDeclaration> _declarations = new Dictionary<GraphicsDevice, VertexDeclaration>();
+
+        /// <summary>
+        /// Bytes in one PCTTBN vertex.
+        /// </summary>
+        public static int VertexSize = 12 + 4 + 8 + 8 + 16 + 16;
+
+        public static VertexDeclaration GetVertexDeclaration(GraphicsDevice device)
+        {
+            VertexDeclaration declaration;
+            if (!_declarations.TryGetValue(device, out declaration))
+            {
+                declaration = new VertexDeclaration(device);
+                _declarations[device] = declaration;
+            }
+            return declaration;
+        }
+    }
+
+    public static class ResourceProfiles
+    {
+        public static readonly object ManualStaticIBProfile = new object();
+        public static readonly object ManualStaticVBProfile = new object();
+    }
+}

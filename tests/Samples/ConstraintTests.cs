@@ -1,0 +1,211 @@
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using RenveBex.Torque.T3D;
+using RenveBex.Torque.T3D.RigidCollision;
+using Xunit;
+
+namespace Tests.Samples
+{
+    public class ConstraintTests
+    {
+        private const float Dt = 1.0f / 60.0f;
+
+        private readonly RigidScene _scene = new RigidScene();
+
+        // A rigid component with its body and collision body, as the engine wires them.
+        private T3DRigidComponent Rigid(CollisionShape shape, Vector3 position, RigidMaterial material)
+        {
+            T3DRigidComponent component = new T3DRigidComponent();
+            CollisionBody collision = new CollisionBody();
+            collision.CollisionShapes.Add(shape);
+            collision.RigidComponent = component;
+            collision.Transform = Matrix.CreateTranslation(position);
+            RigidBody body = component.RigidBody;
+            body.Data = collision;
+            body.Transform = collision.Transform;
+            body.RigidScene = _scene;
+            body.Material = material;
+            // A solid ball of mass 2 and radius 1: I = 2/5 m r^2.
+            body.InvMass = 0.5f;
+            body.InvInertia = Matrix.CreateScale(1.25f);
+            return component;
+        }
+
+        private T3DRigidComponent Ball(Vector3 position, RigidMaterial material)
+        {
+            CollisionSphereShape sphere = new CollisionSphereShape();
+            return Rigid(sphere, position, material);
+        }
+
+        private T3DRigidComponent Ground(RigidMaterial material)
+        {
+            T3DRigidComponent ground = Rigid(new CollisionBoxShape(), Vector3.Zero, material);
+            ground.RigidBody.Frozen = true;
+            return ground;
+        }
+
+        // Narrow phase then contact constraint, one step as the collision manager runs it.
+        private RigidContactConstraint Contact<T>(T3DRigidComponent a, T3DRigidComponent b) where T : CollisionPair, new()
+        {
+            CollisionContactList list = new CollisionContactList();
+            CollisionPair.Create<T>(a.RigidBody.GetData<CollisionBody>(), b.RigidBody.GetData<CollisionBody>(), 0, 0).Intersect(list);
+            RigidContactConstraint contact = new RigidContactConstraint();
+            contact.Reset(a.RigidBody, b.RigidBody);
+            contact.SetContactManifold(list);
+            contact.Prepare(Dt);
+            return contact;
+        }
+
+        [Theory]
+        [InlineData(0.0f, 0.9f, 0.0f)]
+        [InlineData(0.5f, 0.9f, 2.0f)]
+        public void FallingBallStopsOrBouncesByRestitution(float ballRestitution, float groundRestitution, float bounce)
+        {
+            T3DRigidComponent ball = Ball(new Vector3(0, 0, 0.99f), new RigidMaterial(ballRestitution, 0.5f, 0.4f));
+            T3DRigidComponent ground = Ground(new RigidMaterial(groundRestitution, 0.5f, 0.4f));
+            ball.Velocity = new Vector3(0, 0, -4);
+
+            Contact<CollisionSpherePlanePair>(ball, ground).ResolveCollision();
+
+            Assert.Equal(bounce, ball.Velocity.Z, 4);
+            Assert.Equal(0.0f, ball.Velocity.X, 4);
+            Assert.Equal(Vector3.Zero, ball.RigidBody.AngularVelocity);
+        }
+
+        [Fact]
+        public void FrictionSlowsASlidingBall()
+        {
+            T3DRigidComponent ball = Ball(new Vector3(0, 0, 0.99f), new RigidMaterial(0, 0.5f, 0.4f));
+            T3DRigidComponent ground = Ground(new RigidMaterial(0, 0.5f, 0.5f));
+            ball.Velocity = new Vector3(3, 0, -2);
+
+            Contact<CollisionSpherePlanePair>(ball, ground).ResolveCollision();
+
+            // Normal impulse 4 (mass 2 stopped from 2); kinetic friction 0.4 * 0.5 of it along -X.
+            Assert.Equal(0.0f, ball.Velocity.Z, 4);
+            Assert.Equal(3.0f - 0.5f * (0.4f * 0.5f * 4), ball.Velocity.X, 4);
+            Assert.True(ball.RigidBody.AngularVelocity.Y > 0);
+        }
+
+        [Fact]
+        public void RestingContactPushesOutByTheDepthBiasWithoutBounce()
+        {
+            T3DRigidComponent ball = Ball(new Vector3(0, 0, 0.9f), new RigidMaterial(1, 0, 0));
+            T3DRigidComponent ground = Ground(new RigidMaterial(1, 0, 0));
+            RigidContactConstraint contact = Contact<CollisionSpherePlanePair>(ball, ground);
+
+            contact.ResolveContact(1.0f);
+            Assert.Equal(0.1f * 0.1f / (2 * Dt), ball.Velocity.Z, 4);
+
+            // The shock pass stands a static body in for the frozen one.
+            ball.Velocity = new Vector3(0, 0, -1);
+            RigidBody staticBody = new RigidBody();
+            staticBody.Frozen = true;
+            contact.ResolveShock(staticBody);
+            Assert.Equal(0.1f * 0.1f / (2 * Dt), ball.Velocity.Z, 4);
+        }
+
+        [Fact]
+        public void DeepestContactFirst()
+        {
+            T3DRigidComponent a = Ball(new Vector3(0, 0, 0), new RigidMaterial());
+            T3DRigidComponent b = Ball(new Vector3(0, 0, 0), new RigidMaterial());
+            CollisionContactList list = new CollisionContactList();
+            float[] depths = { -0.1f, -0.3f, 0.0f, -0.2f };
+            foreach (float depth in depths)
+            {
+                CollisionContact c = new CollisionContact();
+                c.Normal = Vector3.UnitZ;
+                c.Depth = depth;
+                list.Add(ref c);
+            }
+            List<float> seen = new List<float>();
+            a.OnCollision = delegate(T3DRigidComponent us, T3DRigidComponent them, RigidContactConstraint.Contact[] contacts, int count, float dt)
+            {
+                Assert.Same(b, them);
+                for (int i = 0; i < count; i++)
+                    seen.Add(contacts[i].Depth);
+            };
+            RigidContactConstraint contact = new RigidContactConstraint();
+            contact.Reset(a.RigidBody, b.RigidBody);
+            contact.SetContactManifold(list);
+
+            contact.Prepare(Dt);
+            contact.Callback(Dt);
+
+            Assert.Equal(new float[] { -0.3f, -0.2f, -0.1f, 0.0f }, seen);
+        }
+
+        [Fact]
+        public void ContactChainsLinkEachBodysConstraints()
+        {
+            T3DRigidComponent a = Ball(Vector3.Zero, new RigidMaterial());
+            T3DRigidComponent b = Ball(Vector3.Zero, new RigidMaterial());
+            T3DRigidComponent c = Ball(Vector3.Zero, new RigidMaterial());
+            RigidContactConstraint ab = new RigidContactConstraint();
+            ab.Reset(a.RigidBody, b.RigidBody);
+            ab._AddContactChain(a.RigidBody, b.RigidBody);
+            RigidContactConstraint cb = new RigidContactConstraint();
+            cb.Reset(c.RigidBody, b.RigidBody);
+            cb._AddContactChain(c.RigidBody, b.RigidBody);
+
+            RigidBody other;
+            Assert.Same(cb, b.RigidBody.ContactChain);
+            Assert.Same(ab, cb.WalkContactChain(b.RigidBody, out other));
+            Assert.Same(c.RigidBody, other);
+            Assert.Null(ab.WalkContactChain(b.RigidBody, out other));
+            Assert.Same(a.RigidBody, other);
+            Assert.Same(ab, a.RigidBody.ContactChain);
+        }
+
+        [Fact]
+        public void BallJointPullsItsPointsTogether()
+        {
+            RigidBody a = Ball(Vector3.Zero, new RigidMaterial()).RigidBody;
+            RigidBody b = Ball(new Vector3(3, 0, 0), new RigidMaterial()).RigidBody;
+            RigidBallJoint joint = new RigidBallJoint(a, b, new Vector3(1, 0, 0), new Vector3(-1, 0, 1));
+
+            joint.Prepare(Dt);
+            joint.Resolve();
+
+            // Points (1,0,0) and (2,0,1): they close at 0.1 of their distance per two steps.
+            Vector3 pa = new Vector3(1, 0, 0);
+            Vector3 pb = new Vector3(2, 0, 1);
+            Vector3 closing = a.GetPointVelocity(pa - a.Position) - b.GetPointVelocity(pb - b.Position);
+            Vector3 dir = Vector3.Normalize(pb - pa);
+            Assert.Equal(0.1f * (pb - pa).Length() / (2 * Dt), Vector3.Dot(closing, dir), 3);
+        }
+
+        [Fact]
+        public void AnchorPullsItsPointToTheWorldAnchor()
+        {
+            RigidBody body = Ball(new Vector3(0, 0, 1), new RigidMaterial()).RigidBody;
+            RigidAnchorConstraint anchor = new RigidAnchorConstraint(body, new Vector3(1, 0, 0), new Vector3(1, 0, 3));
+
+            anchor.Prepare(Dt);
+            anchor.Resolve();
+
+            Vector3 v = body.GetPointVelocity(new Vector3(1, 0, 0));
+            Assert.Equal(0.0f, v.X, 3);
+            Assert.Equal(0.1f * 2 / Dt, v.Z, 3);
+        }
+
+        [Fact]
+        public void ClonedConstraintKeepsItsAnchors()
+        {
+            RigidBody a = Ball(Vector3.Zero, new RigidMaterial()).RigidBody;
+            RigidBody b = Ball(new Vector3(3, 0, 0), new RigidMaterial()).RigidBody;
+            RigidBallJoint joint = new RigidBallJoint(a, b, new Vector3(1, 0, 0), new Vector3(-1, 0, 1));
+            RigidAnchorConstraint anchor = new RigidAnchorConstraint(a, new Vector3(0, 1, 0), new Vector3(0, 2, 0));
+
+            RigidBallJoint jointClone = Assert.IsType<RigidBallJoint>(joint.Clone());
+            RigidAnchorConstraint anchorClone = Assert.IsType<RigidAnchorConstraint>(anchor.Clone());
+
+            Assert.Equal(new Vector3(1, 0, 0), jointClone.BodyPoint1);
+            Assert.Equal(new Vector3(-1, 0, 1), jointClone.BodyPoint2);
+            Assert.Equal(new Vector3(0, 1, 0), anchorClone.BodyPoint);
+            Assert.Equal(new Vector3(0, 2, 0), anchorClone.AnchorPoint);
+            Assert.Null(jointClone.Body1);
+        }
+    }
+}
