@@ -93,6 +93,7 @@ namespace Tests.Samples
             T3DRigidComponent ball = Ball(new Vector3(0, 0, 0.9f), new RigidMaterial(1, 0, 0));
             T3DRigidComponent ground = Ground(new RigidMaterial(1, 0, 0));
             RigidContactConstraint contact = Contact<CollisionSpherePlanePair>(ball, ground);
+            ball.Velocity = new Vector3(0, 0, -1);
 
             contact.ResolveContact(1.0f);
             Assert.Equal(0.1f * 0.1f / (2 * Dt), ball.Velocity.Z, 4);
