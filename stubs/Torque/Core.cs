@@ -1,4 +1,4 @@
-// Stand-in for the Torque X core (RenveBex.Torque.Core): objects and their components, the object
+// Stand-in for the Torque X core (RenveBex.Torque.Core): assertions, objects and their components, the object
 // database, resources and events. The database registers and finds objects by name; a name looked up
 // that nothing registered is handed to MissingObject (the scene loader sets it: see GameUtil.cs).
 using System;
@@ -8,6 +8,18 @@ using Microsoft.Xna.Framework.Graphics;
 
 namespace RenveBex.Torque.Core
 {
+    /// <summary>
+    /// Engine assertions: a failed Fatal stops the caller with an exception.
+    /// </summary>
+    public static class Assert
+    {
+        public static void Fatal(bool condition, string message)
+        {
+            if (!condition)
+                throw new InvalidOperationException(message);
+        }
+    }
+
     public class TorqueObject
     {
         private string _name;
@@ -214,9 +226,19 @@ namespace RenveBex.Torque.Core
             _instance = instance;
         }
 
+        public bool IsNull
+        {
+            get { return _instance == null; }
+        }
+
         public T Instance
         {
             get { return _instance; }
+        }
+
+        public void Invalidate()
+        {
+            _instance = null;
         }
     }
 
@@ -239,6 +261,16 @@ namespace RenveBex.Torque.Core
         public void PushContentManager(ContentManager contentManager)
         {
             _contentManagers.Push(contentManager);
+        }
+
+        public Resource<DynamicIndexBuffer> CreateDynamicIndexBuffer(object profile, int sizeInBytes, IndexElementSize elementSize)
+        {
+            return new Resource<DynamicIndexBuffer>(new DynamicIndexBuffer(sizeInBytes, elementSize));
+        }
+
+        public Resource<DynamicVertexBuffer> CreateDynamicVertexBuffer(object profile, int sizeInBytes)
+        {
+            return new Resource<DynamicVertexBuffer>(new DynamicVertexBuffer(sizeInBytes));
         }
 
         /// <summary>A texture by its file name; the art here is blank, so a found file loads as an empty texture.</summary>

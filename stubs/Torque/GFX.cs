@@ -1,10 +1,12 @@
-// Stand-in for Torque X's graphics device layer (RenveBex.Torque.GFX), and the screen: nothing is drawn;
-// Screen prints one line for each thing the game puts on it (scene loaded, control on the canvas, cue played,
-// named scene object shown or hidden, GUI text changed).
+// Stand-in for the graphics layer of the Torque X engine (RenveBex.Torque.GFX): the device, the vertex format and
+// the resource profiles, with only the members this code base calls. It draws nothing; Screen prints one line
+// for each thing the game puts on the screen (scene loaded, control on the canvas, cue played, named scene
+// object shown or hidden, GUI text changed).
 using System;
+using System.Collections.Generic;
 using System.IO;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using RenveBex.Torque.XNA;
 
 namespace RenveBex.Torque.GFX
 {
@@ -29,7 +31,7 @@ namespace RenveBex.Torque.GFX
     public class GFXDevice
     {
         private static GFXDevice _instance = new GFXDevice();
-
+        private GraphicsDevice _device = new GraphicsDevice();
         private GFXVideoMode _currentVideoMode = new GFXVideoMode();
 
         /// <summary>Name of the event posted when the device is reset.</summary>
@@ -40,14 +42,64 @@ namespace RenveBex.Torque.GFX
             get { return _instance; }
         }
 
+        public GraphicsDevice Device
+        {
+            get { return _device; }
+        }
+
         public GFXVideoMode CurrentVideoMode
         {
             get { return _currentVideoMode; }
         }
+    }
 
-        public GraphicsDevice Device
+    /// <summary>
+    /// The engine's vertex format: position, color, two texture coordinates, tangent and normal.
+    /// </summary>
+    public static class GFXVertexFormat
+    {
+        public struct PCTTBN
         {
-            get { return TorqueEngineComponent.Instance.Game.GraphicsDevice; }
+            public Vector3 Position;
+            public Color Color;
+            public Vector2 TextureCoordinate;
+            public Vector2 TextureCoordinate2;
+            public Vector4 Tangent;
+            public Vector4 Normal;
+
+            public PCTTBN(Vector3 position, Color color, Vector2 uv0, Vector2 uv1, Vector4 tangent, Vector4 normal)
+            {
+                Position = position;
+                Color = color;
+                TextureCoordinate = uv0;
+                TextureCoordinate2 = uv1;
+                Tangent = tangent;
+                Normal = normal;
+            }
         }
+
+        private static Dictionary<GraphicsDevice, VertexDeclaration> _declarations = new Dictionary<GraphicsDevice, VertexDeclaration>();
+
+        /// <summary>
+        /// Bytes in one PCTTBN vertex.
+        /// </summary>
+        public static int VertexSize = 12 + 4 + 8 + 8 + 16 + 16;
+
+        public static VertexDeclaration GetVertexDeclaration(GraphicsDevice device)
+        {
+            VertexDeclaration declaration;
+            if (!_declarations.TryGetValue(device, out declaration))
+            {
+                declaration = new VertexDeclaration(device);
+                _declarations[device] = declaration;
+            }
+            return declaration;
+        }
+    }
+
+    public static class ResourceProfiles
+    {
+        public static readonly object ManualStaticIBProfile = new object();
+        public static readonly object ManualStaticVBProfile = new object();
     }
 }

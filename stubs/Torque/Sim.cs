@@ -68,6 +68,14 @@ namespace RenveBex.Torque.Sim
         }
     }
 
+    /// <summary>
+    /// An object whose animation advances each frame.
+    /// </summary>
+    public interface IAnimatedObject
+    {
+        void UpdateAnimation(float dt);
+    }
+
     public class Move
     {
     }

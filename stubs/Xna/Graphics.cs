@@ -1,6 +1,7 @@
 // Stand-in for XNA Framework 3.1 graphics (Microsoft.Xna.Framework.Graphics): Color (which 3.1 kept in this
-// namespace), textures, render targets, the device and its render state, SpriteBatch, effects.
-// Nothing is drawn: these keep the state they are given.
+// namespace), the device and its render state, buffers, vertex declaration, textures, render targets,
+// SpriteBatch, effects and the enums, with only the members this code base calls. Nothing is drawn: these keep
+// the state they are given (buffers keep the data given to them).
 using System;
 
 namespace Microsoft.Xna.Framework.Graphics
@@ -21,6 +22,14 @@ namespace Microsoft.Xna.Framework.Graphics
             G = _Byte(g);
             B = _Byte(b);
             A = _Byte(a);
+        }
+
+        public Color(Vector4 color)
+        {
+            R = (byte)(MathHelper.Clamp(color.X, 0, 1) * 255);
+            G = (byte)(MathHelper.Clamp(color.Y, 0, 1) * 255);
+            B = (byte)(MathHelper.Clamp(color.Z, 0, 1) * 255);
+            A = (byte)(MathHelper.Clamp(color.W, 0, 1) * 255);
         }
 
         public Color(float r, float g, float b, float a)
@@ -48,6 +57,31 @@ namespace Microsoft.Xna.Framework.Graphics
         {
             return (byte)Math.Min(Math.Max(value, 0), 255);
         }
+    }
+
+    public enum IndexElementSize
+    {
+        SixteenBits,
+        ThirtyTwoBits,
+    }
+
+    public enum PrimitiveType
+    {
+        PointList = 1,
+        LineList = 2,
+        LineStrip = 3,
+        TriangleList = 4,
+        TriangleStrip = 5,
+        TriangleFan = 6,
+    }
+
+    public enum TextureAddressMode
+    {
+        Wrap = 1,
+        Mirror = 2,
+        Clamp = 3,
+        Border = 4,
+        MirrorOnce = 5,
     }
 
     public enum SurfaceFormat
@@ -98,8 +132,63 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
-    public abstract class GraphicsResource
+    public class VertexDeclaration
     {
+        private GraphicsDevice _device;
+
+        public VertexDeclaration(GraphicsDevice device)
+        {
+            _device = device;
+        }
+    }
+
+    /// <summary>
+    /// Base of the buffers here; a buffer keeps a copy of the elements set into it.
+    /// </summary>
+    public class GraphicsResource
+    {
+        private Array _data;
+
+        public void SetData<T>(T[] data, int startIndex, int elementCount)
+        {
+            T[] copy = new T[elementCount];
+            System.Array.Copy(data, startIndex, copy, 0, elementCount);
+            _data = copy;
+        }
+    }
+
+    public class VertexBuffer : GraphicsResource
+    {
+    }
+
+    public class IndexBuffer : GraphicsResource
+    {
+    }
+
+    public class DynamicVertexBuffer : VertexBuffer
+    {
+        private int _sizeInBytes;
+
+        public DynamicVertexBuffer(int sizeInBytes)
+        {
+            _sizeInBytes = sizeInBytes;
+        }
+
+        public event EventHandler ContentLost;
+    }
+
+    public class DynamicIndexBuffer : IndexBuffer
+    {
+        private int _sizeInBytes;
+        private IndexElementSize _elementSize;
+
+        public DynamicIndexBuffer(int sizeInBytes, IndexElementSize elementSize)
+        {
+            _sizeInBytes = sizeInBytes;
+            _elementSize = elementSize;
+        }
+
+        public event EventHandler ContentLost;
     }
 
     public abstract class Texture : GraphicsResource
