@@ -20,10 +20,6 @@ namespace Microsoft.Xna.Framework.Audio
                 throw new FileNotFoundException("Audio engine settings not found.", settingsFile);
         }
 
-        public void Update()
-        {
-        }
-
         public void Dispose()
         {
         }

@@ -86,7 +86,7 @@ namespace Microsoft.Xna.Framework
         }
     }
 
-    public class Game : IDisposable
+    public class Game
     {
         /// <summary>When set (by a test), Run() only starts the game; the caller steps it with Tick().</summary>
         public static bool Stepped;
@@ -113,16 +113,6 @@ namespace Microsoft.Xna.Framework
         public GraphicsDevice GraphicsDevice
         {
             get { return _graphicsDevice; }
-        }
-
-        public TimeSpan TargetElapsedTime
-        {
-            get { return _targetElapsedTime; }
-        }
-
-        public bool IsExiting
-        {
-            get { return _exiting; }
         }
 
         public void Run()
@@ -167,10 +157,6 @@ namespace Microsoft.Xna.Framework
         public void Exit()
         {
             _exiting = true;
-        }
-
-        public void Dispose()
-        {
         }
 
         protected virtual void Initialize()

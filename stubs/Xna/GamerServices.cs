@@ -53,11 +53,6 @@ namespace Microsoft.Xna.Framework.GamerServices
                 return gamer;
             }
         }
-
-        public int Count
-        {
-            get { return _gamers.Count; }
-        }
     }
 
     internal class GuideResult : IAsyncResult

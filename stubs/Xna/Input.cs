@@ -221,7 +221,6 @@ namespace Microsoft.Xna.Framework.Input
         public ButtonState X { get { return _State(Buttons.X); } }
         public ButtonState Y { get { return _State(Buttons.Y); } }
         public ButtonState Start { get { return _State(Buttons.Start); } }
-        public ButtonState Back { get { return _State(Buttons.Back); } }
         public ButtonState LeftShoulder { get { return _State(Buttons.LeftShoulder); } }
         public ButtonState RightShoulder { get { return _State(Buttons.RightShoulder); } }
 
@@ -234,7 +233,6 @@ namespace Microsoft.Xna.Framework.Input
     public struct GamePadThumbSticks
     {
         public Vector2 Left;
-        public Vector2 Right;
     }
 
     public struct GamePadState
