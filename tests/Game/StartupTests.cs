@@ -1,4 +1,5 @@
 using System.IO;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
 using RenveBex.Torque.GFX;
@@ -10,13 +11,13 @@ namespace Tests.Wrestling
     public class StartupTests
     {
         // Splash, press start, claim the pad, then the save, the loading steps and the title scene.
-        static string ToTitleMenu()
+        static string ToTitleMenu(string claim = "M")
         {
             StringWriter screen = GameRun.Start();
             GameRun.RunUntil(() => GameRun.OnCanvas() == "GuiSplashScreen", 10);
             InputFeed.Feed("Enter");
             GameRun.RunUntil(() => Game.state == "beforebegin", 1);
-            InputFeed.Feed("M");
+            InputFeed.Feed(claim);
             GameRun.RunUntil(() => Game.state == "menu", 15);
             Screen.Out = System.Console.Out;
             return screen.ToString();
@@ -37,8 +38,9 @@ namespace Tests.Wrestling
             Assert.Equal(new[] { "scene: data\\levels\\levelData.txscene", "canvas: GUISceneview", "cue: title" }, lines[^3..]);
 
             File.WriteAllText(save, File.ReadAllText(save).Replace("Ben Eiteef", "Ben Read Back").Replace("<pmyDifficulty>medium", "<pmyDifficulty>hard"));
-            ToTitleMenu();
+            ToTitleMenu("Two.A");
 
+            Assert.Equal(PlayerIndex.Two, Game.controllingPlayer);
             Assert.Equal("Ben Read Back", Game.myWrestlers.pmyName[0]);
             Assert.Equal("hard", Game.difficultyOriginal);
         }
