@@ -21,8 +21,8 @@ namespace ArcadeWrestling
         public static string[] barricadeArray = { "barricadeblack.png", "barricadesteel.png", "barricadeblue.png" };
 
         // The ring sprites each attribute dresses, and the table it draws from.
-        static string[][] attributeSprites = { new string[] { "et", "wt" }, new string[] { "em", "wm" }, new string[] { "apron" }, new string[] { "mat" }, new string[] { "turnbuckles" }, new string[] { "barricade" } };
-        static string[][] attributeTables = { ropeArrayVert, ropeArrayVert, apronArray, matArray, turnbuckleArray, barricadeArray };
+        static string[][] _attributeSprites = { new string[] { "et", "wt" }, new string[] { "em", "wm" }, new string[] { "apron" }, new string[] { "mat" }, new string[] { "turnbuckles" }, new string[] { "barricade" } };
+        static string[][] _attributeTables = { ropeArrayVert, ropeArrayVert, apronArray, matArray, turnbuckleArray, barricadeArray };
 
         public static string AttributesToArenaString(int[] arena)
         {
@@ -46,11 +46,11 @@ namespace ArcadeWrestling
             int[] arena = Game.Arenas[arenaIndex];
             for (int a = 0; a < ArenaAttributes.Length; a++)
             {
-                arena[a] = wrap(arena[a], attributeTables[a].Length);
-                Texture texture = ResourceManager.Instance.LoadTexture("data/images/" + attributeTables[a][arena[a]]).Instance;
-                for (int s = 0; s < attributeSprites[a].Length; s++)
+                arena[a] = wrap(arena[a], _attributeTables[a].Length);
+                Texture texture = ResourceManager.Instance.LoadTexture("data/images/" + _attributeTables[a][arena[a]]).Instance;
+                for (int s = 0; s < _attributeSprites[a].Length; s++)
                 {
-                    T2DStaticSprite sprite = TorqueObjectDatabase.Instance.FindObject(attributeSprites[a][s]) as T2DStaticSprite;
+                    T2DStaticSprite sprite = TorqueObjectDatabase.Instance.FindObject(_attributeSprites[a][s]) as T2DStaticSprite;
                     (sprite.Material as SimpleMaterial).SetTexture(texture);
                 }
             }
@@ -59,7 +59,7 @@ namespace ArcadeWrestling
         // The arena editor's left/right: the value shown goes into the attribute being edited, and the ring shows it.
         public static void changeAttribute()
         {
-            Game.currArenaAttributeValue = wrap(Game.currArenaAttributeValue, attributeTables[Game.currArenaAttribute].Length);
+            Game.currArenaAttributeValue = wrap(Game.currArenaAttributeValue, _attributeTables[Game.currArenaAttribute].Length);
             Game.Arenas[Game.ArenaToBeEditted][Game.currArenaAttribute] = Game.currArenaAttributeValue;
             setTheRing(Game.ArenaToBeEditted);
         }

@@ -8,9 +8,9 @@ namespace ArcadeWrestling
     // The overlay of the controller and wrestler choice: the saved wrestlers, the one picked, and who controls it.
     class WrestlerSelectDisplay : GUISceneview, IGUIScreen
     {
-        GUIMLText cawList;
-        GUIText cawName;
-        GUIText control;
+        GUIMLText _cawList;
+        GUIText _cawName;
+        GUIText _control;
 
         public WrestlerSelectDisplay()
         {
@@ -22,34 +22,34 @@ namespace ArcadeWrestling
             textStyle.FontType = "data/fonts/Emu";
             textStyle.TextColor[CustomColor.c0] = Color.White;
 
-            cawList = new GUIMLText();
-            cawList.Style = textStyle;
-            cawList.Position = new Vector2(300, 120);
-            cawList.Folder = this;
+            _cawList = new GUIMLText();
+            _cawList.Style = textStyle;
+            _cawList.Position = new Vector2(300, 120);
+            _cawList.Folder = this;
 
-            cawName = new GUIText();
-            cawName.Style = textStyle;
-            cawName.Position = new Vector2(60, 440);
-            cawName.Folder = this;
+            _cawName = new GUIText();
+            _cawName.Style = textStyle;
+            _cawName.Position = new Vector2(60, 440);
+            _cawName.Folder = this;
 
-            control = new GUIText();
-            control.Style = textStyle;
-            control.Position = new Vector2(60, 480);
-            control.Folder = this;
+            _control = new GUIText();
+            _control.Style = textStyle;
+            _control.Position = new Vector2(60, 480);
+            _control.Folder = this;
         }
 
         public override void OnRender(Vector2 offset, RectangleF updateRect)
         {
             bool choosing = Game.state == "controllerselect" || Game.state == "wselect";
-            cawList.Visible = choosing;
-            cawName.Visible = choosing && Game.currentCAW != null;
-            control.Visible = choosing;
-            cawList.Text = Game.caws;
+            _cawList.Visible = choosing;
+            _cawName.Visible = choosing && Game.currentCAW != null;
+            _control.Visible = choosing;
+            _cawList.Text = Game.caws;
             if (Game.currentCAW != null)
             {
-                cawName.Text = Game.currentCAW.myName;
+                _cawName.Text = Game.currentCAW.myName;
             }
-            control.Text = Game.playerControl;
+            _control.Text = Game.playerControl;
         }
     }
 }
