@@ -42,7 +42,7 @@ namespace RenveBex.Torque.T3D
         public override bool Setup(T3DAnimationComponent manager)
         {
             string type = typeof(T).Name;
-            _interface = manager.Components.GetInterface<ValueInterface<T>>(type, _interfaceName);
+            _interface = manager.Owner.Components.GetInterface<ValueInterface<T>>(type, _interfaceName);
             return base.Setup(manager);
         }
     }

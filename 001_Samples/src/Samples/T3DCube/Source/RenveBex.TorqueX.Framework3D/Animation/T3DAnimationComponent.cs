@@ -159,7 +159,7 @@ namespace RenveBex.Torque.T3D
         protected override void _RegisterInterfaces(TorqueObject owner)
         {
             base._RegisterInterfaces(owner);
-            owner.RegisterCachedInterface("animation", SceneGroupName, this, new TorqueInterfaceWrap<T3DCameraComponent>());
+            owner.RegisterCachedInterface("animation", SceneGroupName, this, new TorqueInterfaceWrap<T3DAnimationComponent>());
         }
 
     }

@@ -1,0 +1,504 @@
+// Stand-in for the Torque X engine core (RenveBex.Torque.Core): game objects, their components and the
+// interfaces components provide to each other, the object database, object types, assertions and the
+// attributes the code marks members with. It registers and finds objects and runs the component lifecycle.
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+namespace RenveBex.Torque.Core
+{
+    public static class Assert
+    {
+        public static void Fatal(bool condition, string message)
+        {
+            if (!condition)
+                throw new InvalidOperationException(message);
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    public class TorqueCloneIgnoreAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    public class TorqueXmlDeserializeIncludeAttribute : Attribute
+    {
+    }
+
+    /// <summary>
+    /// Mask of object types; types are named and allocated by the object database.
+    /// </summary>
+    public struct TorqueObjectType
+    {
+        private ulong _bits;
+
+        internal TorqueObjectType(ulong bits)
+        {
+            _bits = bits;
+        }
+
+        public static TorqueObjectType NoObjects
+        {
+            get { return new TorqueObjectType(0); }
+        }
+
+        public static TorqueObjectType AllObjects
+        {
+            get { return new TorqueObjectType(ulong.MaxValue); }
+        }
+
+        public bool Test(TorqueObjectType types)
+        {
+            return (_bits & types._bits) != 0;
+        }
+
+        public static TorqueObjectType operator +(TorqueObjectType a, TorqueObjectType b)
+        {
+            return new TorqueObjectType(a._bits | b._bits);
+        }
+    }
+
+    /// <summary>
+    /// Matches names against a pattern with the wildcards * and ?, ignoring case.
+    /// </summary>
+    public class PatternMatch
+    {
+        private string _pattern;
+        private Regex _regex;
+
+        public PatternMatch(string pattern)
+        {
+            _pattern = pattern ?? string.Empty;
+            _regex = new Regex("^" + Regex.Escape(_pattern).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase);
+        }
+
+        public string Pattern
+        {
+            get { return _pattern; }
+        }
+
+        public bool HasWildcard
+        {
+            get { return _pattern.IndexOfAny(new char[] { '*', '?' }) >= 0; }
+        }
+
+        public bool TestMatch(string text)
+        {
+            return _regex.IsMatch(text ?? string.Empty);
+        }
+    }
+
+    /// <summary>
+    /// An interface a component provides to the other components of its object.
+    /// </summary>
+    public class TorqueInterface
+    {
+        private TorqueComponent _owner;
+
+        public TorqueComponent Owner
+        {
+            get { return _owner; }
+            internal set { _owner = value; }
+        }
+    }
+
+    /// <summary>
+    /// Interface that hands out the component providing it.
+    /// </summary>
+    public class TorqueInterfaceWrap<T> : TorqueInterface
+    {
+        public T Wrap
+        {
+            get { return (T)(object)Owner; }
+        }
+    }
+
+    public abstract class ValueInterface<T> : TorqueInterface
+    {
+        public abstract T Value { get; set; }
+    }
+
+    /// <summary>
+    /// Value interface holding its value in place: Value and _value are the same storage.
+    /// </summary>
+    public class ValueInPlaceInterface<T> : ValueInterface<T>
+    {
+        public T _value;
+
+        public ValueInPlaceInterface()
+        {
+        }
+
+        public ValueInPlaceInterface(T value)
+        {
+            _value = value;
+        }
+
+        public override T Value
+        {
+            get { return _value; }
+            set { _value = value; }
+        }
+    }
+
+    public class TorqueComponent
+    {
+        private TorqueObject _owner;
+
+        public TorqueObject Owner
+        {
+            get { return _owner; }
+        }
+
+        internal void _SetOwner(TorqueObject owner)
+        {
+            _owner = owner;
+        }
+
+        /// <summary>
+        /// Copies the settings of this component into a clone of it.
+        /// </summary>
+        public virtual void CopyTo(TorqueComponent obj)
+        {
+        }
+
+        protected internal virtual bool _OnRegister(TorqueObject owner)
+        {
+            _owner = owner;
+            return true;
+        }
+
+        protected internal virtual void _PostRegister()
+        {
+        }
+
+        protected internal virtual void _OnUnregister()
+        {
+        }
+
+        protected internal virtual void _RegisterInterfaces(TorqueObject owner)
+        {
+        }
+
+        protected internal virtual void _GetInterfaces(PatternMatch typeMatch, PatternMatch nameMatch, List<TorqueInterface> list)
+        {
+        }
+    }
+
+    /// <summary>
+    /// The components of an object and the interfaces they provide.
+    /// </summary>
+    public class TorqueComponentContainer
+    {
+        private class _CachedInterface
+        {
+            public string Type;
+            public string Name;
+            public TorqueComponent Component;
+            public TorqueInterface Interface;
+        }
+
+        private TorqueObject _owner;
+        private List<TorqueComponent> _components = new List<TorqueComponent>();
+        private List<_CachedInterface> _interfaces = new List<_CachedInterface>();
+
+        internal TorqueComponentContainer(TorqueObject owner)
+        {
+            _owner = owner;
+        }
+
+        internal List<TorqueComponent> _Components
+        {
+            get { return _components; }
+        }
+
+        public void AddComponent(TorqueComponent component)
+        {
+            _components.Add(component);
+        }
+
+        public T FindComponent<T>() where T : class
+        {
+            for (int i = 0; i < _components.Count; i++)
+            {
+                T component = _components[i] as T;
+                if (component != null)
+                    return component;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// First interface of runtime type T whose type and name match the patterns. Interfaces cached
+        /// without an instance are asked of their component; those it leaves unbound are bound to it.
+        /// </summary>
+        public T GetInterface<T>(string type, string name) where T : TorqueInterface
+        {
+            PatternMatch typeMatch = new PatternMatch(type);
+            PatternMatch nameMatch = new PatternMatch(name);
+            List<TorqueInterface> list = new List<TorqueInterface>();
+            for (int i = 0; i < _interfaces.Count; i++)
+            {
+                _CachedInterface cached = _interfaces[i];
+                if (!typeMatch.TestMatch(cached.Type))
+                    continue;
+
+                list.Clear();
+                if (cached.Interface == null)
+                    cached.Component._GetInterfaces(typeMatch, nameMatch, list);
+                else if (cached.Name == null || nameMatch.TestMatch(cached.Name))
+                    list.Add(cached.Interface);
+
+                for (int j = 0; j < list.Count; j++)
+                {
+                    if (list[j] == null)
+                        continue;
+                    if (list[j].Owner == null)
+                        list[j].Owner = cached.Component;
+                    T found = list[j] as T;
+                    if (found != null)
+                        return found;
+                }
+            }
+            return null;
+        }
+
+        internal void _RegisterCachedInterface(string type, string name, TorqueComponent component, TorqueInterface iface)
+        {
+            _CachedInterface cached = new _CachedInterface();
+            cached.Type = type;
+            cached.Name = name;
+            cached.Component = component;
+            cached.Interface = iface;
+            if (iface != null && iface.Owner == null)
+                iface.Owner = component;
+            _interfaces.Add(cached);
+        }
+
+        internal bool _Register()
+        {
+            for (int i = 0; i < _components.Count; i++)
+                _components[i]._SetOwner(_owner);
+            for (int i = 0; i < _components.Count; i++)
+                _components[i]._RegisterInterfaces(_owner);
+            for (int i = 0; i < _components.Count; i++)
+            {
+                if (!_components[i]._OnRegister(_owner))
+                    return false;
+            }
+            return true;
+        }
+
+        internal void _PostRegister()
+        {
+            for (int i = 0; i < _components.Count; i++)
+                _components[i]._PostRegister();
+        }
+
+        internal void _Unregister()
+        {
+            for (int i = 0; i < _components.Count; i++)
+                _components[i]._OnUnregister();
+            _interfaces.Clear();
+        }
+    }
+
+    public class TorqueObject
+    {
+        private string _name;
+        private TorqueObjectType _objectType;
+        private bool _isRegistered;
+        private bool _isDisposed;
+        private TorqueComponentContainer _components;
+
+        public TorqueObject()
+        {
+            _components = new TorqueComponentContainer(this);
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set { _name = value; }
+        }
+
+        public TorqueObjectType ObjectType
+        {
+            get { return _objectType; }
+            set { _objectType = value; }
+        }
+
+        public bool IsRegistered
+        {
+            get { return _isRegistered; }
+        }
+
+        public bool IsDisposed
+        {
+            get { return _isDisposed; }
+        }
+
+        public TorqueComponentContainer Components
+        {
+            get { return _components; }
+        }
+
+        /// <summary>
+        /// Registers the components: interfaces first, then each component's _OnRegister.
+        /// </summary>
+        public virtual bool OnRegister()
+        {
+            return _components._Register();
+        }
+
+        public virtual void OnUnregister()
+        {
+            _components._Unregister();
+        }
+
+        /// <summary>
+        /// A new unregistered object of the same type and object type, with a copy of each component.
+        /// </summary>
+        public virtual object Clone()
+        {
+            TorqueObject obj = (TorqueObject)Activator.CreateInstance(GetType());
+            obj._objectType = _objectType;
+            List<TorqueComponent> components = _components._Components;
+            for (int i = 0; i < components.Count; i++)
+            {
+                TorqueComponent component = (TorqueComponent)Activator.CreateInstance(components[i].GetType());
+                components[i].CopyTo(component);
+                obj.Components.AddComponent(component);
+            }
+            return obj;
+        }
+
+        public void RegisterCachedInterface(string type, string name, TorqueComponent component, TorqueInterface iface)
+        {
+            _components._RegisterCachedInterface(type, name, component, iface);
+        }
+
+        public TorqueInterface RegisterInterface(TorqueComponent component, TorqueInterface iface)
+        {
+            iface.Owner = component;
+            return iface;
+        }
+
+        internal void _SetRegistered(bool registered)
+        {
+            _isRegistered = registered;
+            if (!registered)
+                _isDisposed = true;
+        }
+    }
+
+    public class TorqueObjectDatabase
+    {
+        private static TorqueObjectDatabase _instance = new TorqueObjectDatabase();
+        private List<TorqueObject> _objects = new List<TorqueObject>();
+        private Dictionary<string, TorqueObjectType> _objectTypes = new Dictionary<string, TorqueObjectType>();
+
+        public static TorqueObjectDatabase Instance
+        {
+            get { return _instance; }
+            set { _instance = value; }
+        }
+
+        public bool Register(TorqueObject obj)
+        {
+            if (obj.IsRegistered)
+                return true;
+
+            obj._SetRegistered(true);
+            _objects.Add(obj);
+            if (!obj.OnRegister())
+            {
+                _objects.Remove(obj);
+                obj._SetRegistered(false);
+                return false;
+            }
+            obj.Components._PostRegister();
+            return true;
+        }
+
+        public void Unregister(TorqueObject obj)
+        {
+            if (!_objects.Remove(obj))
+                return;
+            obj.OnUnregister();
+            obj._SetRegistered(false);
+        }
+
+        public T FindObject<T>() where T : class
+        {
+            for (int i = 0; i < _objects.Count; i++)
+            {
+                T obj = _objects[i] as T;
+                if (obj != null)
+                    return obj;
+            }
+            return null;
+        }
+
+        public T FindObject<T>(string name) where T : class
+        {
+            for (int i = 0; i < _objects.Count; i++)
+            {
+                if (_objects[i].Name == name && _objects[i] is T)
+                    return _objects[i] as T;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The object type of that name, allocated on first use.
+        /// </summary>
+        public TorqueObjectType GetObjectType(string name)
+        {
+            TorqueObjectType type;
+            if (!_objectTypes.TryGetValue(name, out type))
+            {
+                type = new TorqueObjectType(1UL << _objectTypes.Count);
+                _objectTypes.Add(name, type);
+            }
+            return type;
+        }
+    }
+}
+
+// Namespaces the code imports without using any of their types.
+namespace RenveBex.Torque.Core.MMath
+{
+    internal class NamespacePlaceholder
+    {
+    }
+}
+
+namespace RenveBex.Torque.Scripting
+{
+    internal class NamespacePlaceholder
+    {
+    }
+}
+
+namespace RenveBex.Torque.Platform
+{
+    internal class NamespacePlaceholder
+    {
+    }
+}
+
+namespace RenveBex.Torque.Particle
+{
+    internal class NamespacePlaceholder
+    {
+    }
+}
+
+namespace RenveBex.Torque.Serialization
+{
+    internal class NamespacePlaceholder
+    {
+    }
+}

@@ -1,0 +1,137 @@
+// Stand-in for the Torque X utilities (RenveBex.Torque.Util): the finite state machine that registers
+// named states per object and runs their transitions, and the object pooler that builds clones.
+using System;
+using System.Collections.Generic;
+
+namespace RenveBex.Torque.Util
+{
+    public interface IFSMObject
+    {
+        FSMState CurrentState { get; set; }
+        FSMState PreviousState { get; set; }
+    }
+
+    public abstract class FSMState
+    {
+        private string _stateName;
+
+        public string StateName
+        {
+            get { return _stateName; }
+            internal set { _stateName = value; }
+        }
+
+        public virtual void Enter(IFSMObject obj)
+        {
+        }
+
+        public virtual void Exit(IFSMObject obj)
+        {
+        }
+
+        /// <summary>
+        /// Runs the state; returns the name of the state to go to, or null to stay.
+        /// </summary>
+        public virtual string Execute(IFSMObject obj)
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Keeps the states registered for each object and moves objects between them.
+    /// </summary>
+    public class FSM
+    {
+        private static FSM _instance = new FSM();
+        private Dictionary<IFSMObject, Dictionary<string, FSMState>> _states = new Dictionary<IFSMObject, Dictionary<string, FSMState>>();
+
+        public static FSM Instance
+        {
+            get { return _instance; }
+            set { _instance = value; }
+        }
+
+        public FSMState RegisterState<T>(IFSMObject obj, string name) where T : FSMState, new()
+        {
+            return _AddState(obj, name, new T());
+        }
+
+        /// <summary>
+        /// Registers a state of the type named (full or short name); null if there is no such state type.
+        /// </summary>
+        public FSMState RegisterState(IFSMObject obj, string typeName, string name)
+        {
+            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try
+                {
+                    types = assembly.GetTypes();
+                }
+                catch (System.Reflection.ReflectionTypeLoadException)
+                {
+                    continue;
+                }
+                foreach (Type type in types)
+                {
+                    if ((type.FullName == typeName || type.Name == typeName) && typeof(FSMState).IsAssignableFrom(type) && !type.IsAbstract)
+                        return _AddState(obj, name, (FSMState)Activator.CreateInstance(type));
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Exits the current state and enters the named one, unless it is already current or unknown.
+        /// </summary>
+        public void SetState(IFSMObject obj, string name)
+        {
+            Dictionary<string, FSMState> states;
+            FSMState state;
+            if (name == null || !_states.TryGetValue(obj, out states) || !states.TryGetValue(name, out state))
+                return;
+            if (state == obj.CurrentState)
+                return;
+
+            if (obj.CurrentState != null)
+                obj.CurrentState.Exit(obj);
+            obj.PreviousState = obj.CurrentState;
+            obj.CurrentState = state;
+            state.Enter(obj);
+        }
+
+        public void Execute(IFSMObject obj)
+        {
+            if (obj.CurrentState == null)
+                return;
+            string next = obj.CurrentState.Execute(obj);
+            if (next != null)
+                SetState(obj, next);
+        }
+
+        private FSMState _AddState(IFSMObject obj, string name, FSMState state)
+        {
+            Dictionary<string, FSMState> states;
+            if (!_states.TryGetValue(obj, out states))
+            {
+                states = new Dictionary<string, FSMState>();
+                _states.Add(obj, states);
+            }
+            state.StateName = name;
+            states[name] = state;
+            return state;
+        }
+    }
+
+    public static class ObjectPooler
+    {
+        /// <summary>
+        /// A new object of the template's type.
+        /// </summary>
+        public static object Construct(object template)
+        {
+            return Activator.CreateInstance(template.GetType());
+        }
+    }
+}

@@ -1,0 +1,32 @@
+// Stand-in for the Torque X engine's XNA glue (RenveBex.Torque.XNA): the engine component with the data
+// path settings shape loading reads.
+using System;
+
+namespace RenveBex.Torque.XNA
+{
+    public class TorqueEngineComponent
+    {
+        private static TorqueEngineComponent _instance = new TorqueEngineComponent();
+        private string _dataPathOverride = string.Empty;
+        private string _executableDirectory = AppContext.BaseDirectory.TrimEnd('/', '\\');
+
+        public static TorqueEngineComponent Instance
+        {
+            get { return _instance; }
+        }
+
+        /// <summary>
+        /// Folder put before paths starting with "data", or empty.
+        /// </summary>
+        public string DataPathOverride
+        {
+            get { return _dataPathOverride; }
+            set { _dataPathOverride = value; }
+        }
+
+        public string ExecutableDirectory
+        {
+            get { return _executableDirectory; }
+        }
+    }
+}

@@ -1,0 +1,165 @@
+using System.Collections.Generic;
+using System.Reflection;
+using RenveBex.Torque.Core;
+using RenveBex.Torque.Sim;
+using RenveBex.Torque.T3D;
+using RenveBex.Torque.Util;
+using Xunit;
+using Assert = Xunit.Assert;
+
+namespace Tests.Samples
+{
+    public class AnimationTests : EngineTest
+    {
+        /// <summary>
+        /// An animation whose position moves with the time it is updated by.
+        /// </summary>
+        public class CountingAnimation : Animation
+        {
+            public int Plays;
+            public int Pauses;
+            public int Stops;
+            private float _position;
+
+            public override void Play() { Plays++; }
+            public override void Pause() { Pauses++; }
+            public override void Stop() { Stops++; }
+            public override void SetPosition(float pos) { _position = pos; }
+            public override float GetPosition() { return _position; }
+            public override void Update(float dt) { _position += dt; }
+        }
+
+        private class IdleState : AnimationState
+        {
+            public override string Execute(IFSMObject obj)
+            {
+                return ((AnimationFSM)obj).GetAnimation("idle").GetPosition() >= 1.0f ? "jump" : null;
+            }
+        }
+
+        private class JumpState : AnimationState
+        {
+        }
+
+        /// <summary>
+        /// Provides a float value interface as a game component would.
+        /// </summary>
+        public class ValueProvider : TorqueComponent
+        {
+            public ValueInPlaceInterface<float> Value = new ValueInPlaceInterface<float>(0.25f);
+
+            protected override void _RegisterInterfaces(TorqueObject owner)
+            {
+                owner.RegisterCachedInterface("float", "height", this, Value);
+                owner.RegisterCachedInterface("Single", "height", this, Value);
+            }
+        }
+
+        private static CountingAnimation Counting(string name)
+        {
+            CountingAnimation anim = new CountingAnimation();
+            anim.Name = name;
+            return anim;
+        }
+
+        [Fact]
+        public void AnimationComponentUpdatesItsAnimationsEachFrameAndClonesThem()
+        {
+            T3DAnimationComponent animation = new T3DAnimationComponent();
+            T3DGroundControlComponent control = new T3DGroundControlComponent();
+            T3DInputComponent input = new T3DInputComponent();
+            CountingAnimation walk = Counting("walk");
+            animation.AddAnimation(walk);
+            TorqueObject obj = NewObject(new T3DSceneComponent(), control, input, animation);
+
+            Assert.True(TorqueObjectDatabase.Instance.Register(obj));
+            Assert.Same(control, animation.Control);
+            Assert.Same(input, animation.Input);
+            Assert.Same(animation, walk.Manager);
+            Assert.Same(walk, animation.GetAnimation("walk"));
+
+            ProcessList.Instance.AdvanceTime(0.5f);
+            Assert.Equal(0.5f, walk.GetPosition());
+
+            TorqueObject clone = (TorqueObject)obj.Clone();
+            Animation cloned = clone.Components.FindComponent<T3DAnimationComponent>().GetAnimation("walk");
+            Assert.IsType<CountingAnimation>(cloned);
+            Assert.NotSame(walk, cloned);
+
+            animation.RemoveAnimation(walk);
+            ProcessList.Instance.AdvanceTime(0.5f);
+            Assert.Null(animation.GetAnimation("walk"));
+            Assert.Equal(0.5f, walk.GetPosition());
+        }
+
+        [Fact]
+        public void AnimationStateMachinePlaysTheStartStateAndMovesOnWhenItsStateSays()
+        {
+            AnimationFSM fsm = new AnimationFSM();
+            fsm.StartState = "idle";
+            fsm.TimeScale = 2.0f;
+            CountingAnimation idle = Counting("idle");
+            CountingAnimation jump = Counting("jump");
+            fsm.AddAnimation<IdleState>(idle);
+            fsm.AddAnimation<JumpState>(jump);
+            T3DAnimationComponent animation = new T3DAnimationComponent();
+            animation.AddAnimation(fsm);
+            Assert.True(TorqueObjectDatabase.Instance.Register(NewObject(new T3DSceneComponent(), animation)));
+
+            Assert.Equal("idle", fsm.CurrentState.StateName);
+            Assert.Equal(1, idle.Plays);
+
+            ProcessList.Instance.AdvanceTime(0.25f);
+            Assert.Equal(0.5f, idle.GetPosition());
+            Assert.Equal("idle", fsm.CurrentState.StateName);
+
+            ProcessList.Instance.AdvanceTime(0.25f);
+            Assert.Equal("jump", fsm.CurrentState.StateName);
+            Assert.Equal("idle", fsm.PreviousState.StateName);
+            Assert.Equal(1, jump.Plays);
+
+            fsm.Pause();
+            ProcessList.Instance.AdvanceTime(0.25f);
+            Assert.Equal(0.0f, jump.GetPosition());
+        }
+
+        [Fact]
+        public void AnimationSetPlaysItsAnimationsTogether()
+        {
+            AnimationSet set = new AnimationSet();
+            CountingAnimation first = Counting("first");
+            CountingAnimation second = Counting("second");
+            // filled as the XML deserializer fills it
+            typeof(AnimationSet).GetField("_animations", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(set, new List<Animation> { first, second });
+
+            set.Play();
+            set.SetPosition(0.25f);
+            set.Update(0.5f);
+            set.Pause();
+            set.Stop();
+
+            Assert.Equal(new[] { 1, 1, 1 }, new[] { first.Plays, first.Pauses, first.Stops });
+            Assert.Equal(new[] { 1, 1, 1 }, new[] { second.Plays, second.Pauses, second.Stops });
+            Assert.Equal(0.75f, second.GetPosition());
+            Assert.Equal(0.75f, set.GetPosition());
+        }
+
+        [Fact]
+        public void InterfaceAnimationBindsToTheOwnersValueInterface()
+        {
+            ValueProvider provider = new ValueProvider();
+            InterfaceAnimation<float> heightAnimation = new InterfaceAnimation<float>();
+            heightAnimation.InterfaceName = "height";
+            T3DAnimationComponent animation = new T3DAnimationComponent();
+            Assert.True(TorqueObjectDatabase.Instance.Register(NewObject(new T3DSceneComponent(), provider, animation)));
+
+            animation.AddAnimation(heightAnimation);
+
+            object bound = typeof(InterfaceAnimation<float>).GetField("_interface", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(heightAnimation);
+            Assert.Same(provider.Value, bound);
+            Assert.Equal(0.0f, heightAnimation.Value);
+        }
+    }
+}

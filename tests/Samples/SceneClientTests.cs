@@ -1,0 +1,35 @@
+using Microsoft.Xna.Framework;
+using RenveBex.Torque.Core;
+using RenveBex.Torque.MathUtil;
+using RenveBex.Torque.T3D;
+using Xunit;
+using Assert = Xunit.Assert;
+
+namespace Tests.Samples
+{
+    public class SceneClientTests : EngineTest
+    {
+        [Fact]
+        public void SolidClientJoinsItsGroupAndTakesItsWorldBoxFromTheGroupTransform()
+        {
+            T3DSceneComponent scene = new T3DSceneComponent();
+            scene.Position = new Vector3(10, 0, 0);
+            T3DSolidSceneClient solid = new T3DSolidSceneClient();
+            solid.ObjectBox = new Box3F(-1, -1, -1, 1, 1, 1);
+            TorqueObject obj = NewObject(scene, solid);
+
+            Assert.True(TorqueObjectDatabase.Instance.Register(obj));
+            Assert.Same(scene, solid.SceneGroup);
+            Assert.Equal(new Vector3(9, -1, -1), solid.WorldBox.Min);
+            Assert.Equal(new Vector3(11, 1, 1), scene.WorldBox.Max);
+
+            scene.Position = new Vector3(20, 0, 0);
+            Assert.Equal(new Vector3(19, -1, -1), solid.WorldBox.Min);
+            Assert.Equal(new Vector3(21, 1, 1), scene.WorldBox.Max);
+
+            TorqueObjectDatabase.Instance.Unregister(obj);
+            Assert.Null(solid.SceneGroup);
+            Assert.Equal(scene.Position, scene.WorldBox.Max);
+        }
+    }
+}
