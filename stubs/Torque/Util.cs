@@ -1,5 +1,6 @@
-// Stand-in for the Torque X utilities (RenveBex.Torque.Util): the finite state machine that registers
-// named states per object and runs their transitions, and the object pooler that builds clones.
+// Stand-in for the utilities of the Torque X engine (RenveBex.Torque.Util): the finite state machine that
+// registers named states per object and runs their transitions, swapping, scratch arrays and object construction,
+// with only the members this code base calls.
 using System;
 using System.Collections.Generic;
 
@@ -124,10 +125,35 @@ namespace RenveBex.Torque.Util
         }
     }
 
+    public static class TorqueUtil
+    {
+        private static class _Scratch<T>
+        {
+            public static T[] Array = new T[0];
+        }
+
+        public static void Swap<T>(ref T a, ref T b)
+        {
+            T temp = a;
+            a = b;
+            b = temp;
+        }
+
+        /// <summary>
+        /// A reusable array of at least the given length.
+        /// </summary>
+        public static T[] GetScratchArray<T>(int size)
+        {
+            if (_Scratch<T>.Array.Length < size)
+                _Scratch<T>.Array = new T[size];
+            return _Scratch<T>.Array;
+        }
+    }
+
     public static class ObjectPooler
     {
         /// <summary>
-        /// A new object of the template's type.
+        /// A new instance of the template's runtime type; the caller copies what it needs into it.
         /// </summary>
         public static object Construct(object template)
         {
