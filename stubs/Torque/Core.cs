@@ -55,10 +55,29 @@ namespace RenveBex.Torque.Core
     public class ResourceManager
     {
         private static ResourceManager _instance = new ResourceManager();
+        private Dictionary<string, Model> _models = new Dictionary<string, Model>();
 
         public static ResourceManager Instance
         {
             get { return _instance; }
+        }
+
+        /// <summary>
+        /// Makes a model loadable under the name, as the content build would.
+        /// </summary>
+        public void AddModel(string name, Model model)
+        {
+            _models[name] = model;
+        }
+
+        /// <summary>
+        /// The model of that name, or a null resource.
+        /// </summary>
+        public Resource<Model> LoadModel(string name)
+        {
+            Model model;
+            _models.TryGetValue(name, out model);
+            return new Resource<Model>(model);
         }
 
         public Resource<DynamicIndexBuffer> CreateDynamicIndexBuffer(object profile, int sizeInBytes, IndexElementSize elementSize)

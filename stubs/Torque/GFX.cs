@@ -10,6 +10,7 @@ namespace RenveBex.Torque.GFX
     {
         private static GFXDevice _instance = new GFXDevice();
         private GraphicsDevice _device = new GraphicsDevice();
+        private GFXVideoMode _videoMode = new GFXVideoMode();
 
         public static GFXDevice Instance
         {
@@ -20,6 +21,23 @@ namespace RenveBex.Torque.GFX
         {
             get { return _device; }
         }
+
+        public GFXVideoMode CurrentVideoMode
+        {
+            get { return _videoMode; }
+        }
+
+        /// <summary>
+        /// The projection matrix of the field of view, aspect ratio and near and far distances.
+        /// </summary>
+        public Matrix SetFrustum(float fov, float aspectRatio, float nearDist, float farDist)
+        {
+            return Matrix.CreatePerspectiveFieldOfView(fov, aspectRatio, nearDist, farDist);
+        }
+    }
+
+    public class GFXVideoMode
+    {
     }
 
     /// <summary>

@@ -1,11 +1,13 @@
 // Stand-in for the Torque X shape system (RenveBex.Torque.TS): DTS shapes with their nodes, names and
-// sequences, shape instances and their animation threads, the shape reader, and 3D transforms.
+// sequences, shape instances and their animation threads, the shape reader, and 3D transforms, with only the
+// members this code base calls.
 // Shape art is blank here: a shape file read holds no nodes or sequences; nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using Microsoft.Xna.Framework;
 using RenveBex.Torque.MathUtil;
+using RenveBex.Torque.SceneGraph;
 
 namespace RenveBex.Torque.TS
 {
@@ -191,6 +193,21 @@ namespace RenveBex.Torque.TS
         /// Poses the nodes from the threads; a blank shape has no nodes to pose.
         /// </summary>
         public void Animate()
+        {
+        }
+
+        /// <summary>
+        /// The detail level to draw from this view; a blank shape has none (-1).
+        /// </summary>
+        public int SelectCurrentDetail(SceneRenderState srs)
+        {
+            return -1;
+        }
+
+        /// <summary>
+        /// Draws the detail level; draws nothing.
+        /// </summary>
+        public void Render(int detail, float intraDetail, Vector3 scale, SceneRenderState srs, int hiddenMeshMask)
         {
         }
     }

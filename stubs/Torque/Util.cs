@@ -1,6 +1,6 @@
 // Stand-in for the utilities of the Torque X engine (RenveBex.Torque.Util): the finite state machine that
-// registers named states per object and runs their transitions, swapping, scratch arrays and object construction,
-// with only the members this code base calls.
+// registers named states per object and runs their transitions, random numbers, swapping, scratch arrays and object
+// construction, with only the members this code base calls.
 using System;
 using System.Collections.Generic;
 
@@ -130,6 +130,16 @@ namespace RenveBex.Torque.Util
         private static class _Scratch<T>
         {
             public static T[] Array = new T[0];
+        }
+
+        private static Random _random = new Random();
+
+        /// <summary>
+        /// A random float from min to max.
+        /// </summary>
+        public static float GetFastRandomFloat(float min, float max)
+        {
+            return min + (float)_random.NextDouble() * (max - min);
         }
 
         public static void Swap<T>(ref T a, ref T b)

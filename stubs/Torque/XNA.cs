@@ -1,6 +1,7 @@
 // Stand-in for the Torque X engine's XNA glue (RenveBex.Torque.XNA): the engine component with the data
-// path settings shape loading reads.
+// path settings shape loading reads and the game time of the frame.
 using System;
+using Microsoft.Xna.Framework;
 
 namespace RenveBex.Torque.XNA
 {
@@ -9,6 +10,7 @@ namespace RenveBex.Torque.XNA
         private static TorqueEngineComponent _instance = new TorqueEngineComponent();
         private string _dataPathOverride = string.Empty;
         private string _executableDirectory = AppContext.BaseDirectory.TrimEnd('/', '\\');
+        private GameTime _gameTime = new GameTime();
 
         public static TorqueEngineComponent Instance
         {
@@ -27,6 +29,15 @@ namespace RenveBex.Torque.XNA
         public string ExecutableDirectory
         {
             get { return _executableDirectory; }
+        }
+
+        /// <summary>
+        /// Time of the frame being run.
+        /// </summary>
+        public GameTime GameTime
+        {
+            get { return _gameTime; }
+            set { _gameTime = value; }
         }
     }
 }

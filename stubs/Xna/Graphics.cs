@@ -1,7 +1,10 @@
-// Stand-in for the graphics types of the XNA Framework 3.1 (Microsoft.Xna.Framework.Graphics): device, buffers,
-// vertex declaration, Color and the enums, with only the members this code base calls. It draws nothing; buffers
-// keep the data given to them.
+// Stand-in for the graphics types of the XNA Framework 3.1 (Microsoft.Xna.Framework.Graphics): device with its
+// render states and viewport, buffers, vertex declaration, Color, effects, models and the enums, with only the
+// members this code base calls. It draws nothing; buffers keep the data given to them. Models have public
+// constructors here, as nothing builds them from content.
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using Microsoft.Xna.Framework;
 
 namespace Microsoft.Xna.Framework.Graphics
@@ -33,6 +36,230 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class GraphicsDevice
     {
+        private RenderState _renderState = new RenderState();
+        private Viewport _viewport = new Viewport(1280, 720);
+
+        public RenderState RenderState
+        {
+            get { return _renderState; }
+        }
+
+        public Viewport Viewport
+        {
+            get { return _viewport; }
+            set { _viewport = value; }
+        }
+    }
+
+    /// <summary>
+    /// The device's depth and blend states (XNA 3.1).
+    /// </summary>
+    public class RenderState
+    {
+        public bool DepthBufferEnable = true;
+        public bool DepthBufferWriteEnable = true;
+        public bool AlphaBlendEnable;
+        public float DepthBias;
+    }
+
+    public struct Viewport
+    {
+        public int Width;
+        public int Height;
+
+        public Viewport(int width, int height)
+        {
+            Width = width;
+            Height = height;
+        }
+
+        public float AspectRatio
+        {
+            get { return (float)Width / Height; }
+        }
+    }
+
+    public class Effect
+    {
+    }
+
+    public class ModelBone
+    {
+        private string _name;
+        private int _index;
+        private ModelBone _parent;
+        private Matrix _transform;
+
+        public ModelBone(string name, int index, ModelBone parent, Matrix transform)
+        {
+            _name = name;
+            _index = index;
+            _parent = parent;
+            _transform = transform;
+        }
+
+        public string Name
+        {
+            get { return _name; }
+        }
+
+        public int Index
+        {
+            get { return _index; }
+        }
+
+        public ModelBone Parent
+        {
+            get { return _parent; }
+        }
+
+        /// <summary>
+        /// Transform relative to the parent bone.
+        /// </summary>
+        public Matrix Transform
+        {
+            get { return _transform; }
+            set { _transform = value; }
+        }
+    }
+
+    public class ModelMeshPart
+    {
+        private int _numVertices;
+        private int _primitiveCount;
+        private int _vertexStride;
+        private VertexDeclaration _vertexDeclaration;
+        private Effect _effect;
+
+        public ModelMeshPart(int numVertices, int primitiveCount, int vertexStride, VertexDeclaration vertexDeclaration, Effect effect)
+        {
+            _numVertices = numVertices;
+            _primitiveCount = primitiveCount;
+            _vertexStride = vertexStride;
+            _vertexDeclaration = vertexDeclaration;
+            _effect = effect;
+        }
+
+        public int NumVertices
+        {
+            get { return _numVertices; }
+        }
+
+        public int PrimitiveCount
+        {
+            get { return _primitiveCount; }
+        }
+
+        public int VertexStride
+        {
+            get { return _vertexStride; }
+        }
+
+        public VertexDeclaration VertexDeclaration
+        {
+            get { return _vertexDeclaration; }
+        }
+
+        public Effect Effect
+        {
+            get { return _effect; }
+        }
+    }
+
+    /// <summary>
+    /// A mesh of a model: its parts share the mesh's vertex and index buffers (XNA 3.1).
+    /// </summary>
+    public class ModelMesh
+    {
+        private string _name;
+        private ModelBone _parentBone;
+        private BoundingSphere _boundingSphere;
+        private VertexBuffer _vertexBuffer;
+        private IndexBuffer _indexBuffer;
+        private ReadOnlyCollection<ModelMeshPart> _meshParts;
+
+        public ModelMesh(string name, ModelBone parentBone, BoundingSphere boundingSphere, VertexBuffer vertexBuffer, IndexBuffer indexBuffer, IList<ModelMeshPart> meshParts)
+        {
+            _name = name;
+            _parentBone = parentBone;
+            _boundingSphere = boundingSphere;
+            _vertexBuffer = vertexBuffer;
+            _indexBuffer = indexBuffer;
+            _meshParts = new ReadOnlyCollection<ModelMeshPart>(meshParts);
+        }
+
+        public string Name
+        {
+            get { return _name; }
+        }
+
+        public ModelBone ParentBone
+        {
+            get { return _parentBone; }
+        }
+
+        public BoundingSphere BoundingSphere
+        {
+            get { return _boundingSphere; }
+        }
+
+        public VertexBuffer VertexBuffer
+        {
+            get { return _vertexBuffer; }
+        }
+
+        public IndexBuffer IndexBuffer
+        {
+            get { return _indexBuffer; }
+        }
+
+        public ReadOnlyCollection<ModelMeshPart> MeshParts
+        {
+            get { return _meshParts; }
+        }
+    }
+
+    public class Model
+    {
+        private ReadOnlyCollection<ModelBone> _bones;
+        private ReadOnlyCollection<ModelMesh> _meshes;
+        private object _tag;
+
+        public Model(IList<ModelBone> bones, IList<ModelMesh> meshes)
+        {
+            _bones = new ReadOnlyCollection<ModelBone>(bones);
+            _meshes = new ReadOnlyCollection<ModelMesh>(meshes);
+        }
+
+        public ReadOnlyCollection<ModelBone> Bones
+        {
+            get { return _bones; }
+        }
+
+        public ReadOnlyCollection<ModelMesh> Meshes
+        {
+            get { return _meshes; }
+        }
+
+        public object Tag
+        {
+            get { return _tag; }
+            set { _tag = value; }
+        }
+
+        /// <summary>
+        /// Each bone's transform to model space: its own, then its parents' in turn.
+        /// </summary>
+        public void CopyAbsoluteBoneTransformsTo(Matrix[] destinationBoneTransforms)
+        {
+            for (int i = 0; i < _bones.Count; i++)
+            {
+                Matrix transform = _bones[i].Transform;
+                for (ModelBone parent = _bones[i].Parent; parent != null; parent = parent.Parent)
+                    transform = transform * parent.Transform;
+                destinationBoneTransforms[i] = transform;
+            }
+        }
     }
 
     public class VertexDeclaration

@@ -12,3 +12,24 @@ namespace Microsoft.Xna.Framework.Design
     {
     }
 }
+
+namespace Microsoft.Xna.Framework.Audio
+{
+    internal class NamespacePlaceholder
+    {
+    }
+}
+
+namespace Microsoft.Xna.Framework.Input
+{
+    internal class NamespacePlaceholder
+    {
+    }
+}
+
+namespace Microsoft.Xna.Framework.Media
+{
+    internal class NamespacePlaceholder
+    {
+    }
+}

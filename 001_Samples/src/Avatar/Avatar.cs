@@ -124,7 +124,7 @@ namespace RenveBex.Torque.RenderManager
 
          this._SetupAvatar();
 
-         ProcessList.Instance.AddAnimationCallback(this);
+         ProcessList.Instance.AddAnimationCallback(this, this);
 
          if (_sceneGraph == null) {
             this._sceneGraph = TorqueObjectDatabase.Instance.FindObject<T3DSceneGraph>();

@@ -230,6 +230,31 @@ namespace RenveBex.Torque.T3D
       protected abstract void _CreateMesh();
       protected abstract Box3F _GetWorldBox(Microsoft.Xna.Framework.Matrix transform);
 
+      /// <summary>
+      /// Uploads the triangles into new buffers of the mesh, as PCTTBN vertices in the mesh's color.
+      /// </summary>
+      protected void _SetMeshData(Microsoft.Xna.Framework.Vector3[] verts, Microsoft.Xna.Framework.Vector2[] texCoords, Microsoft.Xna.Framework.Vector3[] normals, short[] indices)
+      {
+         this._mesh.IndexBuffer = ResourceManager.Instance.CreateDynamicIndexBuffer(
+             ResourceProfiles.ManualStaticIBProfile, indices.Length * sizeof(ushort), Microsoft.Xna.Framework.Graphics.IndexElementSize.SixteenBits);
+         this._mesh.IndexBuffer.Instance.SetData<short>(indices, 0, indices.Length);
+         this._mesh.TriangleCount = indices.Length / 3;
+
+         this._mesh.VertexBuffer = ResourceManager.Instance.CreateDynamicVertexBuffer(
+             ResourceProfiles.ManualStaticVBProfile, verts.Length * GFXVertexFormat.VertexSize);
+         GFXVertexFormat.PCTTBN[] vertbuf = Torque.Util.TorqueUtil.GetScratchArray<GFXVertexFormat.PCTTBN>(verts.Length);
+         for (int i = 0; i < verts.Length; i++)
+         {
+            vertbuf[i] = new GFXVertexFormat.PCTTBN(verts[i], new Microsoft.Xna.Framework.Graphics.Color(this.Color),
+                texCoords[i], Microsoft.Xna.Framework.Vector2.Zero, new Microsoft.Xna.Framework.Vector4(1, 0, 0, 0), new Microsoft.Xna.Framework.Vector4(normals[i], 0));
+         }
+         this._mesh.VertexBuffer.Instance.SetData<GFXVertexFormat.PCTTBN>(vertbuf, 0, verts.Length);
+         this._mesh.VertexCount = verts.Length;
+
+         this._mesh.IndexBuffer.Instance.ContentLost += this._IBInstance_ContentLost;
+         this._mesh.VertexBuffer.Instance.ContentLost += this._VBInstance_ContentLost;
+      }
+
       protected void _VBInstance_ContentLost(object sender, EventArgs e)
       {
          this._mesh.VertexBuffer.Instance.ContentLost -= this._VBInstance_ContentLost;
