@@ -1,4 +1,5 @@
 using RenveBex.Torque.Core;
+using RenveBex.Torque.RenderManager;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.T3D;
 using RenveBex.Torque.Util;
@@ -16,6 +17,7 @@ namespace Tests.Samples
             ProcessList.Instance = new ProcessList();
             FSM.Instance = new FSM();
             PlayerManager.Instance = new PlayerManager();
+            SceneRenderer.RenderManager = new SceneRenderer();
         }
 
         /// <summary>

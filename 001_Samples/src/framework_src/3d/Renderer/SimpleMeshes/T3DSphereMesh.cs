@@ -151,8 +151,8 @@ namespace RenveBex.Torque.T3D
       protected override Box3F _GetWorldBox(Microsoft.Xna.Framework.Matrix transform)
       {
          // return box around sphere
-         Microsoft.Xna.Framework.Vector3 extent = new Microsoft.Xna.Framework.Vector3(this._radius * 1);
-         Box3F box = new Box3F(this._center - extent, this._center + extent);
+         Microsoft.Xna.Framework.Vector3 extent = new Microsoft.Xna.Framework.Vector3(1);
+         Box3F box = new Box3F(-extent, extent);
          box = Box3F.Transform(ref box, ref transform);
          return box;
       }
