@@ -161,5 +161,41 @@ namespace Tests.Samples
             Assert.Same(provider.Value, bound);
             Assert.Equal(0.0f, heightAnimation.Value);
         }
+
+        [Fact]
+        public void StateMachineFromXmlClonesItsAnimationsAndLeavesAStateThatCannotPlay()
+        {
+            CountingAnimation idle = Counting("idle");
+            AnimationFSM fsm = new AnimationFSM();
+            fsm.StartState = "idle";
+            fsm._xmlAnimations = new List<AnimationFSM.XMLAnimation>();
+            foreach (string[] entry in new[] { new[] { "idle", "IdleState" }, new[] { "jump", "Tests.Samples.AnimationTests+JumpState" },
+                new[] { "idle", "JumpState" }, new[] { "fall", "NoSuchState" } })
+            {
+                AnimationFSM.XMLAnimation xml = new AnimationFSM.XMLAnimation();
+                xml.Animation = entry[0] == "idle" ? idle : Counting(entry[0]);
+                xml.StateType = entry[1];
+                fsm._xmlAnimations.Add(xml);
+            }
+            T3DAnimationComponent animation = new T3DAnimationComponent();
+            Assert.True(TorqueObjectDatabase.Instance.Register(NewObject(new T3DSceneComponent(), animation)));
+
+            animation.AddAnimation(fsm);
+            CountingAnimation playing = (CountingAnimation)fsm.GetAnimation("idle");
+            Assert.NotSame(idle, playing);
+            Assert.Equal(1, playing.Plays);
+            Assert.IsType<IdleState>(fsm.CurrentState);
+            Assert.NotNull(fsm.GetAnimation("jump"));
+            Assert.Null(fsm.GetAnimation("fall"));
+
+            // a state whose animation is not valid sends the machine back to its start state
+            TSAnimation broken = new TSAnimation();
+            broken.Name = "broken";
+            fsm.AddAnimation<JumpState>(broken);
+            FSM.Instance.SetState(fsm, "broken");
+            Assert.Equal("idle", fsm.CurrentState.StateName);
+            Assert.Equal("broken", fsm.PreviousState.StateName);
+            Assert.True(fsm.IsActive);
+        }
     }
 }

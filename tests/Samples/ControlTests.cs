@@ -67,5 +67,26 @@ namespace Tests.Samples
             Assert.IsType<OnGroundControlState>(_control.CurrentState);
             Assert.IsType<InAirControlState>(_control.PreviousState);
         }
+
+        [Fact]
+        public void GroundStateKeepsTheFallBeforeContactAndCarriesTheObjectWithTheGroundAfter()
+        {
+            _control.HasMadeContact = false;
+            _control.IsInContact = false;
+            _rigid.Velocity = new Vector3(0, 0, -3);
+            ProcessList.Instance.AdvanceTime(ProcessList.TickSec);
+            AssertVector(new Vector3(-10, 0, -3), _rigid.Velocity);
+            Assert.Equal(2.0f, _rigid.GravityScale);
+
+            T3DRigidComponent ground = new T3DRigidComponent();
+            ground.Velocity = new Vector3(0, 1, 0);
+            _control.GroundObject = ground;
+            _control.HasMadeContact = true;
+            _control.VelocityMod = new Vector3(0, 0, 0.5f);
+            _control.ForceGravityOff = true;
+            ProcessList.Instance.AdvanceTime(ProcessList.TickSec);
+            AssertVector(new Vector3(-10, 1, 0.5f), _rigid.Velocity);
+            Assert.Equal(0.0f, _rigid.GravityScale);
+        }
     }
 }

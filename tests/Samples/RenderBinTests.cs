@@ -169,5 +169,21 @@ namespace Tests.Samples
             Assert.Equal(-0.00005f, _draws[0].DepthBias);
             Assert.Equal(0.0f, _srs.Gfx.Device.RenderState.DepthBias);
         }
+
+        [Fact]
+        public void TranslucentBinKeepsItsOrderOutsideA3DScene()
+        {
+            Translucent translucent = new Translucent();
+            RenderInstance near = Instance<RenderInstance>(5);
+            RenderInstance far = Instance<RenderInstance>(20);
+            translucent.AddElement(near);
+            translucent.AddElement(far);
+            _srs.SceneGraph = null;
+
+            translucent.Sort(_srs);
+            translucent.RenderTranslucentPass(_srs);
+
+            Assert.Equal(new[] { near, far }, Drawn());
+        }
     }
 }

@@ -31,5 +31,24 @@ namespace Tests.Samples
             Assert.Null(solid.SceneGroup);
             Assert.Equal(scene.Position, scene.WorldBox.Max);
         }
+
+        [Fact]
+        public void ClientWithoutItsNamedGroupJoinsTheObjectsGroupOrFailsWithoutOne()
+        {
+            T3DSceneComponent scene = new T3DSceneComponent();
+            T3DSceneClient named = new T3DSceneClient();
+            named.SceneGroupName = "turret";
+            T3DSceneClient none = new T3DSceneClient();
+            none.SceneGroupName = "none";
+            Assert.True(TorqueObjectDatabase.Instance.Register(NewObject(scene, named, none)));
+            Assert.Same(scene, named.SceneGroup);
+            Assert.Equal(scene.SceneGroup, named.SceneGroupName);
+            Assert.Null(none.SceneGroup);
+
+            TorqueObject groupless = new TorqueObject();
+            groupless.Components.AddComponent(new T3DSceneClient());
+            Assert.False(TorqueObjectDatabase.Instance.Register(groupless));
+            Assert.False(groupless.IsRegistered);
+        }
     }
 }

@@ -17,6 +17,7 @@ namespace Tests.Samples
         {
             public Box3F Box;
             public TorqueObjectType Type;
+            public bool IsVisible = true;
             public int Renders;
 
             public BoxObject(Vector3 center, TorqueObjectType type)
@@ -28,7 +29,7 @@ namespace Tests.Samples
             public Box3F WorldBox { get { return Box; } }
             public TorqueObjectType ObjectType { get { return Type; } }
             public bool IsDisposed { get { return false; } }
-            public bool Visible { get { return true; } }
+            public bool Visible { get { return IsVisible; } }
             public void Render(SceneRenderState srs) { Renders++; }
         }
 
@@ -62,6 +63,24 @@ namespace Tests.Samples
             graph.Render(new Camera(), 1.0f, solid);
 
             Assert.Equal(new[] { 1, 0, 0, 0, 0, 0 }, new[] { ahead.Renders, behind.Renders, beyond.Renders, aside.Renders, other.Renders, removed.Renders });
+        }
+
+        [Fact]
+        public void WithReflectionsTheSceneGraphRendersEveryVisibleObjectOfTheMaskAround()
+        {
+            T3DSceneGraph graph = new T3DSceneGraph();
+            graph.HasReflections = true;
+            TorqueObjectType solid = TorqueObjectDatabase.Instance.GetObjectType("solid");
+            BoxObject behind = new BoxObject(new Vector3(0, -10, 0), solid);
+            BoxObject hidden = new BoxObject(new Vector3(0, 10, 0), solid);
+            hidden.IsVisible = false;
+            BoxObject outside = new BoxObject(new Vector3(0, 200000, 0), solid);
+            foreach (BoxObject obj in new[] { behind, hidden, outside })
+                graph.AddObject(obj);
+
+            graph.Render(new Camera(), 1.0f, solid);
+
+            Assert.Equal(new[] { 1, 0, 0 }, new[] { behind.Renders, hidden.Renders, outside.Renders });
         }
     }
 }

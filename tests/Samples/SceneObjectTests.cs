@@ -123,5 +123,21 @@ namespace Tests.Samples
             TorqueObjectDatabase.Instance.Unregister(obj);
             Assert.Empty(manager.RigidScene.Constraints);
         }
+
+        [Fact]
+        public void ConstraintComponentWithAMissingBodyDoesNotRegister()
+        {
+            RigidCollisionManager manager = new RigidCollisionManager();
+            T3DRigidComponent rigid = new T3DRigidComponent();
+            T3DRigidConstraintComponent constraint = new T3DRigidConstraintComponent();
+            constraint.Body1 = "";
+            constraint.Body2 = "wheel";
+            constraint.RigidManager = manager;
+            constraint.RigidConstraint = new RigidBallJoint();
+
+            Assert.False(TorqueObjectDatabase.Instance.Register(NewObject(new T3DSceneComponent(), rigid, constraint)));
+            Assert.Null(constraint.RigidConstraint.Body2);
+            Assert.Empty(manager.RigidScene.Constraints);
+        }
     }
 }

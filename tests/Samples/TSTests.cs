@@ -139,5 +139,19 @@ namespace Tests.Samples
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void TSAnimationOfAnUnknownSequenceAddsNoThreadAndCannotPlay()
+        {
+            Register();
+            TSAnimation fly = new TSAnimation();
+            fly.SequenceName = "fly";
+            fly.ThreadName = "wings";
+            _animation.AddAnimation(fly);
+
+            Assert.False(fly.IsValid);
+            Assert.Null(_render.Owner.Components.GetInterface<ValueInPlaceInterface<Thread>>("tsanimation", "wings"));
+            Assert.Throws<InvalidOperationException>(() => fly.Play());
+        }
     }
 }
