@@ -118,11 +118,6 @@ namespace RenveBex.Torque.Core
             get { return new TorqueObjectType(0); }
         }
 
-        public static TorqueObjectType AllObjects
-        {
-            get { return new TorqueObjectType(ulong.MaxValue); }
-        }
-
         public bool Test(TorqueObjectType types)
         {
             return (_bits & types._bits) != 0;
@@ -238,9 +233,11 @@ namespace RenveBex.Torque.Core
         {
         }
 
+        /// <summary>
+        /// Called with the owner being registered; false vetoes the registration.
+        /// </summary>
         protected internal virtual bool _OnRegister(TorqueObject owner)
         {
-            _owner = owner;
             return true;
         }
 

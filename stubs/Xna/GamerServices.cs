@@ -28,11 +28,6 @@ namespace Microsoft.Xna.Framework.GamerServices
             _bodyType = bodyType;
         }
 
-        public AvatarBodyType BodyType
-        {
-            get { return _bodyType; }
-        }
-
         public static AvatarDescription CreateRandom(AvatarBodyType bodyType)
         {
             return new AvatarDescription(bodyType);

@@ -47,7 +47,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public Viewport Viewport
         {
             get { return _viewport; }
-            set { _viewport = value; }
         }
     }
 
