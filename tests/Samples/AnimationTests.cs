@@ -188,6 +188,11 @@ namespace Tests.Samples
             Assert.NotNull(fsm.GetAnimation("jump"));
             Assert.Null(fsm.GetAnimation("fall"));
 
+            AnimationFSM copy = (AnimationFSM)fsm.Clone();
+            Assert.Equal("idle", copy.StartState);
+            Assert.IsType<CountingAnimation>(copy.GetAnimation("jump"));
+            Assert.NotSame(fsm.GetAnimation("jump"), copy.GetAnimation("jump"));
+
             // a state whose animation is not valid sends the machine back to its start state
             TSAnimation broken = new TSAnimation();
             broken.Name = "broken";

@@ -92,5 +92,22 @@ namespace Tests.Samples
             Assert.Equal(TimeSpan.FromSeconds(0.5), walk.Time);
             Assert.Equal(Matrix.CreateTranslation(1, 0, 1), data.BoneTransforms[1]);
         }
+
+        [Fact]
+        public void XNARenderComponentTurnsXnaAxesIntoTorqueAxesWhenAsked()
+        {
+            NewModel("models/ship.xnb");
+            T3DXNARenderComponent render = new T3DXNARenderComponent();
+            render.Filename = "models/ship.xnb";
+            render.ConvertToTorqueCoords = true;
+
+            List<RenderInstance> instances = RegisterAndRender(render);
+
+            // the hull's bone is one along XNA's +Z (backward), which is Torque's +Y
+            Vector3 hull = instances[0].ObjectTransform.Translation;
+            Assert.Equal(0.0f, hull.X, 4);
+            Assert.Equal(1.0f, hull.Y, 4);
+            Assert.Equal(0.0f, hull.Z, 4);
+        }
     }
 }

@@ -2,6 +2,7 @@ using Microsoft.Xna.Framework;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.MathUtil;
 using RenveBex.Torque.T3D;
+using RenveBex.Torque.TS;
 using Xunit;
 using Assert = Xunit.Assert;
 
@@ -49,6 +50,26 @@ namespace Tests.Samples
             groupless.Components.AddComponent(new T3DSceneClient());
             Assert.False(TorqueObjectDatabase.Instance.Register(groupless));
             Assert.False(groupless.IsRegistered);
+        }
+
+        [Fact]
+        public void ClientWithItsOwnTransformBoxesByItDirtiesItsGroupAndPassesItToClones()
+        {
+            T3DSceneComponent scene = new T3DSceneComponent();
+            T3DSolidSceneClient solid = new T3DSolidSceneClient();
+            solid.ObjectBox = new Box3F(-1, -1, -1, 1, 1, 1);
+            Assert.True(TorqueObjectDatabase.Instance.Register(NewObject(scene, solid)));
+            solid.Transform3D = new Transform3DInPlace();
+            Assert.Equal(new Vector3(1, 1, 1), scene.WorldBox.Max);
+
+            solid.Transform3D.LocalMatrix = Matrix.CreateTranslation(0, 0, 5);
+            Assert.True(scene.DirtyObjectBox);
+            Assert.Equal(new Vector3(1, 1, 6), scene.WorldBox.Max);
+
+            T3DSolidSceneClient copy = new T3DSolidSceneClient();
+            solid.CopyTo(copy);
+            Assert.Equal(Matrix.CreateTranslation(0, 0, 5), copy.Transform);
+            Assert.Equal(solid.ObjectBox.Min, copy.ObjectBox.Min);
         }
     }
 }
