@@ -261,7 +261,7 @@ namespace RenveBex.Torque.Core
     /// <summary>
     /// The components of an object and the interfaces they provide.
     /// </summary>
-    public class TorqueComponentContainer
+    public class TorqueComponentContainer : List<TorqueComponent>
     {
         private class _CachedInterface
         {
@@ -272,7 +272,6 @@ namespace RenveBex.Torque.Core
         }
 
         private TorqueObject _owner;
-        private List<TorqueComponent> _components = new List<TorqueComponent>();
         private List<_CachedInterface> _interfaces = new List<_CachedInterface>();
 
         internal TorqueComponentContainer(TorqueObject owner)
@@ -280,21 +279,16 @@ namespace RenveBex.Torque.Core
             _owner = owner;
         }
 
-        internal List<TorqueComponent> _Components
-        {
-            get { return _components; }
-        }
-
         public void AddComponent(TorqueComponent component)
         {
-            _components.Add(component);
+            Add(component);
         }
 
         public T FindComponent<T>() where T : class
         {
-            for (int i = 0; i < _components.Count; i++)
+            for (int i = 0; i < Count; i++)
             {
-                T component = _components[i] as T;
+                T component = this[i] as T;
                 if (component != null)
                     return component;
             }
@@ -350,13 +344,13 @@ namespace RenveBex.Torque.Core
 
         internal bool _Register()
         {
-            for (int i = 0; i < _components.Count; i++)
-                _components[i]._SetOwner(_owner);
-            for (int i = 0; i < _components.Count; i++)
-                _components[i]._RegisterInterfaces(_owner);
-            for (int i = 0; i < _components.Count; i++)
+            for (int i = 0; i < Count; i++)
+                this[i]._SetOwner(_owner);
+            for (int i = 0; i < Count; i++)
+                this[i]._RegisterInterfaces(_owner);
+            for (int i = 0; i < Count; i++)
             {
-                if (!_components[i]._OnRegister(_owner))
+                if (!this[i]._OnRegister(_owner))
                     return false;
             }
             return true;
@@ -364,14 +358,14 @@ namespace RenveBex.Torque.Core
 
         internal void _PostRegister()
         {
-            for (int i = 0; i < _components.Count; i++)
-                _components[i]._PostRegister();
+            for (int i = 0; i < Count; i++)
+                this[i]._PostRegister();
         }
 
         internal void _Unregister()
         {
-            for (int i = 0; i < _components.Count; i++)
-                _components[i]._OnUnregister();
+            for (int i = 0; i < Count; i++)
+                this[i]._OnUnregister();
             _interfaces.Clear();
         }
     }
@@ -436,11 +430,10 @@ namespace RenveBex.Torque.Core
         {
             TorqueObject obj = (TorqueObject)Activator.CreateInstance(GetType());
             obj._objectType = _objectType;
-            List<TorqueComponent> components = _components._Components;
-            for (int i = 0; i < components.Count; i++)
+            for (int i = 0; i < _components.Count; i++)
             {
-                TorqueComponent component = (TorqueComponent)Activator.CreateInstance(components[i].GetType());
-                components[i].CopyTo(component);
+                TorqueComponent component = (TorqueComponent)Activator.CreateInstance(_components[i].GetType());
+                _components[i].CopyTo(component);
                 obj.Components.AddComponent(component);
             }
             return obj;
@@ -474,7 +467,14 @@ namespace RenveBex.Torque.Core
         public static TorqueObjectDatabase Instance
         {
             get { return _instance; }
-            set { _instance = value; }
+        }
+
+        /// <summary>
+        /// Starts afresh (tests start from here).
+        /// </summary>
+        public static void Reset()
+        {
+            _instance = new TorqueObjectDatabase();
         }
 
         public bool Register(TorqueObject obj)

@@ -67,7 +67,14 @@ namespace RenveBex.Torque.RenderManager
         public static SceneRenderer RenderManager
         {
             get { return _renderManager; }
-            set { _renderManager = value; }
+        }
+
+        /// <summary>
+        /// Starts afresh (tests start from here).
+        /// </summary>
+        public static void Reset()
+        {
+            _renderManager = new SceneRenderer();
         }
 
         /// <summary>

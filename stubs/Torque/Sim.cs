@@ -64,7 +64,14 @@ namespace RenveBex.Torque.Sim
         public static PlayerManager Instance
         {
             get { return _instance; }
-            set { _instance = value; }
+        }
+
+        /// <summary>
+        /// Starts afresh (tests start from here).
+        /// </summary>
+        public static void Reset()
+        {
+            _instance = new PlayerManager();
         }
 
         public Player GetPlayer(int index)
@@ -126,7 +133,14 @@ namespace RenveBex.Torque.Sim
         public static ProcessList Instance
         {
             get { return _instance; }
-            set { _instance = value; }
+        }
+
+        /// <summary>
+        /// Starts afresh (tests start from here).
+        /// </summary>
+        public static void Reset()
+        {
+            _instance = new ProcessList();
         }
 
         public void AddTickCallback(TorqueObject owner, ITickObject tickObject)

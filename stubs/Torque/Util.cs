@@ -50,7 +50,14 @@ namespace RenveBex.Torque.Util
         public static FSM Instance
         {
             get { return _instance; }
-            set { _instance = value; }
+        }
+
+        /// <summary>
+        /// Starts afresh (tests start from here).
+        /// </summary>
+        public static void Reset()
+        {
+            _instance = new FSM();
         }
 
         public FSMState RegisterState<T>(IFSMObject obj, string name) where T : FSMState, new()

@@ -13,11 +13,11 @@ namespace Tests.Samples
     {
         protected EngineTest()
         {
-            TorqueObjectDatabase.Instance = new TorqueObjectDatabase();
-            ProcessList.Instance = new ProcessList();
-            FSM.Instance = new FSM();
-            PlayerManager.Instance = new PlayerManager();
-            SceneRenderer.RenderManager = new SceneRenderer();
+            TorqueObjectDatabase.Reset();
+            ProcessList.Reset();
+            FSM.Reset();
+            PlayerManager.Reset();
+            SceneRenderer.Reset();
         }
 
         /// <summary>
