@@ -426,7 +426,7 @@ namespace RenveBex.Torque.Core
         /// <summary>
         /// A new unregistered object of the same type and object type, with a copy of each component.
         /// </summary>
-        public virtual object Clone()
+        public virtual TorqueObject Clone()
         {
             TorqueObject obj = (TorqueObject)Activator.CreateInstance(GetType());
             obj._objectType = _objectType;
