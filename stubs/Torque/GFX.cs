@@ -51,6 +51,14 @@ namespace RenveBex.Torque.GFX
         {
             get { return _currentVideoMode; }
         }
+
+        /// <summary>
+        /// The projection matrix of the field of view, aspect ratio and near and far distances.
+        /// </summary>
+        public Matrix SetFrustum(float fov, float aspectRatio, float nearDist, float farDist)
+        {
+            return Matrix.CreatePerspectiveFieldOfView(fov, aspectRatio, nearDist, farDist);
+        }
     }
 
     /// <summary>

@@ -1,5 +1,7 @@
-// Stand-in for Torque X materials (RenveBex.Torque.Materials): render materials keep their textures and
-// effect names; the effect passes and parameters are set up as the engine would call them, nothing is drawn.
+// Stand-in for Torque X materials (RenveBex.Torque.Materials): render, simple, lighting, post-process and terrain
+// detail materials, per-instance material data, the XNA effect wrapper, the material registry and the effect
+// parameters, with only the members this code base calls. Materials keep their textures and effect names;
+// the effect passes and parameters are set up as the engine would call them; nothing is drawn.
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
@@ -15,7 +17,7 @@ namespace RenveBex.Torque.Materials
 
     public class RenderMaterial
     {
-        private Effect _effect;
+        protected Effect _effect;
         protected int _nextPass;
 
         public Effect Effect
@@ -98,6 +100,58 @@ namespace RenveBex.Torque.Materials
         {
             if (parameter != null)
                 parameter.Value = value;
+        }
+    }
+
+    public class DetailMaterial : RenderMaterial
+    {
+        private float _detailDistance;
+
+        public float DetailDistance
+        {
+            get { return _detailDistance; }
+            set { _detailDistance = value; }
+        }
+    }
+
+    /// <summary>
+    /// Material drawing with an XNA effect.
+    /// </summary>
+    public class XNABasicEffect : RenderMaterial
+    {
+        private Effect _effect;
+
+        public XNABasicEffect(Effect effect)
+        {
+            _effect = effect;
+        }
+
+        public Effect Effect
+        {
+            get { return _effect; }
+        }
+    }
+
+    /// <summary>
+    /// The materials known by name.
+    /// </summary>
+    public static class MaterialManager
+    {
+        private static Dictionary<string, RenderMaterial> _materials = new Dictionary<string, RenderMaterial>();
+
+        public static void Add(string name, RenderMaterial material)
+        {
+            _materials[name] = material;
+        }
+
+        /// <summary>
+        /// The material of that name, or null.
+        /// </summary>
+        public static RenderMaterial Lookup(string name)
+        {
+            RenderMaterial material;
+            _materials.TryGetValue(name, out material);
+            return material;
         }
     }
 }

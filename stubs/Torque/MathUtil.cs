@@ -15,6 +15,21 @@ namespace RenveBex.Torque.MathUtil
             Max = max;
         }
 
+        public Box3F(float minX, float minY, float minZ, float maxX, float maxY, float maxZ)
+        {
+            Min = new Vector3(minX, minY, minZ);
+            Max = new Vector3(maxX, maxY, maxZ);
+        }
+
+        /// <summary>
+        /// Grows the box to hold the point.
+        /// </summary>
+        public void Extend(Vector3 point)
+        {
+            Min = Vector3.Min(Min, point);
+            Max = Vector3.Max(Max, point);
+        }
+
         /// <summary>
         /// The axis-aligned box holding the eight transformed corners of the box.
         /// </summary>

@@ -62,15 +62,7 @@ namespace RenveBex.Torque.T2D
 
         public T2DPhysicsComponent Physics
         {
-            get
-            {
-                foreach (TorqueComponent component in Components)
-                {
-                    if (component is T2DPhysicsComponent)
-                        return (T2DPhysicsComponent)component;
-                }
-                return null;
-            }
+            get { return Components.FindComponent<T2DPhysicsComponent>(); }
         }
 
         public void SetPosition(Vector2 position, bool resetInterpolation)
@@ -81,6 +73,20 @@ namespace RenveBex.Torque.T2D
         public void SetRotation(float rotation, bool resetInterpolation)
         {
             _rotation = rotation;
+        }
+
+        /// <summary>
+        /// A copy, not registered, with the same place, size, rotation, layer and visibility.
+        /// </summary>
+        public override TorqueObject Clone()
+        {
+            T2DSceneObject clone = (T2DSceneObject)base.Clone();
+            clone._position = _position;
+            clone._size = _size;
+            clone._rotation = _rotation;
+            clone._layer = _layer;
+            clone._visible = _visible;
+            return clone;
         }
     }
 
@@ -99,6 +105,14 @@ namespace RenveBex.Torque.T2D
         {
             get { return _material; }
             set { _material = value; }
+        }
+
+        public override TorqueObject Clone()
+        {
+            T2DStaticSprite clone = (T2DStaticSprite)base.Clone();
+            clone._visibilityLevel = _visibilityLevel;
+            clone._material = _material;
+            return clone;
         }
     }
 
@@ -210,7 +224,7 @@ namespace RenveBex.Torque.T2D
             set { _velocityY = value; }
         }
 
-        protected override bool _OnRegister(TorqueObject owner)
+        protected internal override bool _OnRegister(TorqueObject owner)
         {
             ProcessList.Instance.AddTickCallback(owner, this);
             return true;

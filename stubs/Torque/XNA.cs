@@ -1,6 +1,6 @@
-// Stand-in for the Torque X engine component (RenveBex.Torque.XNA): the engine inside the XNA game.
-// Each update is one engine tick: game time moves on, scheduled events fire, ticked objects process,
-// the GUI canvas runs its timers.
+// Stand-in for the Torque X engine component (RenveBex.Torque.XNA): the engine inside the XNA game, with the
+// data path settings shape loading reads and the game time of the frame. Each update is one engine tick: game
+// time moves on, scheduled events fire, the process list runs, the GUI canvas runs its timers.
 using System;
 using Microsoft.Xna.Framework;
 using RenveBex.Torque.GUI;
@@ -10,8 +10,10 @@ namespace RenveBex.Torque.XNA
 {
     public class TorqueEngineComponent : GameComponent
     {
-        private static TorqueEngineComponent _instance;
-
+        private static TorqueEngineComponent _instance = new TorqueEngineComponent(null);
+        private string _dataPathOverride = string.Empty;
+        private string _executableDirectory = AppContext.BaseDirectory.TrimEnd('/', '\\');
+        private GameTime _gameTime = new GameTime();
         private EventScheduler _realTimeSchedule = new EventScheduler();
 
         public TorqueEngineComponent(Game game)
@@ -25,10 +27,27 @@ namespace RenveBex.Torque.XNA
             get { return _instance; }
         }
 
-        /// <summary>The program's folder, without a trailing separator.</summary>
+        /// <summary>
+        /// Folder put before paths starting with "data", or empty.
+        /// </summary>
+        public string DataPathOverride
+        {
+            get { return _dataPathOverride; }
+            set { _dataPathOverride = value; }
+        }
+
         public string ExecutableDirectory
         {
-            get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
+            get { return _executableDirectory; }
+        }
+
+        /// <summary>
+        /// Time of the frame being run.
+        /// </summary>
+        public GameTime GameTime
+        {
+            get { return _gameTime; }
+            set { _gameTime = value; }
         }
 
         public EventScheduler RealTimeSchedule
@@ -38,10 +57,10 @@ namespace RenveBex.Torque.XNA
 
         public override void Update(GameTime gameTime)
         {
-            float dt = (float)gameTime.ElapsedGameTime.TotalSeconds;
+            _gameTime = gameTime;
             _realTimeSchedule.Advance(gameTime.ElapsedGameTime.TotalMilliseconds);
-            ProcessList.Instance.Tick(dt);
-            GUICanvas.Instance.Tick(dt);
+            ProcessList.Instance.AdvanceTime((float)gameTime.ElapsedGameTime.TotalSeconds);
+            GUICanvas.Instance.Tick((float)gameTime.ElapsedGameTime.TotalSeconds);
         }
     }
 }

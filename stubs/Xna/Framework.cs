@@ -22,13 +22,27 @@ namespace Microsoft.Xna.Framework
 
     public class GameTime
     {
-        public TimeSpan ElapsedGameTime;
-        public TimeSpan TotalGameTime;
+        private TimeSpan _elapsedGameTime;
+        private TimeSpan _totalGameTime;
+
+        public GameTime()
+        {
+        }
 
         public GameTime(TimeSpan totalGameTime, TimeSpan elapsedGameTime)
         {
-            TotalGameTime = totalGameTime;
-            ElapsedGameTime = elapsedGameTime;
+            _totalGameTime = totalGameTime;
+            _elapsedGameTime = elapsedGameTime;
+        }
+
+        public TimeSpan ElapsedGameTime
+        {
+            get { return _elapsedGameTime; }
+        }
+
+        public TimeSpan TotalGameTime
+        {
+            get { return _totalGameTime; }
         }
     }
 

@@ -1,11 +1,311 @@
-// Stand-in for XNA Framework 3.1 graphics (Microsoft.Xna.Framework.Graphics): Color (which 3.1 kept in this
-// namespace), the device and its render state, buffers, vertex declaration, textures, render targets,
-// SpriteBatch, effects and the enums, with only the members this code base calls. Nothing is drawn: these keep
-// the state they are given (buffers keep the data given to them).
+// Stand-in for the graphics types of the XNA Framework 3.1 (Microsoft.Xna.Framework.Graphics): device with its
+// render states, render targets and viewport, buffers, vertex declaration, Color (which 3.1 kept in this
+// namespace), textures, SpriteBatch, effects, models and the enums, with only the members this code base calls.
+// It draws nothing; buffers keep the data given to them, the rest the state they are given. Models have public
+// constructors here, as nothing builds them from content.
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using Microsoft.Xna.Framework;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
+    public enum IndexElementSize
+    {
+        SixteenBits,
+        ThirtyTwoBits,
+    }
+
+    public enum PrimitiveType
+    {
+        PointList = 1,
+        LineList = 2,
+        LineStrip = 3,
+        TriangleList = 4,
+        TriangleStrip = 5,
+        TriangleFan = 6,
+    }
+
+    public enum TextureAddressMode
+    {
+        Wrap = 1,
+        Mirror = 2,
+        Clamp = 3,
+        Border = 4,
+        MirrorOnce = 5,
+    }
+
+    public enum SurfaceFormat
+    {
+        Color
+    }
+
+    [Flags]
+    public enum ClearOptions
+    {
+        Target = 1,
+        DepthBuffer = 2,
+        Stencil = 4
+    }
+
+    public enum CullMode
+    {
+        None,
+        CullClockwiseFace,
+        CullCounterClockwiseFace
+    }
+
+    public class GraphicsDevice
+    {
+        private RenderTarget2D[] _renderTargets = new RenderTarget2D[4];
+        private RenderState _renderState = new RenderState();
+        private Viewport _viewport = new Viewport(1280, 720);
+
+        public RenderState RenderState
+        {
+            get { return _renderState; }
+        }
+
+        public Viewport Viewport
+        {
+            get { return _viewport; }
+        }
+
+        public void SetRenderTarget(int renderTargetIndex, RenderTarget2D renderTarget)
+        {
+            _renderTargets[renderTargetIndex] = renderTarget;
+        }
+
+        public void Clear(ClearOptions options, Color color, float depth, int stencil)
+        {
+            RenderTarget2D target = _renderTargets[0];
+            if (target != null && (options & ClearOptions.Target) != 0)
+                target.ClearColor = color;
+        }
+    }
+
+    /// <summary>
+    /// The device's depth and blend states (XNA 3.1).
+    /// </summary>
+    public class RenderState
+    {
+        public bool DepthBufferEnable = true;
+        public bool DepthBufferWriteEnable = true;
+        public bool AlphaBlendEnable;
+        public float DepthBias;
+        public CullMode CullMode = CullMode.CullCounterClockwiseFace;
+    }
+
+    public struct Viewport
+    {
+        public int Width;
+        public int Height;
+
+        public Viewport(int width, int height)
+        {
+            Width = width;
+            Height = height;
+        }
+
+        public float AspectRatio
+        {
+            get { return (float)Width / Height; }
+        }
+    }
+
+    public class Effect
+    {
+    }
+
+    public class ModelBone
+    {
+        private string _name;
+        private int _index;
+        private ModelBone _parent;
+        private Matrix _transform;
+
+        public ModelBone(string name, int index, ModelBone parent, Matrix transform)
+        {
+            _name = name;
+            _index = index;
+            _parent = parent;
+            _transform = transform;
+        }
+
+        public string Name
+        {
+            get { return _name; }
+        }
+
+        public int Index
+        {
+            get { return _index; }
+        }
+
+        public ModelBone Parent
+        {
+            get { return _parent; }
+        }
+
+        /// <summary>
+        /// Transform relative to the parent bone.
+        /// </summary>
+        public Matrix Transform
+        {
+            get { return _transform; }
+            set { _transform = value; }
+        }
+    }
+
+    public class ModelMeshPart
+    {
+        private int _numVertices;
+        private int _primitiveCount;
+        private int _vertexStride;
+        private VertexDeclaration _vertexDeclaration;
+        private Effect _effect;
+
+        public ModelMeshPart(int numVertices, int primitiveCount, int vertexStride, VertexDeclaration vertexDeclaration, Effect effect)
+        {
+            _numVertices = numVertices;
+            _primitiveCount = primitiveCount;
+            _vertexStride = vertexStride;
+            _vertexDeclaration = vertexDeclaration;
+            _effect = effect;
+        }
+
+        public int NumVertices
+        {
+            get { return _numVertices; }
+        }
+
+        public int PrimitiveCount
+        {
+            get { return _primitiveCount; }
+        }
+
+        public int VertexStride
+        {
+            get { return _vertexStride; }
+        }
+
+        public VertexDeclaration VertexDeclaration
+        {
+            get { return _vertexDeclaration; }
+        }
+
+        public Effect Effect
+        {
+            get { return _effect; }
+        }
+    }
+
+    /// <summary>
+    /// A mesh of a model: its parts share the mesh's vertex and index buffers (XNA 3.1).
+    /// </summary>
+    public class ModelMesh
+    {
+        private string _name;
+        private ModelBone _parentBone;
+        private BoundingSphere _boundingSphere;
+        private VertexBuffer _vertexBuffer;
+        private IndexBuffer _indexBuffer;
+        private ReadOnlyCollection<ModelMeshPart> _meshParts;
+
+        public ModelMesh(string name, ModelBone parentBone, BoundingSphere boundingSphere, VertexBuffer vertexBuffer, IndexBuffer indexBuffer, IList<ModelMeshPart> meshParts)
+        {
+            _name = name;
+            _parentBone = parentBone;
+            _boundingSphere = boundingSphere;
+            _vertexBuffer = vertexBuffer;
+            _indexBuffer = indexBuffer;
+            _meshParts = new ReadOnlyCollection<ModelMeshPart>(meshParts);
+        }
+
+        public string Name
+        {
+            get { return _name; }
+        }
+
+        public ModelBone ParentBone
+        {
+            get { return _parentBone; }
+        }
+
+        public BoundingSphere BoundingSphere
+        {
+            get { return _boundingSphere; }
+        }
+
+        public VertexBuffer VertexBuffer
+        {
+            get { return _vertexBuffer; }
+        }
+
+        public IndexBuffer IndexBuffer
+        {
+            get { return _indexBuffer; }
+        }
+
+        public ReadOnlyCollection<ModelMeshPart> MeshParts
+        {
+            get { return _meshParts; }
+        }
+    }
+
+    public class Model
+    {
+        private ReadOnlyCollection<ModelBone> _bones;
+        private ReadOnlyCollection<ModelMesh> _meshes;
+        private object _tag;
+
+        public Model(IList<ModelBone> bones, IList<ModelMesh> meshes)
+        {
+            _bones = new ReadOnlyCollection<ModelBone>(bones);
+            _meshes = new ReadOnlyCollection<ModelMesh>(meshes);
+        }
+
+        public ReadOnlyCollection<ModelBone> Bones
+        {
+            get { return _bones; }
+        }
+
+        public ReadOnlyCollection<ModelMesh> Meshes
+        {
+            get { return _meshes; }
+        }
+
+        public object Tag
+        {
+            get { return _tag; }
+            set { _tag = value; }
+        }
+
+        /// <summary>
+        /// Each bone's transform to model space: its own, then its parents' in turn.
+        /// </summary>
+        public void CopyAbsoluteBoneTransformsTo(Matrix[] destinationBoneTransforms)
+        {
+            for (int i = 0; i < _bones.Count; i++)
+            {
+                Matrix transform = _bones[i].Transform;
+                for (ModelBone parent = _bones[i].Parent; parent != null; parent = parent.Parent)
+                    transform = transform * parent.Transform;
+                destinationBoneTransforms[i] = transform;
+            }
+        }
+    }
+
+    public class VertexDeclaration
+    {
+        private GraphicsDevice _device;
+
+        public VertexDeclaration(GraphicsDevice device)
+        {
+            _device = device;
+        }
+    }
+
     [Serializable]
     public struct Color : IEquatable<Color>
     {
@@ -56,89 +356,6 @@ namespace Microsoft.Xna.Framework.Graphics
         private static byte _Byte(int value)
         {
             return (byte)Math.Min(Math.Max(value, 0), 255);
-        }
-    }
-
-    public enum IndexElementSize
-    {
-        SixteenBits,
-        ThirtyTwoBits,
-    }
-
-    public enum PrimitiveType
-    {
-        PointList = 1,
-        LineList = 2,
-        LineStrip = 3,
-        TriangleList = 4,
-        TriangleStrip = 5,
-        TriangleFan = 6,
-    }
-
-    public enum TextureAddressMode
-    {
-        Wrap = 1,
-        Mirror = 2,
-        Clamp = 3,
-        Border = 4,
-        MirrorOnce = 5,
-    }
-
-    public enum SurfaceFormat
-    {
-        Color
-    }
-
-    [Flags]
-    public enum ClearOptions
-    {
-        Target = 1,
-        DepthBuffer = 2,
-        Stencil = 4
-    }
-
-    public enum CullMode
-    {
-        None,
-        CullClockwiseFace,
-        CullCounterClockwiseFace
-    }
-
-    public class RenderState
-    {
-        public CullMode CullMode = CullMode.CullCounterClockwiseFace;
-    }
-
-    public class GraphicsDevice
-    {
-        private RenderState _renderState = new RenderState();
-        private RenderTarget2D[] _renderTargets = new RenderTarget2D[4];
-
-        public RenderState RenderState
-        {
-            get { return _renderState; }
-        }
-
-        public void SetRenderTarget(int renderTargetIndex, RenderTarget2D renderTarget)
-        {
-            _renderTargets[renderTargetIndex] = renderTarget;
-        }
-
-        public void Clear(ClearOptions options, Color color, float depth, int stencil)
-        {
-            RenderTarget2D target = _renderTargets[0];
-            if (target != null && (options & ClearOptions.Target) != 0)
-                target.ClearColor = color;
-        }
-    }
-
-    public class VertexDeclaration
-    {
-        private GraphicsDevice _device;
-
-        public VertexDeclaration(GraphicsDevice device)
-        {
-            _device = device;
         }
     }
 
@@ -261,9 +478,5 @@ namespace Microsoft.Xna.Framework.Graphics
     {
         public string Name;
         public object Value;
-    }
-
-    public class Effect : GraphicsResource
-    {
     }
 }
