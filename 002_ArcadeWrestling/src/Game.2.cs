@@ -9,6 +9,7 @@ using RenveBex.Torque.TS;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using RenveBex.Torque.XNA;
+using RenveBex.Torque.T3D;
 using System.IO;
 
 namespace ArcadeWrestling

@@ -7,6 +7,7 @@ using RenveBex.Torque.GUI;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.MathUtil;
 using RenveBex.Torque.T2D;
+using RenveBex.Torque.Platform;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.Util;
 using RenveBex.Torque.Materials;

@@ -16,6 +16,7 @@ using RenveBex.Torque.MathUtil;
 using RenveBex.Torque.Sim;
 using System.Xml.Serialization;
 using RenveBex.Torque.GUI;
+using RenveBex.Torque.Platform;
 
 #endregion
 

@@ -5,10 +5,12 @@ using RenveBex.Torque.GUI;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.T2D;
 using RenveBex.Torque.SceneGraph;
+using RenveBex.Torque.Scripting;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework;
 using RenveBex.Torque.MathUtil;
 
+using RenveBex.Torque.Platform;
 using RenveBex.Torque.GFX;
 
 namespace ArcadeWrestling

@@ -6,6 +6,8 @@ using RenveBex.Torque.MathUtil;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.Util;
 using RenveBex.Torque.T2D;
+using RenveBex.Torque.T3D;
+using RenveBex.Torque.Platform;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;

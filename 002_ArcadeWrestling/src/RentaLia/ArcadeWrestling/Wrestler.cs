@@ -8,6 +8,7 @@ using RenveBex.Torque.Core;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.Util;
 using RenveBex.Torque.XNA;
+using RenveBex.Torque.Platform;
 using RenveBex.Torque.GUI;
 using RenveBex.Torque.Materials;
 using RenveBex.Torque.MathUtil;
