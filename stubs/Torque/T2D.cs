@@ -144,9 +144,13 @@ namespace RenveBex.Torque.T2D
     /// <summary>A blank stand-in for an object a level-editor scene would hold; hidden, with a plain material.</summary>
     public class T2DScenePlaceholder : T2DSceneCamera
     {
+        /// <summary>
+        /// A blank object of a scene that is not here: hidden, and out of the view until the code places it.
+        /// </summary>
         public T2DScenePlaceholder()
         {
             Visible = false;
+            Position = new Vector2(-10000.0f, 0.0f);
             Material = new SimpleMaterial();
         }
     }

@@ -23,6 +23,31 @@ namespace RenveBex.Torque.TS
         public RenderMaterial _renderMaterial;
     }
 
+    /// <summary>
+    /// The material slots or meshes of a shape. The art is blank, so each slot the code reads holds a blank
+    /// item until the code sets it.
+    /// </summary>
+    public class BlankArtList<T> where T : new()
+    {
+        private List<T> _items = new List<T>();
+
+        public T this[int index]
+        {
+            get
+            {
+                while (_items.Count <= index)
+                    _items.Add(new T());
+                return _items[index];
+            }
+            set
+            {
+                while (_items.Count <= index)
+                    _items.Add(new T());
+                _items[index] = value;
+            }
+        }
+    }
+
     public class Shape
     {
         public class Node
@@ -57,8 +82,8 @@ namespace RenveBex.Torque.TS
         public Vector3[] GroundTranslations = new Vector3[0];
         public Quaternion[] NodeRotations = new Quaternion[0];
         public Vector3[] NodeTranslations = new Vector3[0];
-        public Material[] MaterialList = new Material[0];
-        public Mesh[] Meshes = new Mesh[0];
+        public BlankArtList<Material> MaterialList = new BlankArtList<Material>();
+        public BlankArtList<Mesh> Meshes = new BlankArtList<Mesh>();
         public Box3F Bounds;
         private string _filePath;
 
