@@ -15,6 +15,7 @@ namespace Tests.Wrestling
             StringWriter screen = new StringWriter();
             Screen.Out = screen;
             InputFeed.Reset();
+            Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode = true;
             ArcadeWrestling.Game.state = null;
             ArcadeWrestling.Game.paused = false;
             Microsoft.Xna.Framework.Game.Stepped = true;
