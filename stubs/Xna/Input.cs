@@ -1,7 +1,7 @@
 // Stand-in for XNA Framework 3.1 input (Microsoft.Xna.Framework.Input): gamepads and keyboard.
 // There are no devices: InputFeed takes lines (from standard input, or from a test), each naming one Keys
-// value ("Enter", "M") or one pad button ("One.A", "Two.DPadUp"; that pad is then connected), and holds it
-// down for 0.1 s of game time; lines that come sooner wait their turn. While the guide's on-screen keyboard
+// value ("Enter", "M") or one pad button ("One.A", "Two.DPadUp"; that pad is then connected), or several joined
+// by '+' ("Up+I") to be held together, and holds it down for 0.1 s of game time; lines that come sooner wait their turn. While the guide's on-screen keyboard
 // shows, the next line is the text typed instead.
 using System;
 using System.Collections.Generic;
@@ -125,6 +125,12 @@ namespace Microsoft.Xna.Framework.Input
 
         private static void _Press(string line)
         {
+            if (line.Contains("+"))
+            {
+                foreach (string part in line.Split('+'))
+                    _Press(part.Trim());
+                return;
+            }
             int dot = line.IndexOf('.');
             if (dot > 0)
             {
@@ -133,7 +139,7 @@ namespace Microsoft.Xna.Framework.Input
                 if (Enum.TryParse(line.Substring(0, dot), true, out pad) && Enum.TryParse(line.Substring(dot + 1), true, out button))
                 {
                     _connected[(int)pad] = true;
-                    _buttons[(int)pad] = button;
+                    _buttons[(int)pad] |= button;
                     _heldFor = 0;
                     return;
                 }

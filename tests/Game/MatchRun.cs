@@ -22,35 +22,61 @@ namespace Tests.Wrestling
         // Frames a sequence lasts where not the usual 24: a pin counts three, its victim stays down for it or kicks out.
         static readonly Dictionary<string, int> _length = new Dictionary<string, int>
         {
-            { "pin", 70 }, { "pplex", 70 }, { "pinrec3", 72 }, { "pplexrec", 72 }, { "pinrec2", 44 }, { "grapple", 90 }
+            { "pin", 70 }, { "pplex", 70 }, { "pinrec3", 72 }, { "pplexrec", 72 }, { "pinrec2", 44 }, { "grapple", 90 }, { "cageout", 300 }
         };
         static int _tick;
         static Dictionary<Wrestler, string> _playing = new Dictionary<Wrestler, string>();
         static Dictionary<Wrestler, int> _frame = new Dictionary<Wrestler, int>();
 
         // Title menu → type `type` (trial off for any other than 0) → for each pick its control ("Controller 1"..,
-        // "Computer AI") and the wrestler `picks` rows down the list; returns when the bell has rung.
-        public static void ToMatch(int type, params string[] controls)
+        // "Computer AI"; the menu asks only where the mode lets it) and the wrestler as many rows down the list; returns
+        // when, after `thenKeys` (each moving the menu on), the bell has rung.
+        public static void ToMatch(int type, string[] controls, params string[] thenKeys)
         {
             StartupTests.ToTitleMenu();
             Guide.IsTrialMode = type == 0;
             _playing.Clear();
             _frame.Clear();
+            while (Game.titleYsPos > 0)
+                Press("Up", null);
             Press("M", () => Game.state == "type");
             for (int i = 0; i < type; i++)
                 Press("Down", null);
             Press("M", () => Game.state == "controllerselect");
             for (int i = 0; i < controls.Length; i++)
             {
-                GameRun.RunUntil(() => Game.state == "controllerselect", 5);
-                for (int n = 0; n < 5 && Game.playerControl != controls[i]; n++)
-                    Press("Right", null);
-                Press("M", () => Game.state == "wselect");
+                if (Game.state == "controllerselect")
+                {
+                    for (int n = 0; n < 5 && Game.playerControl != controls[i]; n++)
+                        Press("Right", null);
+                    Press("M", () => Game.state == "wselect");
+                }
                 for (int n = 0; n < i; n++)
                     Press("Down", null);
-                Press("M", () => Game.state != "wselect");
+                int pick = Game.currentWrestlerSelect;
+                Press("M", () => Game.state != "wselect" || Game.currentWrestlerSelect != pick);
+            }
+            foreach (string key in thenKeys)
+            {
+                string before = Game.state;
+                Press(key, () => Game.state != before);
             }
             GameRun.RunUntil(() => Game.state == "match", 10);
+        }
+
+        // Leaves the result for the title: the keyboard wrestler presses A (M) if still in the ring, else through the
+        // pause menu's quit (Start, Y).
+        public static void BackToTitle()
+        {
+            Wrestler w = Array.Find(Game.wrestlers, x => x.pcontrol == "one");
+            if (w != null && w.pactive)
+                Play(() => Game.state != "match", 10, () => { if (InputFeed.Idle) InputFeed.Feed("M"); });
+            else
+            {
+                Press("Enter", () => Game.paused);
+                Press("I", () => Game.state != "match");
+            }
+            GameRun.RunUntil(() => Game.state == "menu", 10);
         }
 
         // Feeds a key line and steps until `done` holds (or the key is let go).
@@ -75,30 +101,53 @@ namespace Tests.Wrestling
             Xunit.Assert.True(done(), "not reached in " + seconds + " s of game time");
         }
 
-        // The keyboard player's plan, a key every quarter second: the button the quick-time event shows, a grapple move
-        // while dragging, a pin at a downed head, else walk up to the opponent and punch.
-        public static void Fight(Wrestler w)
+        // A player's plan (the keyboard for "one", else its pad, which has no stick here, so it does not walk), while in
+        // the ring: mash the colour shown; press the button the quick-time event shows; while dragging, a grapple move,
+        // or with no referee and the opponent at level 4, drag them (backing away) to the ropes and over. Else every quarter second: in a
+        // cage, climb out (or pull the climber down) while the opponent is down or climbing; a pin at a downed head;
+        // else walk up to the opponent and punch.
+        public static void Fight()
         {
-            if (!InputFeed.Idle || ++_tick % 15 != 0)
+            Fight("one");
+        }
+
+        public static void Fight(string control)
+        {
+            _tick++;
+            Wrestler w = Array.Find(Game.wrestlers, x => x.pcontrol == control);
+            if (!InputFeed.Idle || w == null || !w.pactive || Game.state != "match")
                 return;
             Wrestler o = w.pfocus;
-            if (w.pcondition == "playingthegame" && w.pmini == "")
-                InputFeed.Feed(w.pminigoal == "a" ? "M" : w.pminigoal == "b" ? "K" : w.pminigoal == "x" ? "J" : "I");
-            else if (w.pcondition == "drag" || w.pcondition == "over")
-                InputFeed.Feed("M");
+            string pad = control == "one" ? null : char.ToUpper(control[0]) + control.Substring(1) + ".";
+            string a = pad == null ? "M" : pad + "A", b = pad == null ? "K" : pad + "B";
+            string x = pad == null ? "J" : pad + "X", y = pad == null ? "I" : pad + "Y";
+            if (w.pMinigame2)
+                InputFeed.Feed(w.minigreen.Visible ? a : w.miniblue.Visible ? x : w.miniyellow.Visible ? y : b);
+            else if (w.pcondition == "playingthegame" && w.pmini == "")
+                InputFeed.Feed(w.pminigoal == "a" ? a : w.pminigoal == "b" ? b : w.pminigoal == "x" ? x : y);
+            else if (w.pcondition == "drag" && !Game.Match.referee && o.plevel == 4 && pad == null)
+                InputFeed.Feed(o.pmodel.Position.X > w.pmodel.Position.X ? "Left" : "Right");
+            else if (_tick % 15 != 0)
+                return;
+            else if (w.pcondition == "drag")
+                InputFeed.Feed(a);
             else if (w.pcondition != "fine")
                 return;
-            else if (o.pcondition == "down" && w.distanceToXY(o.pmodel.MyHeadX, o.pmodel.MyHeadY, 10f, 3f))
-                InputFeed.Feed("K");
-            else if (Math.Abs(o.pmodel.Position.X - w.pmodel.Position.X) > 12)
+            else if (Game.Match.pin && o.pcondition == "down" && w.distanceToXY(o.pmodel.MyHeadX, o.pmodel.MyHeadY, 10f, 3f))
+                InputFeed.Feed(b);
+            else if (pad != null)
+                InputFeed.Feed(x);
+            else if (Game.Match.name == "cage" && (o.pcondition == "down" || o.pcondition == "cage"))
+                InputFeed.Feed(w.pmodel.Position.Y < -8.9 ? "Up+I" : "Up");
+            else if (Math.Abs(o.pmodel.Position.X - w.pmodel.Position.X) > (o.pcondition == "down" || o.pcondition == "onrope" ? 8 : 12))
                 InputFeed.Feed(o.pmodel.Position.X > w.pmodel.Position.X ? "Right" : "Left");
             else if (Math.Abs(o.pmodel.Position.Y - w.pmodel.Position.Y) > 2)
                 InputFeed.Feed(o.pmodel.Position.Y > w.pmodel.Position.Y ? "Down" : "Up");
             else
-                InputFeed.Feed("J");
+                InputFeed.Feed(x);
         }
 
-        // A sequence fires its impact (2) after 10 frames, its count or slam (3) after 14 (a pin counts three times), its end (1) last.
+        // A sequence fires its impact (2) after 10 frames (a cage climb at its top), its count or slam (3) after 14 (a pin counts three times), its end (1) last.
         public static void Art()
         {
             if (Game.wrestlers == null || (Game.state != "match" && Game.state != "nextchal"))
@@ -121,7 +170,7 @@ namespace Tests.Wrestling
                 int end;
                 if (!_length.TryGetValue(w.pstate, out end))
                     end = 24;
-                if (f == 10)
+                if (f == (w.pstate == "cageout" ? 290 : 10))
                     w.OnAnimationTrigger(2);
                 if (f == 14 || (pin && (f == 34 || f == 54)))
                     w.OnAnimationTrigger(3);

@@ -7,7 +7,7 @@ using RenveBex.Torque.T2D;
 namespace ArcadeWrestling
 {
     // The grapple quick-time event: both wrestlers race to press the button shown (pminigoal). A human
-    // presses it in WrestlerInput; a CPU presses it after a reaction time set by the difficulty. The
+    // presses it in WrestlerInput; a CPU presses it after a reaction time set by the difficulty (give or take 50 ms, so two CPUs do not tie). The
     // first right press wins (pminigamewinner); the "grapple" animation's end reads the outcome.
     public static class MiniGame
     {
@@ -28,11 +28,11 @@ namespace ArcadeWrestling
 
             if (grappler.pcontrol == "cpu")
             {
-                Game.Instance.Engine.RealTimeSchedule.Schedule(reactionTime(), cpuPress, grappler);
+                Game.Instance.Engine.RealTimeSchedule.Schedule(reactionTime() + grappler.prandom.Next(50), cpuPress, grappler);
             }
             if (grappled.pcontrol == "cpu")
             {
-                Game.Instance.Engine.RealTimeSchedule.Schedule(reactionTime(), cpuPress, grappled);
+                Game.Instance.Engine.RealTimeSchedule.Schedule(reactionTime() + grappled.prandom.Next(50), cpuPress, grappled);
             }
         }
 
