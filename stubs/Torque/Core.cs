@@ -58,6 +58,7 @@ namespace RenveBex.Torque.Core
     {
         private static ResourceManager _instance = new ResourceManager();
         private Dictionary<string, Model> _models = new Dictionary<string, Model>();
+        private Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
         private Stack<ContentManager> _contentManagers = new Stack<ContentManager>();
 
         public static ResourceManager Instance
@@ -76,13 +77,16 @@ namespace RenveBex.Torque.Core
         }
 
         /// <summary>
-        /// A texture by its file name; the art here is blank, so a found file loads as an empty texture.
+        /// A texture by its file name, loaded once; the art here is blank, so a found file loads as an empty texture.
         /// </summary>
         public Resource<Texture> LoadTexture(string name)
         {
-            if (!System.IO.File.Exists(name.Replace('\\', '/')))
+            string file = name.Replace('\\', '/');
+            if (!System.IO.File.Exists(file))
                 return new Resource<Texture>(null);
-            return new Resource<Texture>(new Texture2D());
+            if (!_textures.ContainsKey(file))
+                _textures[file] = new Texture2D();
+            return new Resource<Texture>(_textures[file]);
         }
 
         /// <summary>

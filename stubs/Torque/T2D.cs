@@ -205,6 +205,14 @@ namespace RenveBex.Torque.T2D
             _threads[threadName] = sequenceName;
         }
 
+        /// <summary>The sequence the thread plays (null before one is set).</summary>
+        public string GetSequence(string threadName)
+        {
+            string sequenceName;
+            _threads.TryGetValue(threadName, out sequenceName);
+            return sequenceName;
+        }
+
         public void TransitionToSequence(string threadName, string sequenceName, float startPosition, float duration, bool continuePlay)
         {
             _threads[threadName] = sequenceName;

@@ -168,9 +168,14 @@ namespace Microsoft.Xna.Framework
             Draw(gameTime);
         }
 
+        /// <summary>Raised when the game is told to exit.</summary>
+        public event EventHandler<EventArgs> Exiting;
+
         public void Exit()
         {
             _exiting = true;
+            if (Exiting != null)
+                Exiting(this, EventArgs.Empty);
         }
 
         protected virtual void Initialize()

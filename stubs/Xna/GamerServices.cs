@@ -81,7 +81,6 @@ namespace Microsoft.Xna.Framework.GamerServices
     public static class Guide
     {
         private static bool _isTrialMode = true;
-        private static bool _isVisible;
         private static StorageDevice _device = new StorageDevice();
 
         public static bool IsTrialMode
@@ -92,7 +91,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public static bool IsVisible
         {
-            get { return _isVisible; }
+            get { return InputFeed.TextWanted != null; }
         }
 
         public static IAsyncResult BeginShowStorageDeviceSelector(PlayerIndex player, AsyncCallback callback, object state)
@@ -112,10 +111,8 @@ namespace Microsoft.Xna.Framework.GamerServices
         public static IAsyncResult BeginShowKeyboardInput(PlayerIndex player, string title, string description, string defaultText, AsyncCallback callback, object state)
         {
             GuideResult result = new GuideResult(state);
-            _isVisible = true;
             InputFeed.TextWanted = delegate(string typed)
             {
-                _isVisible = false;
                 result.Complete(typed);
                 if (callback != null)
                     callback(result);

@@ -71,14 +71,14 @@ namespace Microsoft.Xna.Framework.Input
 
         public static void Feed(string line)
         {
-            line = line.Trim();
             if (TextWanted != null)
             {
                 Action<string> typed = TextWanted;
                 TextWanted = null;
-                typed(line);
+                typed(line.TrimEnd('\r'));
                 return;
             }
+            line = line.Trim();
             if (line.Length > 0)
                 _waiting.Enqueue(line);
         }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using RenveBex.Torque.GFX;
 using RenveBex.Torque.GUI;
@@ -15,11 +17,32 @@ namespace Tests.Wrestling
             StringWriter screen = new StringWriter();
             Screen.Out = screen;
             InputFeed.Reset();
-            ArcadeWrestling.Game.state = null;
-            ArcadeWrestling.Game.paused = false;
+            Guide.IsTrialMode = true;
+            FreshStatics();
             Microsoft.Xna.Framework.Game.Stepped = true;
             ArcadeWrestling.Game.Main();
             return screen;
+        }
+
+        // The game's static fields as the program starts, for each start to begin from (as a new program would).
+        static readonly FieldInfo[] _statics = typeof(ArcadeWrestling.Game).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+        static readonly object[] _firstValues = Array.ConvertAll(_statics, field => Copy(field.GetValue(null)));
+
+        static void FreshStatics()
+        {
+            for (int i = 0; i < _statics.Length; i++)
+                _statics[i].SetValue(null, Copy(_firstValues[i]));
+        }
+
+        static object Copy(object value)
+        {
+            Array array = value as Array;
+            if (array == null)
+                return value;
+            Array copy = (Array)array.Clone();
+            for (int i = 0; i < copy.Length; i++)
+                copy.SetValue(Copy(copy.GetValue(i)), i);
+            return copy;
         }
 
         // Steps frames until the condition holds; fails past the limit (in seconds of game time).
@@ -32,6 +55,15 @@ namespace Tests.Wrestling
                 ArcadeWrestling.Game.Instance.Tick();
             }
             Xunit.Assert.True(done(), "not reached in " + seconds + " s of game time");
+        }
+
+        // Presses each key or button in turn (or types the line into the guide's keyboard), then lets the game see them released.
+        public static void Press(params string[] lines)
+        {
+            foreach (string line in lines)
+                InputFeed.Feed(line);
+            RunUntil(() => InputFeed.Idle || Guide.IsVisible, lines.Length);
+            Frames(8);
         }
 
         public static void Frames(int count)

@@ -11,7 +11,7 @@ namespace Tests.Wrestling
     public class StartupTests
     {
         // Splash, press start, claim the pad, then the save, the loading steps and the title scene.
-        static string ToTitleMenu(string claim = "M")
+        internal static string ToTitleMenu(string claim = "M")
         {
             StringWriter screen = GameRun.Start();
             GameRun.RunUntil(() => GameRun.OnCanvas() == "GuiSplashScreen", 10);
