@@ -13,13 +13,19 @@ namespace Tests.Wrestling
     // The wrestler editor (title menu: editors, A) and its move editor, driven by keys from the title menu.
     public class EditorTests
     {
-        static readonly string SaveFile = Path.Combine(StorageContainer.TitleLocation, "savegame.sav");
+        internal static readonly string SaveFile = Path.Combine(StorageContainer.TitleLocation, "savegame.sav");
 
-        // A first run (the nine default wrestlers), then editors, A, and the wrestler in that slot.
-        internal static void ToEditor(int slot)
+        // A first run: no save yet, so the nine default wrestlers.
+        internal static void FirstRunToTitleMenu()
         {
             File.Delete(SaveFile);
             StartupTests.ToTitleMenu();
+        }
+
+        // A first run, then editors, A, and the wrestler in that slot.
+        internal static void ToEditor(int slot)
+        {
+            FirstRunToTitleMenu();
             GameRun.Press("Down", "M");
             GameRun.Press("M");
             GameRun.RunUntil(() => GameRun.OnCanvas() == "Caw", 2);
@@ -34,7 +40,7 @@ namespace Tests.Wrestling
             return XML.LoadHighScores("savegame.sav");
         }
 
-        static bool Shows(string name)
+        internal static bool Shows(string name)
         {
             return ((T2DSceneObject)TorqueObjectDatabase.Instance.FindObject(name)).Visible;
         }
