@@ -169,7 +169,7 @@ namespace Microsoft.Xna.Framework
         }
 
         /// <summary>Raised when the game is told to exit.</summary>
-        public event EventHandler<EventArgs> Exiting;
+        public event EventHandler Exiting;
 
         public void Exit()
         {

@@ -51,7 +51,8 @@ namespace Tests.Wrestling
             ToEditor(8);
             Assert.Equal("New Wrestler 9", Game.currentCAW.myName);
 
-            GameRun.Press("Right", "P", "Down", "Right", "Right", "O");
+            GameRun.Press("Right", "Right", "Right", "Right", "P", "Down", "Right", "Right", "O");
+            Assert.Equal(3, Game.currentCAWPositions[0]);
             Assert.Equal(Game.theColors[2], Game.wmaterials[0].ColorTint1);
             Assert.Equal(Game.theColors[3], Game.wmaterials[0].ColorTint3);
             GameRun.Press("One.Y");
@@ -65,7 +66,7 @@ namespace Tests.Wrestling
             Assert.Equal("cawsaved", Game.state);
             XML.HighScoreData save = Saved();
             Assert.Equal(new[] { "Big Joe", "New Wrestler 10" }, save.pmyName[8..]);
-            Assert.Equal("1,6,1,1,0,0,3,2,1,0,0,1,1", save.pmyAttribues[8]);
+            Assert.Equal("3,6,1,1,0,0,3,2,1,0,0,1,1", save.pmyAttribues[8]);
             Assert.Equal("2,3,0,0,0,0,5,0,6,0,0,5,6", save.pmyColors[8]);
             GameRun.Press("M");
             GameRun.Frames(60);
