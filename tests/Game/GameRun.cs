@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using RenveBex.Torque.GFX;
 using RenveBex.Torque.GUI;
@@ -13,12 +12,14 @@ namespace Tests.Wrestling
     {
         public static StringWriter Start()
         {
+            FreshStatics();
             Directory.SetCurrentDirectory(AppContext.BaseDirectory);
             StringWriter screen = new StringWriter();
             Screen.Out = screen;
             InputFeed.Reset();
-            Guide.IsTrialMode = true;
-            FreshStatics();
+            Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode = true;
+            ArcadeWrestling.Game.state = null;
+            ArcadeWrestling.Game.paused = false;
             Microsoft.Xna.Framework.Game.Stepped = true;
             ArcadeWrestling.Game.Main();
             return screen;
@@ -62,7 +63,7 @@ namespace Tests.Wrestling
         {
             foreach (string line in lines)
                 InputFeed.Feed(line);
-            RunUntil(() => InputFeed.Idle || Guide.IsVisible, lines.Length);
+            RunUntil(() => InputFeed.Idle || Microsoft.Xna.Framework.GamerServices.Guide.IsVisible, lines.Length);
             Frames(8);
         }
 
