@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Microsoft.Xna.Framework.Input;
 using RenveBex.Torque.GFX;
 using RenveBex.Torque.GUI;
@@ -11,6 +12,7 @@ namespace Tests.Wrestling
     {
         public static StringWriter Start()
         {
+            FreshStatics();
             Directory.SetCurrentDirectory(AppContext.BaseDirectory);
             StringWriter screen = new StringWriter();
             Screen.Out = screen;
@@ -23,6 +25,27 @@ namespace Tests.Wrestling
             return screen;
         }
 
+        // The game's static fields as the program starts, for each start to begin from (as a new program would).
+        static readonly FieldInfo[] _statics = typeof(ArcadeWrestling.Game).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+        static readonly object[] _firstValues = Array.ConvertAll(_statics, field => Copy(field.GetValue(null)));
+
+        static void FreshStatics()
+        {
+            for (int i = 0; i < _statics.Length; i++)
+                _statics[i].SetValue(null, Copy(_firstValues[i]));
+        }
+
+        static object Copy(object value)
+        {
+            Array array = value as Array;
+            if (array == null)
+                return value;
+            Array copy = (Array)array.Clone();
+            for (int i = 0; i < copy.Length; i++)
+                copy.SetValue(Copy(copy.GetValue(i)), i);
+            return copy;
+        }
+
         // Steps frames until the condition holds; fails past the limit (in seconds of game time).
         public static void RunUntil(Func<bool> done, double seconds)
         {
@@ -33,6 +56,15 @@ namespace Tests.Wrestling
                 ArcadeWrestling.Game.Instance.Tick();
             }
             Xunit.Assert.True(done(), "not reached in " + seconds + " s of game time");
+        }
+
+        // Presses each key or button in turn (or types the line into the guide's keyboard), then lets the game see them released.
+        public static void Press(params string[] lines)
+        {
+            foreach (string line in lines)
+                InputFeed.Feed(line);
+            RunUntil(() => InputFeed.Idle || Microsoft.Xna.Framework.GamerServices.Guide.IsVisible, lines.Length);
+            Frames(8);
         }
 
         public static void Frames(int count)
