@@ -28,12 +28,12 @@ namespace Tests.Wrestling
         static Dictionary<Wrestler, string> _playing = new Dictionary<Wrestler, string>();
         static Dictionary<Wrestler, int> _frame = new Dictionary<Wrestler, int>();
 
-        // Title menu → type `type` (trial off for any other than 0) → for each pick its control ("Controller 1"..,
+        // A first run's title menu → type `type` (trial off for any other than 0) → for each pick its control ("Controller 1"..,
         // "Computer AI"; the menu asks only where the mode lets it) and the wrestler as many rows down the list; returns
         // when, after `thenKeys` (each moving the menu on), the bell has rung.
         public static void ToMatch(int type, string[] controls, params string[] thenKeys)
         {
-            StartupTests.ToTitleMenu();
+            EditorTests.FirstRunToTitleMenu();
             Guide.IsTrialMode = type == 0;
             _playing.Clear();
             _frame.Clear();
@@ -139,7 +139,7 @@ namespace Tests.Wrestling
                 InputFeed.Feed(x);
             else if (Game.Match.name == "cage" && (o.pcondition == "down" || o.pcondition == "cage"))
                 InputFeed.Feed(w.pmodel.Position.Y < -8.9 ? "Up+I" : "Up");
-            else if (Math.Abs(o.pmodel.Position.X - w.pmodel.Position.X) > (o.pcondition == "down" || o.pcondition == "onrope" ? 8 : 12))
+            else if (Math.Abs(o.pmodel.Position.X - w.pmodel.Position.X) > (o.pcondition == "fine" || o.pcondition == "strike" ? 12 : 8))
                 InputFeed.Feed(o.pmodel.Position.X > w.pmodel.Position.X ? "Right" : "Left");
             else if (Math.Abs(o.pmodel.Position.Y - w.pmodel.Position.Y) > 2)
                 InputFeed.Feed(o.pmodel.Position.Y > w.pmodel.Position.Y ? "Down" : "Up");
