@@ -105,7 +105,7 @@ namespace Tests.Wrestling
         // the ring: mash the colour shown; press the button the quick-time event shows; while dragging, a grapple move,
         // or with no referee and the opponent at level 4, drag them (backing away) to the ropes and over. Else every quarter second: in a
         // cage, climb out (or pull the climber down) while the opponent is down or climbing; a pin at a downed head;
-        // else walk up to the opponent and punch.
+        // else walk up to the opponent and punch (in the american style, grab with B).
         public static void Fight()
         {
             Fight("one");
@@ -144,7 +144,7 @@ namespace Tests.Wrestling
             else if (Math.Abs(o.pmodel.Position.Y - w.pmodel.Position.Y) > 2)
                 InputFeed.Feed(o.pmodel.Position.Y > w.pmodel.Position.Y ? "Down" : "Up");
             else
-                InputFeed.Feed(x);
+                InputFeed.Feed(Game.grapplestyle == "american" ? b : x);
         }
 
         // A sequence fires its impact (2) after 10 frames (a cage climb at its top), its count or slam (3) after 14 (a pin counts three times), its end (1) last.

@@ -65,6 +65,33 @@ namespace Tests.Wrestling
             MatchRun.BackToTitle();
         }
 
+        // Pause, X cycles the grapple style; the player's grapples then go by the timing press (japan) or the B grab
+        // (american).
+        [Theory]
+        [InlineData(1, "japan")]
+        [InlineData(2, "american")]
+        public void ThePauseMenuSwitchesTheGrappleStyle_AndTheMatchStillEnds(int presses, string style)
+        {
+            MatchRun.ToMatch(0, HumanAnd(1));
+            MatchRun.Press("Enter", () => Game.paused);
+            for (int i = 0; i < presses; i++)
+                MatchRun.Press("J", null);
+            MatchRun.Press("Enter", () => !Game.paused);
+            Assert.Equal(style, Game.grapplestyle);
+
+            Wrestler human = Game.wrestlers[0];
+            bool styled = false;
+            MatchRun.Play(Result, 900, () =>
+            {
+                MatchRun.Fight();
+                styled |= style == "japan" ? human.pcondition == "fireproGrapple" : human.pstate == "grapplenew";
+            });
+
+            Assert.True(styled);
+            Winner();
+            MatchRun.BackToTitle();
+        }
+
         [Fact]
         public void TagTeamTagsThePartnerInAtTheCornerAndEndsWithAThreeCount()
         {
