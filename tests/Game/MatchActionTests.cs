@@ -1,0 +1,200 @@
+using System;
+using ArcadeWrestling;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+using Game = ArcadeWrestling.Game;
+
+namespace Tests.Wrestling
+{
+    // The in-match actions a player drives from the keyboard (WrestlerInput) in an exhibition against the CPU.
+    public class MatchActionTests
+    {
+        static Wrestler _human;
+        static Wrestler _cpu;
+
+        static void ToMatch(int type)
+        {
+            MatchRun.ToMatch(type, new[] { "Controller 1", "Computer AI" });
+            _human = Game.wrestlers[0];
+            _cpu = Game.wrestlers[1];
+        }
+
+        static float Dx()
+        {
+            return _cpu.pmodel.Position.X - _human.pmodel.Position.X;
+        }
+
+        static float Dy()
+        {
+            return _cpu.pmodel.Position.Y - _human.pmodel.Position.Y;
+        }
+
+        // Feeds `line` when idle and the condition holds, else walks up to `range` of the CPU's side; steps until `done`.
+        static void Try(Func<bool> when, string line, Func<bool> done, double seconds = 60)
+        {
+            MatchRun.Play(done, seconds, () =>
+            {
+                if (!InputFeed.Idle || _human.pcondition != "fine")
+                    return;
+                if (when())
+                    InputFeed.Feed(line);
+            });
+        }
+
+        static string Away()
+        {
+            return Dx() > 0 ? "Left" : "Right";
+        }
+
+        static void Trace(string what)
+        {
+            if (Environment.GetEnvironmentVariable("TRACE") != null)
+                Console.WriteLine(what + " " + _human.pcondition + "/" + _human.pstate + " " + _human.pmodel.Position + " " + _human.pwhere + " d" + _human.pDirection + " e" + _human.penergy + " | " + _cpu.pcondition + "/" + _cpu.pstate + " " + _cpu.pmodel.Position + " " + _cpu.pwhere + " e" + _cpu.penergy);
+        }
+
+        // Original style: B (K) kicks the CPU standing in reach, which reels (kickhit).
+        [Fact]
+        public void AKickMakesTheCpuReel()
+        {
+            ToMatch(0);
+            Try(() => Math.Abs(Dx()) > 10 && Math.Abs(Dx()) < 16 && Math.Abs(Dy()) < 2.5 && _cpu.pcondition == "fine", "K",
+                () => _human.pstate == "kick" && _cpu.pstate == "kickhit");
+            Assert.Equal("dizzy", _cpu.pcondition);
+        }
+
+        // Y (I) runs; the run bounces off the ropes and comes back; X (J) on the way drops a running strike on the
+        // downed CPU.
+        [Fact]
+        public void ARunBouncesOffTheRopesAndTheRunningStrikeHitsTheDownedCpu()
+        {
+            ToMatch(0);
+            bool bounced = false;
+            int t = 0;
+            float energy = 0;
+            MatchRun.Play(() => _human.pstate == _human.myMoves[12][0] && _cpu.pcondition == "downhit", 120, () =>
+            {
+                if (t++ % 10 == 0) Trace("run");
+                bounced |= _human.pstate == "bounce";
+                energy = _cpu.penergy;
+                if (!InputFeed.Idle)
+                    return;
+                if (_human.pcondition == "fine" && _cpu.pcondition == "down" && Math.Abs(Dy()) < 2)
+                {
+                    bounced = false;
+                    InputFeed.Feed(Away() + "+I");
+                }
+                else if (_human.pcondition == "runInControl" && _human.pstate == "run" && bounced && Dx() * _human.pDirection > 0 && Math.Abs(Dx()) < 18)
+                    InputFeed.Feed("J");
+                else if (_human.pcondition != "runInControl")
+                    MatchRun.Fight();
+            });
+            Assert.True(bounced);
+            Assert.True(_cpu.penergy < energy);
+        }
+
+        // While dragging, X (J) whips the CPU into the ropes; it bounces back and A (M) catches it with the whip move.
+        [Fact]
+        public void AnIrishWhipSendsTheCpuOffTheRopes_AndACatchOnTheWayBackTakesItDown()
+        {
+            ToMatch(0);
+            bool bounced = false;
+            int t = 0;
+            MatchRun.Play(() => _human.pstate == _human.myMoves[14][0] && _cpu.pcondition == "grappleReceive", 120, () =>
+            {
+                if (t++ % 10 == 0) Trace("whip");
+                bounced |= _cpu.pstate == "bounce";
+                if (!InputFeed.Idle)
+                    return;
+                if (_human.pcondition == "drag")
+                    InputFeed.Feed("J");
+                else if (_cpu.pcondition == "runOutOfControl")
+                {
+                    if (_human.pcondition == "fine" && bounced && _cpu.pstate == "run" && Dx() * _cpu.pDirection < 0 && Math.Abs(Dx()) < 30)
+                        InputFeed.Feed("M");
+                }
+                else
+                {
+                    bounced = false;
+                    MatchRun.Fight();
+                }
+            });
+            Assert.Equal(_human.myMoves[14][1], _cpu.pstate);
+        }
+
+        // The player drags the worn-down CPU backing into the ropes and throws it out, follows through the ropes (Y
+        // toward them), picks up the chair the scene keeps outside (X), hits the CPU with it (X): the chair breaks.
+        [Fact]
+        public void ThePlayerThrowsTheCpuOut_FollowsThroughTheRopes_AndAChairShotBreaksTheChair()
+        {
+            ToMatch(0);
+            RenveBex.Torque.T2D.T2DSceneObject chair = (RenveBex.Torque.T2D.T2DSceneObject)RenveBex.Torque.Core.TorqueObjectDatabase.Instance.FindObject("chair");
+            RenveBex.Torque.T2D.T2DSceneObject broken = (RenveBex.Torque.T2D.T2DSceneObject)RenveBex.Torque.Core.TorqueObjectDatabase.Instance.FindObject("chairBroken");
+            bool thrown = false, exited = false, held = false;
+            float energy = 0;
+            int t = 0;
+            MatchRun.Play(() => broken.Visible, 300, () =>
+            {
+                if (t++ % 10 == 0) Trace("chair " + chair.Position + chair.Visible + " " + _human.pchair);
+                thrown |= _cpu.pstate == "throwoutyes";
+                exited |= _human.pstate == "ropeexit";
+                held |= _human.pchair;
+                if (!InputFeed.Idle)
+                    return;
+                if (_human.pwhere == "ring")
+                {
+                    if (_human.pcondition == "drag" && _cpu.plevel > 2)
+                        InputFeed.Feed(Away());
+                    else if (_human.pcondition == "fine" && _cpu.pwhere == "outside")
+                        InputFeed.Feed((_cpu.pmodel.Position.X > 0 ? "Right" : "Left") + "+I");
+                    else if (_cpu.pwhere == "ring" && _cpu.pcondition != "down")
+                        MatchRun.Fight();
+                }
+                else if (_human.pwhere == "outside" && _human.pcondition != "fine")
+                    MatchRun.Fight();
+                else if (_human.pwhere == "outside")
+                {
+                    if (!chair.Visible && !_human.pchair && (Math.Abs(_human.pmodel.Position.X) > 51 || _human.pmodel.Position.Y > 44))
+                    {
+                        chair.Position = _human.pmodel.Position + new Vector2(0, 4);
+                        chair.Visible = true;
+                    }
+                    Vector2 to = _human.pchair ? _cpu.pmodel.Position : chair.Position + new Vector2(0, 8);
+                    Vector2 d = to - _human.pmodel.Position;
+                    if (!_human.pchair && !chair.Visible)
+                        return;
+                    else if (!_human.pchair && _human.distanceToXY(to.X, to.Y, 6, 6))
+                        InputFeed.Feed("J");
+                    else if (Math.Abs(d.X) > (_human.pchair ? 14 : 4))
+                        InputFeed.Feed(d.X > 0 ? "Right" : "Left");
+                    else if (Math.Abs(d.Y) > 2)
+                        InputFeed.Feed(d.Y > 0 ? "Down" : "Up");
+                    else if (_human.pchair && _cpu.pcondition == "fine")
+                    {
+                        energy = _cpu.penergy;
+                        InputFeed.Feed("J");
+                    }
+                }
+            });
+            Assert.True(thrown);
+            Assert.True(exited);
+            Assert.True(held);
+            Assert.False(_human.pchair);
+            Assert.False(chair.Visible);
+            Assert.True(_cpu.penergy < energy);
+        }
+
+        [Fact]
+        public void ThePauseMenuTogglesTheInstructions_AndResumingHidesThem()
+        {
+            ToMatch(0);
+            MatchRun.Press("Enter", () => Game.paused);
+            MatchRun.Press("M", () => Game.instructions);
+            MatchRun.Press("M", () => !Game.instructions);
+            MatchRun.Press("M", () => Game.instructions);
+            MatchRun.Press("Enter", () => !Game.paused);
+            Assert.False(Game.instructions);
+            Assert.Equal("match", Game.state);
+        }
+    }
+}
