@@ -184,6 +184,40 @@ namespace Tests.Wrestling
             Assert.True(_cpu.penergy < energy);
         }
 
+        // With the CPU down, the player walks to the far corner and climbs the turnbuckle (Up with Right), then A (M)
+        // dives onto the CPU.
+        [Fact]
+        public void ThePlayerClimbsTheTurnbuckleAndDivesOntoTheDownedCpu()
+        {
+            ToMatch(0);
+            bool climbed = false;
+            int t = 0;
+            float energy = 0;
+            MatchRun.Play(() => _human.pcondition == "topropestrike" && _cpu.pcondition == "downhit", 300, () =>
+            {
+                if (t++ % 10 == 0) Trace("rope");
+                climbed |= _human.pcondition == "topropewait";
+                if (!InputFeed.Idle)
+                    return;
+                if (_human.pcondition == "topropewait")
+                {
+                    if (_cpu.pcondition == "down")
+                    {
+                        energy = _cpu.penergy;
+                        InputFeed.Feed("M");
+                    }
+                }
+                else if (_human.pcondition == "drag")
+                    InputFeed.Feed(_cpu.plevel < 4 ? "M" : "J");
+                else if (_cpu.pcondition != "down")
+                    MatchRun.Fight();
+                else if (_human.pcondition == "fine")
+                    InputFeed.Feed(_human.pmodel.Position.Y > -9 ? "Up" : _human.pmodel.Position.X < 24.4 ? "Right" : "Up+Right");
+            });
+            Assert.True(climbed);
+            Assert.True(_cpu.penergy < energy);
+        }
+
         [Fact]
         public void ThePauseMenuTogglesTheInstructions_AndResumingHidesThem()
         {

@@ -148,6 +148,7 @@ namespace Tests.Wrestling
         }
 
         // A sequence fires its impact (2) after 10 frames (a cage climb at its top), its count or slam (3) after 14 (a pin counts three times), its end (1) last.
+        // A top-rope dive leaves the rope (3) at once and lands (2) a second later.
         public static void Art()
         {
             if (Game.wrestlers == null || (Game.state != "match" && Game.state != "nextchal"))
@@ -167,12 +168,13 @@ namespace Tests.Wrestling
                     continue;
                 int f = ++_frame[w];
                 bool pin = w.pstate == "pin" || w.pstate == "pplex";
+                bool dive = w.pcondition == "topropestrike";
                 int end;
                 if (!_length.TryGetValue(w.pstate, out end))
-                    end = 24;
-                if (f == (w.pstate == "cageout" ? 290 : 10))
+                    end = dive ? 70 : 24;
+                if (f == (w.pstate == "cageout" ? 290 : dive ? 60 : 10))
                     w.OnAnimationTrigger(2);
-                if (f == 14 || (pin && (f == 34 || f == 54)))
+                if (f == (dive ? 2 : 14) || (pin && (f == 34 || f == 54)))
                     w.OnAnimationTrigger(3);
                 if (f == end && w.pstate == _playing[w])
                 {

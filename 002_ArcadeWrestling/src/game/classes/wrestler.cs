@@ -1358,7 +1358,7 @@ namespace ArcadeWrestling
                     v = GamePad.GetState(pi).ThumbSticks;
                     if ((v.Left.Y > 0f || Keyboard.GetState(pi).IsKeyDown(Keys.Up)) && (GamePad.GetState(pi).ThumbSticks.Left.X > 0f || Keyboard.GetState(pi).IsKeyDown(Keys.Right)))
                     {
-                        if (pmodel.Position.X > 24.4 && pmodel.Position.Y < -9)
+                        if (pmodel.Position.X > 24.4 && pmodel.Position.Y <= -9)
                         {
                             pmodel.Rotation2 = new Vector3(0f, 1.5707964f, 1.5707964f);
                             Vector2 _c = new Vector2(25.3f, -14f);
@@ -1376,7 +1376,7 @@ namespace ArcadeWrestling
                     v = GamePad.GetState(pi).ThumbSticks;
                     if ((v.Left.Y > 0f || Keyboard.GetState(pi).IsKeyDown(Keys.Up)) && (GamePad.GetState(pi).ThumbSticks.Left.X < 0f || Keyboard.GetState(pi).IsKeyDown(Keys.Left)))
                     {
-                        if (pmodel.Position.X < -24.4 && pmodel.Position.Y < -9)
+                        if (pmodel.Position.X < -24.4 && pmodel.Position.Y <= -9)
                         {
                             pmodel.Rotation2 = new Vector3(3.1415927f, 1.5707964f, 1.5707964f);
                             Vector2 _c = new Vector2(-25.3f, -14f);
