@@ -94,7 +94,7 @@ namespace Tests.Wrestling
             ChampionToTitle(picks[0]);
         }
 
-        // Five picks: the third win makes it medium (the cage match before the final), the final is hard; losing it
+        // Five picks: the second win makes it medium (for the cage match before the final), the final is hard; losing it
         // ends the ladder back at the title, with no belt.
         [Fact]
         public void SingleChampionshipOfFourOpponentsTurnsMediumAtTheCageAndHardAtTheFinal_AndALossEndsIt()
