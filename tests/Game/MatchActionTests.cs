@@ -2,6 +2,7 @@ using System;
 using ArcadeWrestling;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using RenveBex.Torque.T2D;
 using Xunit;
 using Game = ArcadeWrestling.Game;
 
@@ -30,27 +31,9 @@ namespace Tests.Wrestling
             return _cpu.pmodel.Position.Y - _human.pmodel.Position.Y;
         }
 
-        // Feeds `line` when idle and the condition holds, else walks up to `range` of the CPU's side; steps until `done`.
-        static void Try(Func<bool> when, string line, Func<bool> done, double seconds = 60)
-        {
-            MatchRun.Play(done, seconds, () =>
-            {
-                if (!InputFeed.Idle || _human.pcondition != "fine")
-                    return;
-                if (when())
-                    InputFeed.Feed(line);
-            });
-        }
-
         static string Away()
         {
             return Dx() > 0 ? "Left" : "Right";
-        }
-
-        static void Trace(string what)
-        {
-            if (Environment.GetEnvironmentVariable("TRACE") != null)
-                Console.WriteLine(what + " " + _human.pcondition + "/" + _human.pstate + " " + _human.pmodel.Position + " " + _human.pwhere + " d" + _human.pDirection + " e" + _human.penergy + " | " + _cpu.pcondition + "/" + _cpu.pstate + " " + _cpu.pmodel.Position + " " + _cpu.pwhere + " e" + _cpu.penergy);
         }
 
         // Original style: B (K) kicks the CPU standing in reach, which reels (kickhit).
@@ -58,8 +41,11 @@ namespace Tests.Wrestling
         public void AKickMakesTheCpuReel()
         {
             ToMatch(0);
-            Try(() => Math.Abs(Dx()) > 10 && Math.Abs(Dx()) < 16 && Math.Abs(Dy()) < 2.5 && _cpu.pcondition == "fine", "K",
-                () => _human.pstate == "kick" && _cpu.pstate == "kickhit");
+            MatchRun.Play(() => _human.pstate == "kick" && _cpu.pstate == "kickhit", 60, () =>
+            {
+                if (InputFeed.Idle && _human.pcondition == "fine" && _cpu.pcondition == "fine" && Math.Abs(Dx()) > 10 && Math.Abs(Dx()) < 16 && Math.Abs(Dy()) < 2.5)
+                    InputFeed.Feed("K");
+            });
             Assert.Equal("dizzy", _cpu.pcondition);
         }
 
@@ -70,11 +56,9 @@ namespace Tests.Wrestling
         {
             ToMatch(0);
             bool bounced = false;
-            int t = 0;
             float energy = 0;
             MatchRun.Play(() => _human.pstate == _human.myMoves[12][0] && _cpu.pcondition == "downhit", 120, () =>
             {
-                if (t++ % 10 == 0) Trace("run");
                 bounced |= _human.pstate == "bounce";
                 energy = _cpu.penergy;
                 if (!InputFeed.Idle)
@@ -99,10 +83,8 @@ namespace Tests.Wrestling
         {
             ToMatch(0);
             bool bounced = false;
-            int t = 0;
             MatchRun.Play(() => _human.pstate == _human.myMoves[14][0] && _cpu.pcondition == "grappleReceive", 120, () =>
             {
-                if (t++ % 10 == 0) Trace("whip");
                 bounced |= _cpu.pstate == "bounce";
                 if (!InputFeed.Idle)
                     return;
@@ -123,19 +105,18 @@ namespace Tests.Wrestling
         }
 
         // The player drags the worn-down CPU backing into the ropes and throws it out, follows through the ropes (Y
-        // toward them), picks up the chair the scene keeps outside (X), hits the CPU with it (X): the chair breaks.
+        // toward them), picks up the chair the scene keeps outside (X), hits the CPU with it (X): the chair breaks. Then
+        // back into the ring from the apron (Y toward it).
         [Fact]
         public void ThePlayerThrowsTheCpuOut_FollowsThroughTheRopes_AndAChairShotBreaksTheChair()
         {
             ToMatch(0);
-            RenveBex.Torque.T2D.T2DSceneObject chair = (RenveBex.Torque.T2D.T2DSceneObject)RenveBex.Torque.Core.TorqueObjectDatabase.Instance.FindObject("chair");
-            RenveBex.Torque.T2D.T2DSceneObject broken = (RenveBex.Torque.T2D.T2DSceneObject)RenveBex.Torque.Core.TorqueObjectDatabase.Instance.FindObject("chairBroken");
+            T2DSceneObject chair = (T2DSceneObject)RenveBex.Torque.Core.TorqueObjectDatabase.Instance.FindObject("chair");
+            T2DSceneObject broken = (T2DSceneObject)RenveBex.Torque.Core.TorqueObjectDatabase.Instance.FindObject("chairBroken");
             bool thrown = false, exited = false, held = false;
             float energy = 0;
-            int t = 0;
             MatchRun.Play(() => broken.Visible, 300, () =>
             {
-                if (t++ % 10 == 0) Trace("chair " + chair.Position + chair.Visible + " " + _human.pchair);
                 thrown |= _cpu.pstate == "throwoutyes";
                 exited |= _human.pstate == "ropeexit";
                 held |= _human.pchair;
@@ -182,6 +163,14 @@ namespace Tests.Wrestling
             Assert.False(_human.pchair);
             Assert.False(chair.Visible);
             Assert.True(_cpu.penergy < energy);
+
+            // Back in from the apron: Y toward the ring.
+            MatchRun.Play(() => _human.pwhere == "ring", 60, () =>
+            {
+                if (InputFeed.Idle && _human.pcondition == "fine")
+                    InputFeed.Feed((_human.pmodel.Position.X < 0 ? "Right" : "Left") + "+I");
+            });
+            Assert.Equal("stand", _human.pstate);
         }
 
         // With the CPU down, the player walks to the far corner and climbs the turnbuckle (Up with Right), then A (M)
@@ -191,11 +180,9 @@ namespace Tests.Wrestling
         {
             ToMatch(0);
             bool climbed = false;
-            int t = 0;
             float energy = 0;
             MatchRun.Play(() => _human.pcondition == "topropestrike" && _cpu.pcondition == "downhit", 300, () =>
             {
-                if (t++ % 10 == 0) Trace("rope");
                 climbed |= _human.pcondition == "topropewait";
                 if (!InputFeed.Idle)
                     return;
@@ -216,6 +203,41 @@ namespace Tests.Wrestling
             });
             Assert.True(climbed);
             Assert.True(_cpu.penergy < energy);
+        }
+
+        // In the steel cage the player whips the CPU (X while dragging) into the cage wall, and drags it (backing
+        // away) into the wall head first.
+        [Fact]
+        public void InTheCageAnIrishWhipSendsTheCpuIntoTheWall_AndADragToTheWallSmashesItsHead()
+        {
+            ToMatch(6);
+            bool whipped = false, smashed = false;
+            MatchRun.Play(() => whipped && smashed, 300, () =>
+            {
+                whipped |= _cpu.pstate == "cageiwhiprec";
+                smashed |= _cpu.pstate == "headsmashrec";
+                if (!InputFeed.Idle)
+                    return;
+                if (_human.pcondition == "drag")
+                    InputFeed.Feed(whipped ? Away() : "J");
+                else if (_cpu.pcondition != "down" && _cpu.pcondition != "runOutOfControl")
+                    MatchRun.Fight();
+            });
+            Assert.Equal("match", Game.state);
+        }
+
+        // The player lets the CPU take them down a third time, then mashes the colour shown (green: A, M) while down:
+        // the bar fills and they get up.
+        [Fact]
+        public void DownedAThirdTimeThePlayerGetsUpByMashingTheButtonShown()
+        {
+            ToMatch(0);
+            MatchRun.Play(() => _human.pcondition == "getup" && _human.miniwhite.Size.X > 36.25, 300, () =>
+            {
+                if (_human.pMinigame2 && (_human.pcondition == "down" || _human.pcondition == "downhit"))
+                    MatchRun.Fight();
+            });
+            Assert.True(_human.pminigame2Winner);
         }
 
         [Fact]
