@@ -105,21 +105,25 @@ namespace Tests.Wrestling
         }
 
         // The player drags the worn-down CPU backing into the ropes and throws it out, follows through the ropes (Y
-        // toward them), picks up the chair the scene keeps outside (X), hits the CPU with it (X): the chair breaks. Then
-        // back into the ring from the apron (Y toward it).
+        // toward them), picks up the chair the scene keeps outside (X), drops it (A), picks it up again and hits the CPU
+        // with it (X): the chair breaks. Then back into the ring from the apron (Y toward it).
         [Fact]
         public void ThePlayerThrowsTheCpuOut_FollowsThroughTheRopes_AndAChairShotBreaksTheChair()
         {
             ToMatch(0);
             T2DSceneObject chair = (T2DSceneObject)RenveBex.Torque.Core.TorqueObjectDatabase.Instance.FindObject("chair");
             T2DSceneObject broken = (T2DSceneObject)RenveBex.Torque.Core.TorqueObjectDatabase.Instance.FindObject("chairBroken");
-            bool thrown = false, exited = false, held = false;
+            bool thrown = false, exited = false, dropping = false, dropped = false;
             float energy = 0;
             MatchRun.Play(() => broken.Visible, 300, () =>
             {
                 thrown |= _cpu.pstate == "throwoutyes";
                 exited |= _human.pstate == "ropeexit";
-                held |= _human.pchair;
+                if (dropping && !_human.pchair)
+                {
+                    dropped = _human.pstate == "pickupweapon" && chair.Visible;
+                    dropping = false;
+                }
                 if (!InputFeed.Idle)
                     return;
                 if (_human.pwhere == "ring")
@@ -144,6 +148,11 @@ namespace Tests.Wrestling
                     Vector2 d = to - _human.pmodel.Position;
                     if (!_human.pchair && !chair.Visible)
                         return;
+                    else if (_human.pchair && !dropped && !dropping)
+                    {
+                        dropping = true;
+                        InputFeed.Feed("M");
+                    }
                     else if (!_human.pchair && _human.distanceToXY(to.X, to.Y, 6, 6))
                         InputFeed.Feed("J");
                     else if (Math.Abs(d.X) > (_human.pchair ? 14 : 4))
@@ -159,7 +168,7 @@ namespace Tests.Wrestling
             });
             Assert.True(thrown);
             Assert.True(exited);
-            Assert.True(held);
+            Assert.True(dropped);
             Assert.False(_human.pchair);
             Assert.False(chair.Visible);
             Assert.True(_cpu.penergy < energy);
@@ -174,7 +183,7 @@ namespace Tests.Wrestling
         }
 
         // With the CPU down, the player walks to the far corner and climbs the turnbuckle (Up with Right), then A (M)
-        // dives onto the CPU.
+        // dives onto the CPU; if it is up, the player dives anyway after 3 s.
         [Fact]
         public void ThePlayerClimbsTheTurnbuckleAndDivesOntoTheDownedCpu()
         {

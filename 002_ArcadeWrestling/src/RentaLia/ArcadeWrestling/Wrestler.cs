@@ -211,7 +211,7 @@ namespace ArcadeWrestling
 
             if (Game.state == "match")
             {
-                if (pstate == "topropewait")
+                if (pcondition == "topropewait")
                 {
                     pcondition = "topropestrike";
                     animate(myMoves[16][0], true);
