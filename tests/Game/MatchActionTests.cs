@@ -183,7 +183,7 @@ namespace Tests.Wrestling
         }
 
         // With the CPU down, the player walks to the far corner and climbs the turnbuckle (Up with Right), then A (M)
-        // dives onto the CPU; if it is up, the player dives anyway after 3 s.
+        // dives onto the CPU; waiting up there without A, the player dives anyway after 3 s.
         [Fact]
         public void ThePlayerClimbsTheTurnbuckleAndDivesOntoTheDownedCpu()
         {
@@ -212,6 +212,15 @@ namespace Tests.Wrestling
             });
             Assert.True(climbed);
             Assert.True(_cpu.penergy < energy);
+
+            // Up again and waiting, without A: the dive comes by itself after 3 s.
+            bool waiting = false;
+            MatchRun.Play(() => waiting && _human.pcondition == "topropestrike", 120, () =>
+            {
+                waiting |= _human.pcondition == "topropewait";
+                if (InputFeed.Idle && _human.pcondition == "fine")
+                    InputFeed.Feed(_human.pmodel.Position.Y > -9 ? "Up" : _human.pmodel.Position.X < 24.4 ? "Right" : "Up+Right");
+            });
         }
 
         // In the steel cage the player whips the CPU (X while dragging) into the cage wall, and drags it (backing
