@@ -8,7 +8,7 @@ using Game = ArcadeWrestling.Game;
 
 namespace Tests.Wrestling
 {
-    // The in-match actions a player drives from the keyboard (WrestlerInput) in an exhibition against the CPU.
+    // The in-match actions a player drives from the keyboard (WrestlerInput) in a match against the CPU.
     public class MatchActionTests
     {
         static Wrestler _human;
