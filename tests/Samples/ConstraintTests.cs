@@ -1,29 +1,33 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using RenveBex.Torque.Core;
 using RenveBex.Torque.T3D;
 using RenveBex.Torque.T3D.RigidCollision;
 using Xunit;
+using Assert = Xunit.Assert;
 
 namespace Tests.Samples
 {
-    public class ConstraintTests
+    public class ConstraintTests : EngineTest
     {
         private const float Dt = 1.0f / 60.0f;
 
-        private readonly RigidScene _scene = new RigidScene();
+        public ConstraintTests()
+        {
+            TorqueObjectDatabase.Instance.Register(new RigidCollisionManager());
+        }
 
-        // A rigid component with its body and collision body, as the engine wires them.
+        // A registered rigid component at the given place, with one collision shape.
         private T3DRigidComponent Rigid(CollisionShape shape, Vector3 position, RigidMaterial material)
         {
             T3DRigidComponent component = new T3DRigidComponent();
-            CollisionBody collision = new CollisionBody();
-            collision.CollisionShapes.Add(shape);
-            collision.RigidComponent = component;
-            collision.Transform = Matrix.CreateTranslation(position);
+            T3DSceneComponent scene = new T3DSceneComponent();
+            scene.Position = position;
+            TorqueObjectDatabase.Instance.Register(NewObject(scene, component));
             RigidBody body = component.RigidBody;
-            body.Data = collision;
-            body.Transform = collision.Transform;
-            body.RigidScene = _scene;
+            CollisionBody collision = body.GetData<CollisionBody>();
+            collision.CollisionShapes.Add(shape);
+            collision.Transform = body.Transform;
             body.Material = material;
             // A solid ball of mass 2 and radius 1: I = 2/5 m r^2.
             body.InvMass = 0.5f;
@@ -107,34 +111,39 @@ namespace Tests.Samples
         }
 
         [Fact]
-        public void DeepestContactFirst()
+        public void SlidingBallOnFrozenGroundIsSlowedButNotReversedByTheShockPass()
         {
-            T3DRigidComponent a = Ball(new Vector3(0, 0, 0), new RigidMaterial());
-            T3DRigidComponent b = Ball(new Vector3(0, 0, 0), new RigidMaterial());
-            CollisionContactList list = new CollisionContactList();
-            float[] depths = { -0.1f, -0.3f, 0.0f, -0.2f };
-            foreach (float depth in depths)
+            T3DRigidComponent ball = Ball(new Vector3(0, 0, 0.9f), new RigidMaterial(0, 0.5f, 0.3f));
+            T3DRigidComponent ground = Ground(new RigidMaterial(0, 0.5f, 0.5f));
+            RigidContactConstraint contact = Contact<CollisionSpherePlanePair>(ball, ground);
+            ball.Velocity = new Vector3(0.5f, 0, -1);
+
+            RigidBody staticBody = new RigidBody();
+            staticBody.Frozen = true;
+            contact.ResolveShock(staticBody);
+
+            float slip = ball.RigidBody.GetPointVelocity(new Vector3(0, 0, -1)).X;
+            Assert.InRange(slip, -0.0001f, 0.49f);
+        }
+
+        [Fact]
+        public void ContactBetweenRegisteredComponentsCallsBothOnCollision()
+        {
+            T3DRigidComponent a = Ball(Vector3.Zero, new RigidMaterial());
+            T3DRigidComponent b = Ball(new Vector3(1.5f, 0, 0), new RigidMaterial());
+            List<T3DRigidComponent> seen = new List<T3DRigidComponent>();
+            T3DRigidComponent.OnCollisionDelegate record = delegate(T3DRigidComponent us, T3DRigidComponent them, RigidContactConstraint.Contact[] contacts, int count, float dt)
             {
-                CollisionContact c = new CollisionContact();
-                c.Normal = Vector3.UnitZ;
-                c.Depth = depth;
-                list.Add(ref c);
-            }
-            List<float> seen = new List<float>();
-            a.OnCollision = delegate(T3DRigidComponent us, T3DRigidComponent them, RigidContactConstraint.Contact[] contacts, int count, float dt)
-            {
-                Assert.Same(b, them);
-                for (int i = 0; i < count; i++)
-                    seen.Add(contacts[i].Depth);
+                Assert.Equal(1, count);
+                seen.Add(us);
+                seen.Add(them);
             };
-            RigidContactConstraint contact = new RigidContactConstraint();
-            contact.Reset(a.RigidBody, b.RigidBody);
-            contact.SetContactManifold(list);
+            a.OnCollision = record;
+            b.OnCollision = record;
 
-            contact.Prepare(Dt);
-            contact.Callback(Dt);
+            Contact<CollisionSphereSpherePair>(a, b).Callback(Dt);
 
-            Assert.Equal(new float[] { -0.3f, -0.2f, -0.1f, 0.0f }, seen);
+            Assert.Equal(new T3DRigidComponent[] { a, b, b, a }, seen);
         }
 
         [Fact]

@@ -100,7 +100,7 @@ namespace RenveBex.Torque.T3D.RigidCollision
                 float largeDepth = _contactList[i].Depth;    // depth of the largest element
                 for (int j = i + 1; j < _count; j++)
                 {
-                    if (_contactList[j].Depth < largeDepth)
+                    if (_contactList[j].Depth > largeDepth)
                     {
                         largeIdx = j;
                         largeDepth = _contactList[j].Depth;
@@ -272,10 +272,10 @@ namespace RenveBex.Torque.T3D.RigidCollision
                     vec -= Vector3.Dot(vec, cp.Normal) * cp.Normal;
                     float mag = vec.Length();
                     if (mag <= 0) continue;
+                    vec *= 1.0f / mag;
                     inertiaUnit = 1.0f / (body1.GetStopConstant(cp.R1, vec) +
                         body2.GetStopConstant(cp.R2, vec));
                     impulse = Math.Abs(impulse);
-                    vec *= 1.0f / mag;
                     float mu = cp.StaticFriction;
                     float fricUnit = mag * inertiaUnit;
                     if (fricUnit > mu * impulse) fricUnit = impulse * cp.KineticFriction;

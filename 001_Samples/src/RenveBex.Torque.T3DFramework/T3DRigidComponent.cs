@@ -18,6 +18,7 @@ namespace RenveBex.Torque.T3D
         #region Private member variables
 
         private RigidBody _rigidBody = new RigidBody();
+        private CollisionBody _collisionBody = new CollisionBody();
         private bool _resolveCollisions = true;
         private OnCollisionDelegate _onCollision;
         private float _gravityScale = 1.0f;
@@ -52,6 +53,8 @@ namespace RenveBex.Torque.T3D
             if (!base._OnRegister(owner))
                 return false;
 
+            _collisionBody.RigidComponent = this;
+            _rigidBody.Data = _collisionBody;
             RigidCollisionManager manager = TorqueObjectDatabase.Instance.FindObject<RigidCollisionManager>();
             if (manager != null)
                 _rigidBody.RigidScene = manager.RigidScene;
