@@ -1,8 +1,9 @@
 // Stand-in for XNA Framework 3.1 input (Microsoft.Xna.Framework.Input): gamepads and keyboard.
 // There are no devices: InputFeed takes lines (from standard input, or from a test), each naming one Keys
-// value ("Enter", "M") or one pad button ("One.A", "Two.DPadUp"; that pad is then connected), or several joined
-// by '+' ("Up+I") to be held together, and holds it down for 0.1 s of game time; lines that come sooner wait their turn. While the guide's on-screen keyboard
-// shows, the next line is the text typed instead.
+// value ("Enter", "M") or one pad button ("One.A", "Two.DPadUp"; that pad is then connected), a left stick pushed
+// all the way being a button too ("Two.LeftThumbstickRight"), or several joined by '+' ("Up+I") to be held together,
+// and holds it down for 0.1 s of game time; lines that come sooner wait their turn. The keyboard is player One's
+// chatpad. While the guide's on-screen keyboard shows, the next line is the text typed instead.
 using System;
 using System.Collections.Generic;
 
@@ -31,7 +32,11 @@ namespace Microsoft.Xna.Framework.Input
         A = 4096,
         B = 8192,
         X = 16384,
-        Y = 32768
+        Y = 32768,
+        LeftThumbstickLeft = 2097152,
+        LeftThumbstickUp = 268435456,
+        LeftThumbstickDown = 536870912,
+        LeftThumbstickRight = 1073741824
     }
 
     public enum Keys
@@ -64,9 +69,10 @@ namespace Microsoft.Xna.Framework.Input
         /// <summary>Set while the guide's on-screen keyboard waits for the next line.</summary>
         internal static Action<string> TextWanted;
 
+        /// <summary>Nothing held or waiting (the guide's keyboard may wait for a line that never comes).</summary>
         public static bool Idle
         {
-            get { return _waiting.Count == 0 && _heldFor < 0 && TextWanted == null; }
+            get { return _waiting.Count == 0 && _heldFor < 0; }
         }
 
         public static void Feed(string line)
@@ -206,10 +212,10 @@ namespace Microsoft.Xna.Framework.Input
             return new KeyboardState(pressed.ToArray());
         }
 
-        /// <summary>The one keyboard serves every player.</summary>
+        /// <summary>The given player's chatpad: the keyboard is player One's; the others have no keys down.</summary>
         public static KeyboardState GetState(PlayerIndex playerIndex)
         {
-            return GetState();
+            return playerIndex == PlayerIndex.One ? GetState() : new KeyboardState();
         }
     }
 
@@ -239,6 +245,17 @@ namespace Microsoft.Xna.Framework.Input
     public struct GamePadThumbSticks
     {
         public Vector2 Left;
+
+        /// <summary>The left stick pushed all the way by the LeftThumbstick buttons held (up positive, as in XNA).</summary>
+        internal GamePadThumbSticks(Buttons held)
+        {
+            Left = new Vector2(_Axis(held, Buttons.LeftThumbstickRight, Buttons.LeftThumbstickLeft), _Axis(held, Buttons.LeftThumbstickUp, Buttons.LeftThumbstickDown));
+        }
+
+        private static float _Axis(Buttons held, Buttons plus, Buttons minus)
+        {
+            return ((held & plus) != 0 ? 1f : 0f) - ((held & minus) != 0 ? 1f : 0f);
+        }
     }
 
     public struct GamePadState
@@ -262,10 +279,9 @@ namespace Microsoft.Xna.Framework.Input
             get { return new GamePadButtons(_buttons); }
         }
 
-        /// <summary>The sticks rest: a line names a button, never a stick.</summary>
         public GamePadThumbSticks ThumbSticks
         {
-            get { return new GamePadThumbSticks(); }
+            get { return new GamePadThumbSticks(_buttons); }
         }
 
         public bool IsButtonDown(Buttons button)

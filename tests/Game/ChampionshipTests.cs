@@ -94,6 +94,21 @@ namespace Tests.Wrestling
             ChampionToTitle(picks[0]);
         }
 
+        // The player tags his partner in and waits on the apron: the partner, in the ring at each result, leaves it with
+        // A (M) each time, and the ladder goes on.
+        [Fact]
+        public void TagChampionshipGoesOnWhileThePlayerTagsOutAndWaitsOnTheApron()
+        {
+            MatchRun.ToMatch(5, _picks, "J");
+            Game.difficulty = "medium"; // easy CPUs press later than the grapple here lasts, so two of them grapple on and on
+            for (int m = 1; m <= 2; m++)
+            {
+                MatchRun.TagOut(Game.wrestlers[0]);
+                PlayLadderMatch(false);
+                NextLadderMatch();
+            }
+        }
+
         // Five picks: the second win makes it medium (for the cage match before the final), the final is hard; losing it
         // ends the ladder back at the title, with no belt.
         [Fact]

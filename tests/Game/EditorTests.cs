@@ -1,8 +1,10 @@
 using System.IO;
+using System.Reflection;
 using ArcadeWrestling;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Storage;
 using RenveBex.Torque.Core;
+using RenveBex.Torque.GUI;
 using RenveBex.Torque.T2D;
 using Xunit;
 using Assert = Xunit.Assert;
@@ -45,6 +47,13 @@ namespace Tests.Wrestling
             return ((T2DSceneObject)TorqueObjectDatabase.Instance.FindObject(name)).Visible;
         }
 
+        // A text of the wrestler-select overlay on the canvas.
+        static GUIText Overlay(string field)
+        {
+            object overlay = GUICanvas.Instance.ContentControl;
+            return (GUIText)overlay.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(overlay);
+        }
+
         [Fact]
         public void ANewWrestlerIsShapedNamedAndSaved_ThenANewSlotFollowsAndTheMatchOffersIt()
         {
@@ -57,6 +66,7 @@ namespace Tests.Wrestling
             Assert.Equal(Game.theColors[3], Game.wmaterials[0].ColorTint3);
             GameRun.Press("One.Y");
             Assert.Equal("keyboard", Game.state);
+            Assert.True(Microsoft.Xna.Framework.Input.InputFeed.Idle); // so input ending here ends the run
             GameRun.Press("Big Joe");
             Assert.Equal("cawlook", Game.state);
 
@@ -81,8 +91,10 @@ namespace Tests.Wrestling
             Assert.Equal("wselect", Game.state);
             for (int i = 0; i < 8; i++)
                 GameRun.Press("Down");
+            Assert.Equal(364 - 8 * 29, Overlay("_cawList").Position.Y);
             GameRun.Press("M");
             Assert.Equal("Big Joe", Game.wrestlers[0].myName);
+            Assert.Equal("Select your opponent.", Overlay("_prompt").Text);
         }
 
         [Fact]

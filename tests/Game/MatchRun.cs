@@ -101,7 +101,19 @@ namespace Tests.Wrestling
             Xunit.Assert.True(done(), "not reached in " + seconds + " s of game time");
         }
 
-        // A player's plan (the keyboard for "one", else its pad, which has no stick here, so it does not walk), while in
+        // The keyboard wrestler backs into his own corner (top left), fighting whatever comes, and tags his partner in with A.
+        public static void TagOut(Wrestler human)
+        {
+            Play(() => human.pcondition == "tagging", 60, () =>
+            {
+                if (human.pcondition != "fine")
+                    Fight();
+                else if (InputFeed.Idle)
+                    InputFeed.Feed(human.pmodel.Position.X > -24 ? "Left" : human.pmodel.Position.Y > -6 ? "Up" : "M");
+            });
+        }
+
+        // A player's plan (the keyboard for "one", else its pad, which here does not walk), while in
         // the ring: mash the colour shown; press the button the quick-time event shows; while dragging, a grapple move,
         // or with no referee and the opponent at level 4, drag them (backing away) to the ropes and over. Else every quarter second: in a
         // cage, climb out (or pull the climber down) while the opponent is down or climbing; a pin at a downed head;

@@ -1,6 +1,5 @@
 using System;
 using ArcadeWrestling;
-using Microsoft.Xna.Framework.Input;
 using Xunit;
 using Game = ArcadeWrestling.Game;
 
@@ -57,6 +56,16 @@ namespace Tests.Wrestling
         {
             MatchRun.ToMatch(0, new[] { "Controller 1", "Controller 2" });
             Assert.Equal(new[] { "one", "two" }, new[] { Game.wrestlers[0].pcontrol, Game.wrestlers[1].pcontrol });
+            // The keyboard walks player one only; pad two's stick walks player two.
+            RenveBex.Torque.T2D.T2DShape3D one = Game.wrestlers[0].pmodel, two = Game.wrestlers[1].pmodel;
+            float x1 = one.Position.X, x2 = two.Position.X;
+            MatchRun.Press("Right", null);
+            Assert.True(one.Position.X > x1);
+            Assert.Equal(x2, two.Position.X);
+            x1 = one.Position.X;
+            MatchRun.Press("Two.LeftThumbstickLeft", null);
+            Assert.Equal(x1, one.Position.X);
+            Assert.True(two.Position.X < x2);
 
             MatchRun.Play(Result, 900, () => { MatchRun.Fight(); MatchRun.Fight("two"); });
 
@@ -101,14 +110,7 @@ namespace Tests.Wrestling
             Assert.True(human.pactive);
             Assert.False(partner.pactive);
 
-            // Back into the own corner (top left), fighting whatever comes, and tag with A.
-            MatchRun.Play(() => human.pcondition == "tagging", 60, () =>
-            {
-                if (human.pcondition != "fine")
-                    MatchRun.Fight();
-                else if (InputFeed.Idle)
-                    InputFeed.Feed(human.pmodel.Position.X > -24 ? "Left" : human.pmodel.Position.Y > -6 ? "Up" : "M");
-            });
+            MatchRun.TagOut(human);
             bool theirTag = false, hot = false;
             MatchRun.Play(Result, 900, () =>
             {

@@ -44,6 +44,7 @@ namespace Tests.Wrestling
             Wrestler[] w = Grapple("x");
             Assert.Equal("playingthegame", w[0].pcondition);
             Assert.True(w[0].pmyQT.Visible);
+            Assert.False(EditorTests.Shows("miniblue1")); // the grapple's own prompt: player one's blue mash sprite stays hidden
 
             Wait(750);
             Assert.False(w[1].pminigamewinner);

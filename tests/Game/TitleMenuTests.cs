@@ -153,7 +153,9 @@ namespace Tests.Wrestling
         public void TheArenaEditorKeepsToTenArenasAndCyclesSixAttributes()
         {
             EditorTests.FirstRunToTitleMenu();
+            Game.Arenas[0][0] = 3;
             ToArenaEditor();
+            Assert.Equal(3, Game.currArenaAttributeValue);
 
             GameRun.Press("Up");
             Assert.Equal(0, Game.ArenaToBeEditted);

@@ -19,7 +19,9 @@ namespace ArcadeWrestling
             grappler.pminigamewinner = false;
             grappled.pminigamewinner = false;
 
-            T2DSceneObject prompt = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject(promptFor(grappler.pminigoal));
+            // The grapple's own copy of that colour's sprite: the sprite itself is player one's button mash.
+            T2DSceneObject prompt = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(promptFor(grappler.pminigoal)).Clone() as T2DSceneObject;
+            TorqueObjectDatabase.Instance.Register(prompt);
             prompt.Position = new Vector2((grappler.pmodel.MyHeadX + grappled.pmodel.MyHeadX) / 2.0f, Math.Min(grappler.pmodel.MyHeadY, grappled.pmodel.MyHeadY) - 8.0f);
             prompt.Layer = 1;
             prompt.Visible = true;

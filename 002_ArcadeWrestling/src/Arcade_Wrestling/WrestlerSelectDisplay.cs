@@ -5,9 +5,11 @@ namespace ArcadeWrestling
     using RenveBex.Torque.GUI;
     using RenveBex.Torque.MathUtil;
 
-    // The overlay of the controller and wrestler choice: the saved wrestlers, the one picked, and who controls it.
+    // The overlay of the controller and wrestler choice: whom to pick, the saved wrestlers (the picked row kept in
+    // place), the one picked, and who controls it.
     class WrestlerSelectDisplay : GUISceneview, IGUIScreen
     {
+        GUIMLText _prompt;
         GUIMLText _cawList;
         GUIText _cawName;
         GUIText _control;
@@ -22,9 +24,13 @@ namespace ArcadeWrestling
             textStyle.FontType = "data/fonts/Emu";
             textStyle.TextColor[CustomColor.c0] = Color.White;
 
+            _prompt = new GUIMLText();
+            _prompt.Style = textStyle;
+            _prompt.Position = new Vector2(60, 60);
+            _prompt.Folder = this;
+
             _cawList = new GUIMLText();
             _cawList.Style = textStyle;
-            _cawList.Position = new Vector2(300, 120);
             _cawList.Folder = this;
 
             _cawName = new GUIText();
@@ -41,10 +47,13 @@ namespace ArcadeWrestling
         public override void OnRender(Vector2 offset, RectangleF updateRect)
         {
             bool choosing = Game.state == "controllerselect" || Game.state == "wselect";
+            _prompt.Visible = choosing;
             _cawList.Visible = choosing;
             _cawName.Visible = choosing && Game.currentCAW != null;
             _control.Visible = choosing;
+            _prompt.Text = Game.wSelectText;
             _cawList.Text = Game.caws;
+            _cawList.Position = new Vector2(300, Game.wSelectYsPos);
             if (Game.currentCAW != null)
             {
                 _cawName.Text = Game.currentCAW.myName;

@@ -420,7 +420,7 @@ namespace ArcadeWrestling
                 currArenaAttribute = 0;
                 ArenaPosition = -28.7f;
                 ArenaToBeEditted = 0;
-                currArenaAttributeValue = 0;
+                currArenaAttributeValue = Arenas[ArenaToBeEditted][currArenaAttribute];
 
                 ArenaMaker.setTheRing(ArenaToBeEditted);
 

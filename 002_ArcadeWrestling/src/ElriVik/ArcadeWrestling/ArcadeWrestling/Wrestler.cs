@@ -566,6 +566,9 @@ namespace ArcadeWrestling {
                 if (pcontrol == "cpu") {
                     WrestlerAI.AI(Game.wrestlers[pnum]);
                     if (this.pcondition == "over") {
+                        if (GamePad.GetState(this.pi).Buttons.A == ButtonState.Released && Keyboard.GetState(this.pi).IsKeyUp(Keys.M)) {
+                            buttonA = false;
+                        }
                         WrestlerInput();
                     }
                 }
