@@ -68,21 +68,8 @@ namespace RenveBex.Torque.GFX
     {
         public struct PCTTBN
         {
-            public Vector3 Position;
-            public Color Color;
-            public Vector2 TextureCoordinate;
-            public Vector2 TextureCoordinate2;
-            public Vector4 Tangent;
-            public Vector4 Normal;
-
             public PCTTBN(Vector3 position, Color color, Vector2 uv0, Vector2 uv1, Vector4 tangent, Vector4 normal)
             {
-                Position = position;
-                Color = color;
-                TextureCoordinate = uv0;
-                TextureCoordinate2 = uv1;
-                Tangent = tangent;
-                Normal = normal;
             }
         }
 

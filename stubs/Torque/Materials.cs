@@ -87,20 +87,13 @@ namespace RenveBex.Torque.Materials
             if (effect == null)
                 return null;
             EffectParameter parameter = new EffectParameter();
-            parameter.Name = name;
             return parameter;
         }
 
-        public static void SetParameter(EffectParameter parameter, float value) { _Set(parameter, value); }
-        public static void SetParameter(EffectParameter parameter, Vector2 value) { _Set(parameter, value); }
-        public static void SetParameter(EffectParameter parameter, Vector4 value) { _Set(parameter, value); }
-        public static void SetParameter(EffectParameter parameter, Matrix value) { _Set(parameter, value); }
-
-        private static void _Set(EffectParameter parameter, object value)
-        {
-            if (parameter != null)
-                parameter.Value = value;
-        }
+        public static void SetParameter(EffectParameter parameter, float value) { }
+        public static void SetParameter(EffectParameter parameter, Vector2 value) { }
+        public static void SetParameter(EffectParameter parameter, Vector4 value) { }
+        public static void SetParameter(EffectParameter parameter, Matrix value) { }
     }
 
     public class DetailMaterial : RenderMaterial

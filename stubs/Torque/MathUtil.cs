@@ -68,13 +68,8 @@ namespace RenveBex.Torque.MathUtil
 
     public struct RectangleF
     {
-        public Vector2 Point;
-        public Vector2 Extent;
-
         public RectangleF(Vector2 point, Vector2 extent)
         {
-            Point = point;
-            Extent = extent;
         }
     }
 }

@@ -124,7 +124,6 @@ namespace RenveBex.Torque.SceneGraph
         public bool DoZPass
         {
             get { return _doZPass; }
-            set { _doZPass = value; }
         }
 
         public virtual void AddObject(ISceneObject obj)

@@ -1,5 +1,5 @@
 // Stand-in for Torque X 2D scene objects (RenveBex.Torque.T2D): scene objects keep their position, size,
-// layer, rotation and visibility (a named one shown or hidden prints a line on the screen stand-in); the
+// layer and visibility (a named one shown or hidden prints a line on the screen stand-in); the
 // physics component moves its object by its velocity each tick; T2DShape3D holds a 3D shape in the 2D scene
 // with this game's additions (Rotation2, MyRealX, MyHead/Feet/Hand positions, OnAnimationTrigger).
 // Scenes are not loaded here, so a name looked up that nothing registered gets a T2DScenePlaceholder, which
@@ -21,7 +21,6 @@ namespace RenveBex.Torque.T2D
     {
         private Vector2 _position;
         private Vector2 _size = new Vector2(10, 10);
-        private float _rotation;
         private int _layer;
         private bool _visible = true;
 
@@ -35,12 +34,6 @@ namespace RenveBex.Torque.T2D
         {
             get { return _size; }
             set { _size = value; }
-        }
-
-        public float Rotation
-        {
-            get { return _rotation; }
-            set { _rotation = value; }
         }
 
         public int Layer
@@ -72,18 +65,16 @@ namespace RenveBex.Torque.T2D
 
         public void SetRotation(float rotation, bool resetInterpolation)
         {
-            _rotation = rotation;
         }
 
         /// <summary>
-        /// A copy, not registered, with the same place, size, rotation, layer and visibility.
+        /// A copy, not registered, with the same place, size, layer and visibility.
         /// </summary>
         public override TorqueObject Clone()
         {
             T2DSceneObject clone = (T2DSceneObject)base.Clone();
             clone._position = _position;
             clone._size = _size;
-            clone._rotation = _rotation;
             clone._layer = _layer;
             clone._visible = _visible;
             return clone;
@@ -118,26 +109,19 @@ namespace RenveBex.Torque.T2D
 
     public class T2DParticleEffect : T2DStaticSprite
     {
-        private bool _playing;
-
         public void PlayEffect(bool resetEmitters)
         {
-            _playing = true;
         }
 
         public void StopEffect(bool killEffect)
         {
-            _playing = false;
         }
     }
 
     public class T2DSceneCamera : T2DParticleEffect
     {
-        private T2DSceneObject _mountedTo;
-
         public void Mount(T2DSceneObject mountee, string linkPoint, bool ownedByMountee)
         {
-            _mountedTo = mountee;
         }
     }
 

@@ -112,7 +112,6 @@ namespace RenveBex.Torque.T3D
     public class XSIAnimationData
     {
         private Dictionary<string, XSIAnimationContent> _runtimeAnimationContentDictionary = new Dictionary<string, XSIAnimationContent>();
-        private Model _model;
         private Matrix[] _boneTransforms = new Matrix[0];
 
         public Dictionary<string, XSIAnimationContent> RuntimeAnimationContentDictionary
@@ -127,7 +126,6 @@ namespace RenveBex.Torque.T3D
 
         public void ResolveBones(Model model)
         {
-            _model = model;
         }
 
         /// <summary>

@@ -218,7 +218,6 @@ namespace RenveBex.Torque.TS
     public class ShapeInstance
     {
         private Shape _shape;
-        private List<Thread> _threads = new List<Thread>();
 
         public ShapeInstance(Shape shape, bool loadMaterials)
         {
@@ -233,7 +232,6 @@ namespace RenveBex.Torque.TS
         public Thread AddThread()
         {
             Thread thread = new Thread(this);
-            _threads.Add(thread);
             return thread;
         }
 
@@ -315,7 +313,6 @@ namespace RenveBex.Torque.TS
         public Vector3 Scale
         {
             get { return _scale; }
-            set { _scale = value; }
         }
 
         /// <summary>
@@ -347,12 +344,10 @@ namespace RenveBex.Torque.TS
     /// </summary>
     public class TSTransform3D : Transform3D
     {
-        private ShapeInstance _shapeInstance;
         private int _nodeIndex;
 
         public TSTransform3D(ShapeInstance shapeInstance, int nodeIndex)
         {
-            _shapeInstance = shapeInstance;
             _nodeIndex = nodeIndex;
         }
 

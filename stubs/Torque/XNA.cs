@@ -33,7 +33,6 @@ namespace RenveBex.Torque.XNA
         public string DataPathOverride
         {
             get { return _dataPathOverride; }
-            set { _dataPathOverride = value; }
         }
 
         public string ExecutableDirectory

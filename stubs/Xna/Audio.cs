@@ -1,5 +1,5 @@
 // Stand-in for XNA Framework 3.1 XACT audio (Microsoft.Xna.Framework.Audio): engine, banks and cues.
-// Nothing sounds: a cue played is printed as a line on the screen stand-in, and keeps whether it plays.
+// Nothing sounds: a cue played is printed as a line on the screen stand-in.
 using System;
 using System.IO;
 using RenveBex.Torque.GFX;
@@ -59,32 +59,19 @@ namespace Microsoft.Xna.Framework.Audio
     public class Cue : IDisposable
     {
         private string _name;
-        private bool _playing;
 
         internal Cue(string name)
         {
             _name = name;
         }
 
-        public string Name
-        {
-            get { return _name; }
-        }
-
-        public bool IsPlaying
-        {
-            get { return _playing; }
-        }
-
         public void Play()
         {
-            _playing = true;
             Screen.Print("cue: " + _name);
         }
 
         public void Stop(AudioStopOptions options)
         {
-            _playing = false;
         }
 
         public void Dispose()

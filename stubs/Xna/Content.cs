@@ -15,11 +15,8 @@ namespace Microsoft.Xna.Framework.Content
 
     public class ContentManager : IDisposable
     {
-        private IServiceProvider _serviceProvider;
-
         public ContentManager(IServiceProvider serviceProvider)
         {
-            _serviceProvider = serviceProvider;
             RootDirectory = string.Empty;
         }
 

@@ -23,7 +23,6 @@ namespace Microsoft.Xna.Framework
     public class GameTime
     {
         private TimeSpan _elapsedGameTime;
-        private TimeSpan _totalGameTime;
 
         public GameTime()
         {
@@ -31,18 +30,12 @@ namespace Microsoft.Xna.Framework
 
         public GameTime(TimeSpan totalGameTime, TimeSpan elapsedGameTime)
         {
-            _totalGameTime = totalGameTime;
             _elapsedGameTime = elapsedGameTime;
         }
 
         public TimeSpan ElapsedGameTime
         {
             get { return _elapsedGameTime; }
-        }
-
-        public TimeSpan TotalGameTime
-        {
-            get { return _totalGameTime; }
         }
     }
 
@@ -86,11 +79,6 @@ namespace Microsoft.Xna.Framework
     public class GameServiceContainer : IServiceProvider
     {
         private Dictionary<Type, object> _services = new Dictionary<Type, object>();
-
-        public void AddService(Type type, object provider)
-        {
-            _services[type] = provider;
-        }
 
         public object GetService(Type type)
         {

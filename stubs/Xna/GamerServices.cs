@@ -132,7 +132,6 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public enum AvatarBodyType
     {
-        Female,
         Male,
     }
 
@@ -146,16 +145,13 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public class AvatarDescription
     {
-        private AvatarBodyType _bodyType;
-
-        private AvatarDescription(AvatarBodyType bodyType)
+        private AvatarDescription()
         {
-            _bodyType = bodyType;
         }
 
         public static AvatarDescription CreateRandom(AvatarBodyType bodyType)
         {
-            return new AvatarDescription(bodyType);
+            return new AvatarDescription();
         }
     }
 
@@ -165,14 +161,12 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public class AvatarRenderer
     {
-        private AvatarDescription _description;
         public Matrix View;
         public Matrix World;
         public Matrix Projection;
 
         public AvatarRenderer(AvatarDescription description, bool useLoadingEffect)
         {
-            _description = description;
         }
 
         public bool IsLoaded

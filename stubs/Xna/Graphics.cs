@@ -1,7 +1,7 @@
 // Stand-in for the graphics types of the XNA Framework 3.1 (Microsoft.Xna.Framework.Graphics): device with its
 // render states, render targets and viewport, buffers, vertex declaration, Color (which 3.1 kept in this
 // namespace), textures, SpriteBatch, effects, models and the enums, with only the members this code base calls.
-// It draws nothing; buffers keep the data given to them, the rest the state they are given. Models have public
+// It draws nothing and keeps only the state that is read back. Models have public
 // constructors here, as nothing builds them from content.
 using System;
 using System.Collections.Generic;
@@ -13,26 +13,16 @@ namespace Microsoft.Xna.Framework.Graphics
     public enum IndexElementSize
     {
         SixteenBits,
-        ThirtyTwoBits,
     }
 
     public enum PrimitiveType
     {
-        PointList = 1,
-        LineList = 2,
-        LineStrip = 3,
         TriangleList = 4,
-        TriangleStrip = 5,
-        TriangleFan = 6,
     }
 
     public enum TextureAddressMode
     {
         Wrap = 1,
-        Mirror = 2,
-        Clamp = 3,
-        Border = 4,
-        MirrorOnce = 5,
     }
 
     public enum SurfaceFormat
@@ -43,21 +33,17 @@ namespace Microsoft.Xna.Framework.Graphics
     [Flags]
     public enum ClearOptions
     {
-        Target = 1,
-        DepthBuffer = 2,
-        Stencil = 4
+        Target = 1
     }
 
     public enum CullMode
     {
-        None,
         CullClockwiseFace,
         CullCounterClockwiseFace
     }
 
     public class GraphicsDevice
     {
-        private RenderTarget2D[] _renderTargets = new RenderTarget2D[4];
         private RenderState _renderState = new RenderState();
         private Viewport _viewport = new Viewport(1280, 720);
 
@@ -73,14 +59,10 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public void SetRenderTarget(int renderTargetIndex, RenderTarget2D renderTarget)
         {
-            _renderTargets[renderTargetIndex] = renderTarget;
         }
 
         public void Clear(ClearOptions options, Color color, float depth, int stencil)
         {
-            RenderTarget2D target = _renderTargets[0];
-            if (target != null && (options & ClearOptions.Target) != 0)
-                target.ClearColor = color;
         }
     }
 
@@ -153,7 +135,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public Matrix Transform
         {
             get { return _transform; }
-            set { _transform = value; }
         }
     }
 
@@ -298,11 +279,8 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class VertexDeclaration
     {
-        private GraphicsDevice _device;
-
         public VertexDeclaration(GraphicsDevice device)
         {
-            _device = device;
         }
     }
 
@@ -349,8 +327,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public static bool operator ==(Color a, Color b) { return a.R == b.R && a.G == b.G && a.B == b.B && a.A == b.A; }
         public static bool operator !=(Color a, Color b) { return !(a == b); }
         public bool Equals(Color other) { return this == other; }
-        public override bool Equals(object obj) { return obj is Color && this == (Color)obj; }
-        public override int GetHashCode() { return (R << 24) | (G << 16) | (B << 8) | A; }
         public override string ToString() { return "{R:" + R + " G:" + G + " B:" + B + " A:" + A + "}"; }
 
         private static byte _Byte(int value)
@@ -360,17 +336,12 @@ namespace Microsoft.Xna.Framework.Graphics
     }
 
     /// <summary>
-    /// Base of the buffers here; a buffer keeps a copy of the elements set into it.
+    /// Base of the buffers here; nothing reads back the elements set into a buffer.
     /// </summary>
     public class GraphicsResource
     {
-        private Array _data;
-
         public void SetData<T>(T[] data, int startIndex, int elementCount)
         {
-            T[] copy = new T[elementCount];
-            System.Array.Copy(data, startIndex, copy, 0, elementCount);
-            _data = copy;
         }
     }
 
@@ -384,11 +355,8 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class DynamicVertexBuffer : VertexBuffer
     {
-        private int _sizeInBytes;
-
         public DynamicVertexBuffer(int sizeInBytes)
         {
-            _sizeInBytes = sizeInBytes;
         }
 
         public event EventHandler ContentLost;
@@ -396,13 +364,8 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class DynamicIndexBuffer : IndexBuffer
     {
-        private int _sizeInBytes;
-        private IndexElementSize _elementSize;
-
         public DynamicIndexBuffer(int sizeInBytes, IndexElementSize elementSize)
         {
-            _sizeInBytes = sizeInBytes;
-            _elementSize = elementSize;
         }
 
         public event EventHandler ContentLost;
@@ -414,27 +377,18 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class Texture2D : Texture
     {
-        private int _width;
-        private int _height;
-
         public Texture2D()
         {
         }
 
         public Texture2D(GraphicsDevice graphicsDevice, int width, int height)
         {
-            _width = width;
-            _height = height;
         }
-
-        public int Width { get { return _width; } }
-        public int Height { get { return _height; } }
     }
 
     public class RenderTarget2D : GraphicsResource
     {
         private Texture2D _texture;
-        internal Color ClearColor;
 
         public RenderTarget2D(GraphicsDevice graphicsDevice, int width, int height, int numberLevels, SurfaceFormat format)
         {
@@ -449,12 +403,10 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class SpriteBatch : GraphicsResource
     {
-        private GraphicsDevice _graphicsDevice;
         private bool _begun;
 
         public SpriteBatch(GraphicsDevice graphicsDevice)
         {
-            _graphicsDevice = graphicsDevice;
         }
 
         public void Begin()
@@ -476,7 +428,5 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class EffectParameter
     {
-        public string Name;
-        public object Value;
     }
 }

@@ -36,18 +36,12 @@ namespace Microsoft.Xna.Framework.Input
 
     public enum Keys
     {
-        None = 0,
-        Back = 8,
-        Tab = 9,
         Enter = 13,
-        Escape = 27,
-        Space = 32,
         Left = 37,
         Up = 38,
         Right = 39,
         Down = 40,
-        D0 = 48, D1, D2, D3, D4, D5, D6, D7, D8, D9,
-        A = 65, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        I = 73, J, K, M = 77, O = 79, P
     }
 
     public static class InputFeed
@@ -244,17 +238,10 @@ namespace Microsoft.Xna.Framework.Input
     public struct GamePadState
     {
         private Buttons _buttons;
-        private bool _connected;
 
-        internal GamePadState(Buttons buttons, bool connected)
+        internal GamePadState(Buttons buttons)
         {
             _buttons = buttons;
-            _connected = connected;
-        }
-
-        public bool IsConnected
-        {
-            get { return _connected; }
         }
 
         public GamePadButtons Buttons
@@ -281,16 +268,13 @@ namespace Microsoft.Xna.Framework.Input
 
     public static class GamePad
     {
-        private static Vector2[] _vibration = new Vector2[4];
-
         public static GamePadState GetState(PlayerIndex playerIndex)
         {
-            return new GamePadState(InputFeed.ButtonsOf(playerIndex), InputFeed.IsConnected(playerIndex));
+            return new GamePadState(InputFeed.ButtonsOf(playerIndex));
         }
 
         public static bool SetVibration(PlayerIndex playerIndex, float leftMotor, float rightMotor)
         {
-            _vibration[(int)playerIndex] = new Vector2(leftMotor, rightMotor);
             return InputFeed.IsConnected(playerIndex);
         }
     }

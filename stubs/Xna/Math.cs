@@ -11,53 +11,28 @@ namespace Microsoft.Xna.Framework
         public const float Pi = (float)Math.PI;
         public const float PiOver2 = (float)(Math.PI / 2.0);
         public const float PiOver4 = (float)(Math.PI / 4.0);
-        public const float TwoPi = (float)(Math.PI * 2.0);
         // Called by the game (WrestlerAI.cs) though XNA 3.1 lacked it: the zero angle.
         public const float Zero = 0.0f;
 
         public static float Min(float a, float b) { return Math.Min(a, b); }
-        public static float Max(float a, float b) { return Math.Max(a, b); }
         public static float Clamp(float v, float min, float max) { return Math.Min(Math.Max(v, min), max); }
-        public static float ToRadians(float degrees) { return degrees * (Pi / 180.0f); }
-        public static float ToDegrees(float radians) { return radians * (180.0f / Pi); }
-        public static float Lerp(float a, float b, float t) { return a + (b - a) * t; }
     }
 
     [Serializable]
-    public struct Vector2 : IEquatable<Vector2>
+    public struct Vector2
     {
         public float X, Y;
 
         public Vector2(float x, float y) { X = x; Y = y; }
-        public Vector2(float value) { X = value; Y = value; }
 
         internal Vector2(SN.Vector2 v) { X = v.X; Y = v.Y; }
         internal SN.Vector2 N { get { return new SN.Vector2(X, Y); } }
 
         public static Vector2 Zero { get { return new Vector2(); } }
-        public static Vector2 One { get { return new Vector2(1.0f); } }
-
-        public float Length() { return N.Length(); }
-        public float LengthSquared() { return N.LengthSquared(); }
-        public void Normalize() { this = new Vector2(SN.Vector2.Normalize(N)); }
-        public static Vector2 Normalize(Vector2 v) { v.Normalize(); return v; }
-        public static float Distance(Vector2 a, Vector2 b) { return SN.Vector2.Distance(a.N, b.N); }
-        public static float Dot(Vector2 a, Vector2 b) { return SN.Vector2.Dot(a.N, b.N); }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.N + b.N); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.N - b.N); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.N); }
         public static Vector2 operator *(Vector2 a, float s) { return new Vector2(a.N * s); }
-        public static Vector2 operator *(float s, Vector2 a) { return new Vector2(a.N * s); }
-        public static Vector2 operator *(Vector2 a, Vector2 b) { return new Vector2(a.N * b.N); }
-        public static Vector2 operator /(Vector2 a, float s) { return new Vector2(a.N / s); }
-        public static bool operator ==(Vector2 a, Vector2 b) { return a.X == b.X && a.Y == b.Y; }
-        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
-
-        public bool Equals(Vector2 other) { return this == other; }
-        public override bool Equals(object obj) { return obj is Vector2 && this == (Vector2)obj; }
-        public override int GetHashCode() { return N.GetHashCode(); }
-        public override string ToString() { return "{X:" + X + " Y:" + Y + "}"; }
     }
 
     [Serializable]
@@ -67,7 +42,6 @@ namespace Microsoft.Xna.Framework
 
         public Vector3(float x, float y, float z) { X = x; Y = y; Z = z; }
         public Vector3(float value) { X = value; Y = value; Z = value; }
-        public Vector3(Vector2 xy, float z) { X = xy.X; Y = xy.Y; Z = z; }
 
         internal Vector3(SN.Vector3 v) { X = v.X; Y = v.Y; Z = v.Z; }
         internal SN.Vector3 N { get { return new SN.Vector3(X, Y, Z); } }
@@ -78,33 +52,23 @@ namespace Microsoft.Xna.Framework
         public static Vector3 UnitY { get { return new Vector3(0, 1, 0); } }
         public static Vector3 UnitZ { get { return new Vector3(0, 0, 1); } }
         public static Vector3 Up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 Forward { get { return new Vector3(0, 0, -1); } }
 
         public float Length() { return N.Length(); }
         public float LengthSquared() { return N.LengthSquared(); }
         public void Normalize() { this = new Vector3(SN.Vector3.Normalize(N)); }
         public static Vector3 Normalize(Vector3 v) { v.Normalize(); return v; }
-        public static void Normalize(ref Vector3 v, out Vector3 result) { result = Normalize(v); }
 
         public static float Dot(Vector3 a, Vector3 b) { return SN.Vector3.Dot(a.N, b.N); }
         public static void Dot(ref Vector3 a, ref Vector3 b, out float result) { result = SN.Vector3.Dot(a.N, b.N); }
         public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(SN.Vector3.Cross(a.N, b.N)); }
         public static void Cross(ref Vector3 a, ref Vector3 b, out Vector3 result) { result = Cross(a, b); }
-        public static Vector3 Add(Vector3 a, Vector3 b) { return a + b; }
-        public static void Add(ref Vector3 a, ref Vector3 b, out Vector3 result) { result = a + b; }
-        public static Vector3 Subtract(Vector3 a, Vector3 b) { return a - b; }
         public static void Subtract(ref Vector3 a, ref Vector3 b, out Vector3 result) { result = a - b; }
-        public static Vector3 Multiply(Vector3 a, float s) { return a * s; }
-        public static void Multiply(ref Vector3 a, float s, out Vector3 result) { result = a * s; }
         public static float Distance(Vector3 a, Vector3 b) { return SN.Vector3.Distance(a.N, b.N); }
-        public static float DistanceSquared(Vector3 a, Vector3 b) { return SN.Vector3.DistanceSquared(a.N, b.N); }
         public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(SN.Vector3.Min(a.N, b.N)); }
         public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(SN.Vector3.Max(a.N, b.N)); }
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return new Vector3(SN.Vector3.Lerp(a.N, b.N, t)); }
 
         public static Vector3 Transform(Vector3 v, Matrix m) { return new Vector3(SN.Vector3.Transform(v.N, m.N)); }
         public static void Transform(ref Vector3 v, ref Matrix m, out Vector3 result) { result = Transform(v, m); }
-        public static Vector3 Transform(Vector3 v, Quaternion q) { return new Vector3(SN.Vector3.Transform(v.N, q.N)); }
         public static Vector3 TransformNormal(Vector3 v, Matrix m) { return new Vector3(SN.Vector3.TransformNormal(v.N, m.N)); }
         public static void TransformNormal(ref Vector3 v, ref Matrix m, out Vector3 result) { result = TransformNormal(v, m); }
 
@@ -115,52 +79,28 @@ namespace Microsoft.Xna.Framework
         public static Vector3 operator *(float s, Vector3 a) { return new Vector3(a.N * s); }
         public static Vector3 operator *(Vector3 a, Vector3 b) { return new Vector3(a.N * b.N); }
         public static Vector3 operator /(Vector3 a, float s) { return new Vector3(a.N / s); }
-        public static Vector3 operator /(Vector3 a, Vector3 b) { return new Vector3(a.N / b.N); }
         public static bool operator ==(Vector3 a, Vector3 b) { return a.X == b.X && a.Y == b.Y && a.Z == b.Z; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
         public bool Equals(Vector3 other) { return this == other; }
-        public override bool Equals(object obj) { return obj is Vector3 && this == (Vector3)obj; }
-        public override int GetHashCode() { return N.GetHashCode(); }
         public override string ToString() { return "{X:" + X + " Y:" + Y + " Z:" + Z + "}"; }
     }
 
     [Serializable]
-    public struct Vector4 : IEquatable<Vector4>
+    public struct Vector4
     {
         public float X, Y, Z, W;
 
         public Vector4(float x, float y, float z, float w) { X = x; Y = y; Z = z; W = w; }
         public Vector4(Vector3 xyz, float w) { X = xyz.X; Y = xyz.Y; Z = xyz.Z; W = w; }
-        public Vector4(float value) { X = value; Y = value; Z = value; W = value; }
-
-        internal Vector4(SN.Vector4 v) { X = v.X; Y = v.Y; Z = v.Z; W = v.W; }
-        internal SN.Vector4 N { get { return new SN.Vector4(X, Y, Z, W); } }
-
-        public static Vector4 Zero { get { return new Vector4(); } }
-        public static Vector4 One { get { return new Vector4(1.0f); } }
-
-        public static Vector4 Transform(Vector4 v, Matrix m) { return new Vector4(SN.Vector4.Transform(v.N, m.N)); }
-
-        public static Vector4 operator +(Vector4 a, Vector4 b) { return new Vector4(a.N + b.N); }
-        public static Vector4 operator -(Vector4 a, Vector4 b) { return new Vector4(a.N - b.N); }
-        public static Vector4 operator *(Vector4 a, float s) { return new Vector4(a.N * s); }
-        public static bool operator ==(Vector4 a, Vector4 b) { return a.N == b.N; }
-        public static bool operator !=(Vector4 a, Vector4 b) { return !(a == b); }
-
-        public bool Equals(Vector4 other) { return this == other; }
-        public override bool Equals(object obj) { return obj is Vector4 && this == (Vector4)obj; }
-        public override int GetHashCode() { return N.GetHashCode(); }
-        public override string ToString() { return "{X:" + X + " Y:" + Y + " Z:" + Z + " W:" + W + "}"; }
     }
 
     [Serializable]
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         public float X, Y, Z, W;
 
         public Quaternion(float x, float y, float z, float w) { X = x; Y = y; Z = z; W = w; }
-        public Quaternion(Vector3 xyz, float w) { X = xyz.X; Y = xyz.Y; Z = xyz.Z; W = w; }
 
         internal Quaternion(SN.Quaternion q) { X = q.X; Y = q.Y; Z = q.Z; W = q.W; }
         internal SN.Quaternion N { get { return new SN.Quaternion(X, Y, Z, W); } }
@@ -168,16 +108,6 @@ namespace Microsoft.Xna.Framework
         public static Quaternion Identity { get { return new Quaternion(0, 0, 0, 1); } }
 
         public static Quaternion CreateFromAxisAngle(Vector3 axis, float angle) { return new Quaternion(SN.Quaternion.CreateFromAxisAngle(axis.N, angle)); }
-        public static Quaternion CreateFromYawPitchRoll(float yaw, float pitch, float roll) { return new Quaternion(SN.Quaternion.CreateFromYawPitchRoll(yaw, pitch, roll)); }
-        public static Quaternion CreateFromRotationMatrix(Matrix m) { return new Quaternion(SN.Quaternion.CreateFromRotationMatrix(m.N)); }
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return new Quaternion(SN.Quaternion.Slerp(a.N, b.N, t)); }
-        public static Quaternion operator *(Quaternion a, Quaternion b) { return new Quaternion(a.N * b.N); }
-        public static bool operator ==(Quaternion a, Quaternion b) { return a.N == b.N; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-        public bool Equals(Quaternion other) { return this == other; }
-        public override bool Equals(object obj) { return obj is Quaternion && this == (Quaternion)obj; }
-        public override int GetHashCode() { return N.GetHashCode(); }
     }
 
     [Serializable]
@@ -217,10 +147,6 @@ namespace Microsoft.Xna.Framework
             get { return new Vector3(M41, M42, M43); }
             set { M41 = value.X; M42 = value.Y; M43 = value.Z; }
         }
-        public Vector3 Right { get { return new Vector3(M11, M12, M13); } }
-        public Vector3 Up { get { return new Vector3(M21, M22, M23); } }
-        public Vector3 Backward { get { return new Vector3(M31, M32, M33); } }
-        public Vector3 Forward { get { return new Vector3(-M31, -M32, -M33); } }
 
         public static Matrix Invert(Matrix m)
         {
@@ -230,83 +156,38 @@ namespace Microsoft.Xna.Framework
         }
         public static void Invert(ref Matrix m, out Matrix result) { result = Invert(m); }
         public static Matrix Transpose(Matrix m) { return new Matrix(SN.Matrix4x4.Transpose(m.N)); }
-        public static void Transpose(ref Matrix m, out Matrix result) { result = Transpose(m); }
-        public static Matrix Multiply(Matrix a, Matrix b) { return a * b; }
-        public static void Multiply(ref Matrix a, ref Matrix b, out Matrix result) { result = a * b; }
 
         public static Matrix CreateRotationX(float radians) { return new Matrix(SN.Matrix4x4.CreateRotationX(radians)); }
         public static Matrix CreateRotationY(float radians) { return new Matrix(SN.Matrix4x4.CreateRotationY(radians)); }
         public static Matrix CreateRotationZ(float radians) { return new Matrix(SN.Matrix4x4.CreateRotationZ(radians)); }
-        public static Matrix CreateFromAxisAngle(Vector3 axis, float angle) { return new Matrix(SN.Matrix4x4.CreateFromAxisAngle(axis.N, angle)); }
-        public static Matrix CreateFromYawPitchRoll(float yaw, float pitch, float roll) { return new Matrix(SN.Matrix4x4.CreateFromYawPitchRoll(yaw, pitch, roll)); }
         public static Matrix CreateScale(float scale) { return new Matrix(SN.Matrix4x4.CreateScale(scale)); }
-        public static Matrix CreateScale(Vector3 scale) { return new Matrix(SN.Matrix4x4.CreateScale(scale.N)); }
-        public static Matrix CreateScale(float x, float y, float z) { return new Matrix(SN.Matrix4x4.CreateScale(x, y, z)); }
         public static Matrix CreateTranslation(Vector3 position) { return new Matrix(SN.Matrix4x4.CreateTranslation(position.N)); }
         public static Matrix CreateTranslation(float x, float y, float z) { return new Matrix(SN.Matrix4x4.CreateTranslation(x, y, z)); }
         public static Matrix CreateFromQuaternion(Quaternion q) { return new Matrix(SN.Matrix4x4.CreateFromQuaternion(q.N)); }
         public static Matrix CreateLookAt(Vector3 eye, Vector3 target, Vector3 up) { return new Matrix(SN.Matrix4x4.CreateLookAt(eye.N, target.N, up.N)); }
         public static Matrix CreatePerspectiveFieldOfView(float fov, float aspect, float near, float far) { return new Matrix(SN.Matrix4x4.CreatePerspectiveFieldOfView(fov, aspect, near, far)); }
-        public static Matrix CreateOrthographic(float width, float height, float near, float far) { return new Matrix(SN.Matrix4x4.CreateOrthographic(width, height, near, far)); }
 
         public static Matrix operator *(Matrix a, Matrix b) { return new Matrix(a.N * b.N); }
-        public static Matrix operator *(Matrix a, float s) { return new Matrix(a.N * s); }
-        public static Matrix operator +(Matrix a, Matrix b) { return new Matrix(a.N + b.N); }
-        public static Matrix operator -(Matrix a, Matrix b) { return new Matrix(a.N - b.N); }
         public static bool operator ==(Matrix a, Matrix b) { return a.N == b.N; }
         public static bool operator !=(Matrix a, Matrix b) { return !(a == b); }
 
         public bool Equals(Matrix other) { return this == other; }
-        public override bool Equals(object obj) { return obj is Matrix && this == (Matrix)obj; }
-        public override int GetHashCode() { return N.GetHashCode(); }
         public override string ToString() { return N.ToString(); }
     }
 
     [Serializable]
-    public struct Plane : IEquatable<Plane>
+    public struct Plane
     {
         public Vector3 Normal;
         public float D;
 
         public Plane(Vector3 normal, float d) { Normal = normal; D = d; }
-        public Plane(float a, float b, float c, float d) { Normal = new Vector3(a, b, c); D = d; }
         public Plane(Vector3 a, Vector3 b, Vector3 c) : this(SN.Plane.CreateFromVertices(a.N, b.N, c.N)) { }
 
         internal Plane(SN.Plane p) { Normal = new Vector3(p.Normal); D = p.D; }
         internal SN.Plane N { get { return new SN.Plane(Normal.N, D); } }
 
-        public void Normalize() { this = new Plane(SN.Plane.Normalize(N)); }
         public float DotCoordinate(Vector3 v) { return SN.Plane.DotCoordinate(N, v.N); }
-        public float DotNormal(Vector3 v) { return SN.Plane.DotNormal(N, v.N); }
-
-        public static bool operator ==(Plane a, Plane b) { return a.Normal == b.Normal && a.D == b.D; }
-        public static bool operator !=(Plane a, Plane b) { return !(a == b); }
-        public bool Equals(Plane other) { return this == other; }
-        public override bool Equals(object obj) { return obj is Plane && this == (Plane)obj; }
-        public override int GetHashCode() { return N.GetHashCode(); }
-    }
-
-    public enum ContainmentType { Disjoint, Contains, Intersects }
-
-    [Serializable]
-    public struct BoundingBox
-    {
-        public Vector3 Min, Max;
-
-        public BoundingBox(Vector3 min, Vector3 max) { Min = min; Max = max; }
-
-        public bool Intersects(BoundingBox box)
-        {
-            return Min.X <= box.Max.X && Max.X >= box.Min.X && Min.Y <= box.Max.Y && Max.Y >= box.Min.Y
-                && Min.Z <= box.Max.Z && Max.Z >= box.Min.Z;
-        }
-
-        public ContainmentType Contains(Vector3 point)
-        {
-            if (point.X < Min.X || point.Y < Min.Y || point.Z < Min.Z || point.X > Max.X || point.Y > Max.Y || point.Z > Max.Z)
-                return ContainmentType.Disjoint;
-            return ContainmentType.Contains;
-        }
     }
 
     [Serializable]
@@ -316,11 +197,5 @@ namespace Microsoft.Xna.Framework
         public float Radius;
 
         public BoundingSphere(Vector3 center, float radius) { Center = center; Radius = radius; }
-
-        public bool Intersects(BoundingSphere sphere)
-        {
-            float r = Radius + sphere.Radius;
-            return Vector3.DistanceSquared(Center, sphere.Center) <= r * r;
-        }
     }
 }

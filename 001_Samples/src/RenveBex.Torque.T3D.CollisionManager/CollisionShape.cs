@@ -35,7 +35,7 @@ namespace RenveBex.Torque.T3D.RigidCollision
         /// <summary>
         /// Material the debug bounds are drawn with
         /// </summary>
-        public static RenderMaterial Material { get { return _material; } set { _material = value; } }
+        public static RenderMaterial Material { get { return _material; } }
 
         /// <summary>
         /// Bounds in shape space

@@ -30,18 +30,13 @@ namespace RenveBex.Torque.T3D.RigidCollision
         public Matrix Transform { get { return _transform; } set { _transform = value; } }
 
         /// <summary>
-        /// Centre of mass in body space
-        /// </summary>
-        public Vector3 CenterOfMass { get { return _centerOfMass; } set { _centerOfMass = value; } }
-
-        /// <summary>
         /// Centre of mass in world space
         /// </summary>
         public Vector3 Position { get { return Vector3.Transform(_centerOfMass, _transform); } }
 
         public Vector3 LinearVelocity { get { return _linearVelocity; } set { _linearVelocity = value; } }
 
-        public Vector3 AngularVelocity { get { return _angularVelocity; } set { _angularVelocity = value; } }
+        public Vector3 AngularVelocity { get { return _angularVelocity; } }
 
         public float InvMass { get { return _invMass; } set { _invMass = value; } }
 

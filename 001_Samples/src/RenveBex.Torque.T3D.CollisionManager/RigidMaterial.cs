@@ -18,10 +18,10 @@ namespace RenveBex.Torque.T3D.RigidCollision
             _kineticFriction = kineticFriction;
         }
 
-        public float Restitution { get { return _restitution; } set { _restitution = value; } }
+        public float Restitution { get { return _restitution; } }
 
-        public float StaticFriction { get { return _staticFriction; } set { _staticFriction = value; } }
+        public float StaticFriction { get { return _staticFriction; } }
 
-        public float KineticFriction { get { return _kineticFriction; } set { _kineticFriction = value; } }
+        public float KineticFriction { get { return _kineticFriction; } }
     }
 }

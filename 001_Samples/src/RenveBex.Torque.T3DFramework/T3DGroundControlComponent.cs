@@ -99,7 +99,6 @@ namespace RenveBex.Torque.T3D
         public Vector3 GroundNormal
         {
             get { return _groundNormal; }
-            set { _groundNormal = value; }
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace RenveBex.Torque.T3D
         /// <summary>
         /// Do this object's contacts push it apart from others?
         /// </summary>
-        public bool ResolveCollisions { get { return _resolveCollisions; } set { _resolveCollisions = value; } }
+        public bool ResolveCollisions { get { return _resolveCollisions; } }
 
         public OnCollisionDelegate OnCollision { get { return _onCollision; } set { _onCollision = value; } }
 
