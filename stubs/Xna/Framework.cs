@@ -143,7 +143,6 @@ namespace Microsoft.Xna.Framework
                 if (ahead > TimeSpan.Zero)
                     Thread.Sleep(ahead);
             }
-            EndRun();
         }
 
         /// <summary>One frame: the input moves on by a frame, then Update and Draw.</summary>
@@ -173,10 +172,6 @@ namespace Microsoft.Xna.Framework
         }
 
         protected virtual void BeginRun()
-        {
-        }
-
-        protected virtual void EndRun()
         {
         }
 

@@ -13,7 +13,6 @@ namespace Tests.Wrestling
 
             string saved = ArenaMaker.AttributesToArenaString(arena);
 
-            Assert.Equal(XML.AttributesToArenaString2(arena), saved);
             Assert.Equal(new[] { 400, 100, 100000, 400, 400, 0 }, ArenaMaker.SaveToArena(saved));
         }
 

@@ -131,6 +131,7 @@ namespace Tests.Wrestling
             GameRun.RunUntil(() => Game.state == "menu", 10);
         }
 
+        // The most pins at 0:00 win; the CPUs pin each other too, so the dice may let one of them win or tie (sudden death).
         [Theory]
         [InlineData(9, 2)]
         [InlineData(10, 4)]
@@ -140,18 +141,17 @@ namespace Tests.Wrestling
             Assert.Equal(4, Game.minutes);
             Assert.Equal(59, Game.seconds);
 
-            MatchRun.Play(Result, 310, MatchRun.Fight);
+            MatchRun.Play(Result, 900, MatchRun.Fight);
 
             Assert.Equal(0, Game.minutes);
-            Wrestler player = Game.wrestlers[0];
-            Assert.Equal("winner", player.pdecision);
-            Assert.Equal("data/images/winner.png", Game.Match.message);
-            Assert.All(Array.FindAll(Game.wrestlers, w => w != player), w =>
+            Wrestler winner = Array.Find(Game.wrestlers, w => w.pdecision == "winner");
+            Assert.Equal(winner.pcontrol == "cpu" ? "data/images/loser.png" : "data/images/winner.png", Game.Match.message);
+            Assert.All(Array.FindAll(Game.wrestlers, w => w != winner), w =>
             {
                 Assert.Equal("loser", w.pdecision);
-                Assert.True(w.psteelCount < player.psteelCount);
+                Assert.True(w.psteelCount < winner.psteelCount);
             });
-            Assert.Contains(player.myName + ": " + player.psteelCount, Game.steelTime);
+            Assert.Contains(winner.myName + ": " + winner.psteelCount, Game.steelTime);
             MatchRun.BackToTitle();
         }
 

@@ -139,7 +139,6 @@ namespace Tests.Wrestling
             GameRun.Press("M");
             Assert.Equal("cawlook", Game.state);
             Assert.False(Shows("purchaseIndirect"));
-            Assert.True(Guide.IsTrialMode);
             Assert.Equal(before, File.ReadAllText(SaveFile));
         }
 

@@ -104,13 +104,16 @@ namespace Tests.Wrestling
             Assert.Equal(_human.myMoves[14][1], _cpu.pstate);
         }
 
-        // The player drags the worn-down CPU backing into the ropes and throws it out, follows through the ropes (Y
-        // toward them), picks up the chair the scene keeps outside (X), drops it (A), picks it up again and hits the CPU
-        // with it (X): the chair breaks. Then back into the ring from the apron (Y toward it).
+        // The player drags the CPU, worn down (level 3), backing into the ropes and throws it out, follows through the
+        // ropes (Y toward them), picks up the chair the scene keeps outside (X), drops it (A), picks it up again and hits
+        // the CPU with it (X): the chair breaks. Then back into the ring from the apron (Y toward it).
         [Fact]
         public void ThePlayerThrowsTheCpuOut_FollowsThroughTheRopes_AndAChairShotBreaksTheChair()
         {
             ToMatch(0);
+            MatchRun.Play(() => _cpu.pcondition == "fine", 1);
+            _cpu.penergy = 80;
+            _cpu.plevel = 3;
             T2DSceneObject chair = (T2DSceneObject)RenveBex.Torque.Core.TorqueObjectDatabase.Instance.FindObject("chair");
             T2DSceneObject broken = (T2DSceneObject)RenveBex.Torque.Core.TorqueObjectDatabase.Instance.FindObject("chairBroken");
             bool thrown = false, exited = false, dropping = false, dropped = false;

@@ -117,7 +117,9 @@ namespace Tests.Wrestling
         // the ring: mash the colour shown; press the button the quick-time event shows; while dragging, a grapple move,
         // or with no referee and the opponent at level 4, drag them (backing away) to the ropes and over. Else every quarter second: in a
         // cage, climb out (or pull the climber down) while the opponent is down or climbing; a pin at a downed head;
-        // else walk up to the opponent and punch (in the american style, grab with B).
+        // else walk up to the opponent and punch (in the american style, grab with B). The keyboard goes for the pin at
+        // once, not at the next quarter: a move leaves the opponent just out of reach, and another CPU could grab first,
+        // each time in the same beat.
         public static void Fight()
         {
             Fight("one");
@@ -139,7 +141,7 @@ namespace Tests.Wrestling
                 InputFeed.Feed(w.pminigoal == "a" ? a : w.pminigoal == "b" ? b : w.pminigoal == "x" ? x : y);
             else if (w.pcondition == "drag" && !Game.Match.referee && o.plevel == 4 && pad == null)
                 InputFeed.Feed(o.pmodel.Position.X > w.pmodel.Position.X ? "Left" : "Right");
-            else if (_tick % 15 != 0)
+            else if (_tick % 15 != 0 && !(pad == null && Game.Match.pin && o.pcondition == "down"))
                 return;
             else if (w.pcondition == "drag")
                 InputFeed.Feed(a);

@@ -114,7 +114,7 @@ namespace Tests.Wrestling
             bool theirTag = false, hot = false;
             MatchRun.Play(Result, 900, () =>
             {
-                theirTag |= Game.wrestlers[3].pactive;
+                theirTag |= Game.wrestlers[3].pcondition == "tagging";
                 hot |= Array.Exists(Game.wrestlers, w => w.pcurrentlyhot);
             });
 

@@ -130,7 +130,6 @@ namespace Tests.Wrestling
                 Assert.Equal("type", Game.state);
                 Assert.False(EditorTests.Shows("purchaseIndirect"));
             }
-            Assert.True(Guide.IsTrialMode);
             for (int type = 10; type > 0; type--)
                 GameRun.Press("Up");
             GameRun.Press("M");

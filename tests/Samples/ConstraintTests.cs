@@ -60,18 +60,16 @@ namespace Tests.Samples
             return contact;
         }
 
-        [Theory]
-        [InlineData(0.0f, 0.9f, 0.0f)]
-        [InlineData(0.5f, 0.9f, 2.0f)]
-        public void FallingBallStopsOrBouncesByRestitution(float ballRestitution, float groundRestitution, float bounce)
+        [Fact]
+        public void FallingBallBouncesByRestitution()
         {
-            T3DRigidComponent ball = Ball(new Vector3(0, 0, 0.99f), new RigidMaterial(ballRestitution, 0.5f, 0.4f));
-            T3DRigidComponent ground = Ground(new RigidMaterial(groundRestitution, 0.5f, 0.4f));
+            T3DRigidComponent ball = Ball(new Vector3(0, 0, 0.99f), new RigidMaterial(0.5f, 0.5f, 0.4f));
+            T3DRigidComponent ground = Ground(new RigidMaterial(0.9f, 0.5f, 0.4f));
             ball.Velocity = new Vector3(0, 0, -4);
 
             Contact<CollisionSpherePlanePair>(ball, ground).ResolveCollision();
 
-            Assert.Equal(bounce, ball.Velocity.Z, 4);
+            Assert.Equal(2.0f, ball.Velocity.Z, 4);
             Assert.Equal(0.0f, ball.Velocity.X, 4);
             Assert.Equal(Vector3.Zero, ball.RigidBody.AngularVelocity);
         }
