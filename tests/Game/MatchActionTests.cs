@@ -50,7 +50,7 @@ namespace Tests.Wrestling
         }
 
         // Y (I) runs; the run bounces off the ropes and comes back; X (J) on the way drops a running strike on the
-        // downed CPU.
+        // downed CPU (lined up with it first, not pinning it).
         [Fact]
         public void ARunBouncesOffTheRopesAndTheRunningStrikeHitsTheDownedCpu()
         {
@@ -68,6 +68,8 @@ namespace Tests.Wrestling
                     bounced = false;
                     InputFeed.Feed(Away() + "+I");
                 }
+                else if (_human.pcondition == "fine" && _cpu.pcondition == "down")
+                    InputFeed.Feed(Dy() > 0 ? "Down" : "Up");
                 else if (_human.pcondition == "runInControl" && _human.pstate == "run" && bounced && Dx() * _human.pDirection > 0 && Math.Abs(Dx()) < 18)
                     InputFeed.Feed("J");
                 else if (_human.pcondition != "runInControl")

@@ -74,8 +74,8 @@ namespace Tests.Wrestling
             MatchRun.BackToTitle();
         }
 
-        // Pause, X cycles the grapple style; the player's grapples then go by the timing press (japan) or the B grab
-        // (american).
+        // Pause, X cycles the grapple style; the grapples (the player's and the CPU's) then go by the timing press (japan)
+        // or the B grab (american).
         [Theory]
         [InlineData(1, "japan")]
         [InlineData(2, "american")]
@@ -93,7 +93,7 @@ namespace Tests.Wrestling
             MatchRun.Play(Result, 900, () =>
             {
                 MatchRun.Fight();
-                styled |= style == "japan" ? human.pcondition == "fireproGrapple" : human.pstate == "grapplenew";
+                styled |= style == "japan" ? human.pcondition == "fireproGrapple" : Array.Exists(Game.wrestlers, w => w.pstate == "grapplenew");
             });
 
             Assert.True(styled);
