@@ -132,6 +132,7 @@ namespace Tests.Wrestling
             if (!InputFeed.Idle || w == null || !w.pactive || Game.state != "match")
                 return;
             Wrestler o = w.pfocus;
+            bool pin = Game.Match.pin && o.pcondition == "down" && w.distanceToXY(o.pmodel.MyHeadX, o.pmodel.MyHeadY, 10f, 3f);
             string pad = control == "one" ? null : char.ToUpper(control[0]) + control.Substring(1) + ".";
             string a = pad == null ? "M" : pad + "A", b = pad == null ? "K" : pad + "B";
             string x = pad == null ? "J" : pad + "X", y = pad == null ? "I" : pad + "Y";
@@ -141,13 +142,13 @@ namespace Tests.Wrestling
                 InputFeed.Feed(w.pminigoal == "a" ? a : w.pminigoal == "b" ? b : w.pminigoal == "x" ? x : y);
             else if (w.pcondition == "drag" && !Game.Match.referee && o.plevel == 4 && pad == null)
                 InputFeed.Feed(o.pmodel.Position.X > w.pmodel.Position.X ? "Left" : "Right");
-            else if (_tick % 15 != 0 && !(pad == null && Game.Match.pin && o.pcondition == "down"))
+            else if (_tick % 15 != 0 && !(pad == null && pin))
                 return;
             else if (w.pcondition == "drag")
                 InputFeed.Feed(a);
             else if (w.pcondition != "fine")
                 return;
-            else if (Game.Match.pin && o.pcondition == "down" && w.distanceToXY(o.pmodel.MyHeadX, o.pmodel.MyHeadY, 10f, 3f))
+            else if (pin)
                 InputFeed.Feed(b);
             else if (pad != null)
                 InputFeed.Feed(x);
