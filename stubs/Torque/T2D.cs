@@ -1,5 +1,6 @@
 // Stand-in for Torque X 2D scene objects (RenveBex.Torque.T2D): scene objects keep their position, size,
-// layer and visibility (a named one shown or hidden prints a line on the screen stand-in); the
+// layer and visibility (a named one shown or hidden prints a line on the screen stand-in, a clone with no
+// name of its own under the name of the object it was first cloned from); the
 // physics component moves its object by its velocity each tick; T2DShape3D holds a 3D shape in the 2D scene
 // with this game's additions (Rotation2, MyRealX, MyHead/Feet/Hand positions, OnAnimationTrigger).
 // Scenes are not loaded here, so a name looked up that nothing registered gets a T2DScenePlaceholder, which
@@ -23,6 +24,7 @@ namespace RenveBex.Torque.T2D
         private Vector2 _size = new Vector2(10, 10);
         private int _layer;
         private bool _visible = true;
+        private string _clonedFrom;
 
         public Vector2 Position
         {
@@ -47,8 +49,9 @@ namespace RenveBex.Torque.T2D
             get { return _visible; }
             set
             {
-                if (_visible != value && IsRegistered && !string.IsNullOrEmpty(Name))
-                    Screen.Print((value ? "show: " : "hide: ") + Name);
+                string name = string.IsNullOrEmpty(Name) ? _clonedFrom : Name;
+                if (_visible != value && IsRegistered && !string.IsNullOrEmpty(name))
+                    Screen.Print((value ? "show: " : "hide: ") + name);
                 _visible = value;
             }
         }
@@ -77,6 +80,7 @@ namespace RenveBex.Torque.T2D
             clone._size = _size;
             clone._layer = _layer;
             clone._visible = _visible;
+            clone._clonedFrom = _clonedFrom ?? Name;
             return clone;
         }
     }

@@ -45,6 +45,7 @@ namespace Tests.Wrestling
             Assert.Equal("playingthegame", w[0].pcondition);
             Assert.True(w[0].pmyQT.Visible);
             Assert.False(EditorTests.Shows("miniblue1")); // the grapple's own prompt: player one's blue mash sprite stays hidden
+            Assert.Contains("show: miniblue1", RenveBex.Torque.GFX.Screen.Out.ToString()); // the prompt prints its colour's name
 
             Wait(750);
             Assert.False(w[1].pminigamewinner);
