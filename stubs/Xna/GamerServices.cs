@@ -1,5 +1,5 @@
 // Stand-in for XNA Framework 3.1 gamer services (Microsoft.Xna.Framework.GamerServices): avatars, the guide and
-// the signed-in gamers. Avatars load at once and draw nothing; an animation keeps its time. Nobody is signed in; the title is unpaid, so IsTrialMode answers true until a test
+// the signed-in gamers. Avatars load at once (a disposed renderer is unloaded) and draw nothing; an animation keeps its time. Nobody is signed in; the title is unpaid, so IsTrialMode answers true until a test
 // sets it false; ShowMarketplace buys nothing. The storage selector completes at once with the one device;
 // the on-screen keyboard takes the next input line as the text typed.
 using System;
@@ -159,11 +159,12 @@ namespace Microsoft.Xna.Framework.GamerServices
     {
     }
 
-    public class AvatarRenderer
+    public class AvatarRenderer : IDisposable
     {
         public Matrix View;
         public Matrix World;
         public Matrix Projection;
+        private bool _isDisposed;
 
         public AvatarRenderer(AvatarDescription description, bool useLoadingEffect)
         {
@@ -171,7 +172,12 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public bool IsLoaded
         {
-            get { return true; }
+            get { return !_isDisposed; }
+        }
+
+        public void Dispose()
+        {
+            _isDisposed = true;
         }
 
         public void Draw(IList<Matrix> bones, AvatarExpression expression)

@@ -102,10 +102,14 @@ namespace Tests.Samples
             CountingAnimation jump = Counting("jump");
             fsm.AddAnimation<IdleState>(idle);
             fsm.AddAnimation<JumpState>(jump);
+            InterfaceAnimation<float> height = new InterfaceAnimation<float>();
+            height.Name = "height";
+            fsm.AddAnimation<JumpState>(height);
             T3DAnimationComponent animation = new T3DAnimationComponent();
             animation.AddAnimation(fsm);
             Assert.True(TorqueObjectDatabase.Instance.Register(NewObject(new T3DSceneComponent(), animation)));
 
+            Assert.Same(animation, height.Manager);
             Assert.Equal("idle", fsm.CurrentState.StateName);
             Assert.Equal(1, idle.Plays);
 
@@ -193,14 +197,14 @@ namespace Tests.Samples
             Assert.IsType<CountingAnimation>(copy.GetAnimation("jump"));
             Assert.NotSame(fsm.GetAnimation("jump"), copy.GetAnimation("jump"));
 
-            // a state whose animation is not valid sends the machine back to its start state
+            // a state whose animation is not valid stops the machine at its start state
             TSAnimation broken = new TSAnimation();
             broken.Name = "broken";
             fsm.AddAnimation<JumpState>(broken);
             FSM.Instance.SetState(fsm, "broken");
             Assert.Equal("idle", fsm.CurrentState.StateName);
             Assert.Equal("broken", fsm.PreviousState.StateName);
-            Assert.True(fsm.IsActive);
+            Assert.False(fsm.IsActive);
         }
     }
 }

@@ -246,12 +246,26 @@ namespace Tests.Samples
             near.Position = new Vector3(2.5f, 0, 0);
             near.Radius = 2;
             Assert.True(sphere.QuerySphere(near));
-            Near(new Vector3(-1, 0, 0), near.Intersection);
+            Near(new Vector3(-0.5f, 0, 0), near.Intersection);
 
             SphereQueryData far = new SphereQueryData();
             far.Position = new Vector3(0, 3.5f, 0);
             far.Radius = 2;
             Assert.False(sphere.QuerySphere(far));
+        }
+
+        [Fact]
+        public void RayHitsTheTriangleFromItsFrontAndMissesAlongItsPlane()
+        {
+            Vector3 v0 = Vector3.Zero, v1 = Vector3.UnitX, v2 = Vector3.UnitY, normal = Vector3.Zero;
+            Vector3 start = new Vector3(0.2f, 0.2f, -1), dir = Vector3.UnitZ;
+            float t;
+            Assert.True(TriangleHelper.IntersectRay(ref start, ref dir, ref v0, ref v1, ref v2, ref normal, out t));
+            Assert.Equal(1.0f, t, 4);
+
+            start = new Vector3(-1, 0.2f, 0);
+            dir = Vector3.UnitX;
+            Assert.False(TriangleHelper.IntersectRay(ref start, ref dir, ref v0, ref v1, ref v2, ref normal, out t));
         }
 
         [Fact]

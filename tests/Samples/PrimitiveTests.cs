@@ -63,6 +63,41 @@ namespace Tests.Samples
         }
 
         [Fact]
+        public void SphereOfAnotherColourGetsItsOwnVerticesAndACopyKeepsColourAndTranslucency()
+        {
+            T3DSphere red = new T3DSphere();
+            red.Subdivisions = 1;
+            red.Color = new Vector4(1, 0, 0, 1);
+            red.IsTranslucent = true;
+            T3DSphere blue = new T3DSphere();
+            blue.Subdivisions = 1;
+            blue.Color = new Vector4(0, 0, 1, 1);
+            T3DSphere copy = new T3DSphere();
+            red.CopyTo(copy);
+
+            RenderInstance redInstance = RenderOne(red);
+            SceneRenderer.RenderManager.Instances.Clear();
+            Assert.NotSame(redInstance.VertexBuffer, RenderOne(blue).VertexBuffer);
+            SceneRenderer.RenderManager.Instances.Clear();
+            RenderInstance copyInstance = RenderOne(copy);
+            Assert.Same(redInstance.VertexBuffer, copyInstance.VertexBuffer);
+            Assert.Equal(RenderInstance.RenderInstanceType.Translucent, copyInstance.Type);
+        }
+
+        [Fact]
+        public void DisposedMeshLetsGoOfItsBuffers()
+        {
+            T3DBoxMesh mesh = new T3DBoxMesh();
+            Matrix rotation = Matrix.Identity;
+            mesh.Render(new SceneRenderState(), new RenderMaterial(), ref rotation);
+            Assert.False(mesh.Mesh.VertexBuffer.IsNull);
+
+            mesh.Dispose();
+            Assert.True(mesh.Mesh.VertexBuffer.IsNull);
+            Assert.True(mesh.Mesh.IndexBuffer.IsNull);
+        }
+
+        [Fact]
         public void PlaneBuildsItsGridAndSubmitsIt()
         {
             T3DPlane plane = new T3DPlane();

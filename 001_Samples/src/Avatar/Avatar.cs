@@ -142,6 +142,11 @@ namespace RenveBex.Torque.RenderManager
          if (_sceneGraph != null) {
             _sceneGraph.RemoveObject(this);
          }
+
+         if (this.avatarRender != null) {
+            this.avatarRender.Dispose();
+            this.avatarRender = null;
+         }
       }
 
       protected void _SetupAvatar() {

@@ -68,7 +68,7 @@ namespace RenveBex.Torque.T3D
             rc.Body1 = Body1;
             rc.Body2 = Body2;
             rc.RigidManager = RigidManager;
-            rc.RigidConstraint = (RigidConstraint)RigidConstraint.Clone();
+            rc.RigidConstraint = RigidConstraint == null ? null : (RigidConstraint)RigidConstraint.Clone();
         }
         #endregion
 
@@ -88,7 +88,6 @@ namespace RenveBex.Torque.T3D
             _constraint.Body2 = rigidInterface.Wrap.RigidBody;
             RigidManager = RigidManager;
             RigidConstraint = RigidConstraint;
-            if (_constraint != null && _rigidManager != null) _rigidManager.RigidScene.AddConstraint(_constraint);
             return(true);
         }
 

@@ -45,6 +45,8 @@ namespace RenveBex.Torque.T3D
             base.CopyTo(obj);
             T3DPrimitiveRenderComponent pc = (T3DPrimitiveRenderComponent)obj;
             pc.Material = Material;
+            pc.Color = Color;
+            pc.IsTranslucent = IsTranslucent;
         }
 
         protected override void _PostRegister()

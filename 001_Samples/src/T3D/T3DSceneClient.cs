@@ -122,7 +122,7 @@ namespace RenveBex.Torque.T3D
         {
             base._GetInterfaces(typeMatch, nameMatch, list);
             if (typeMatch.TestMatch("sceneClient") && nameMatch.TestMatch(_sceneClientName))
-                list.Add(new TorqueInterfaceWrap<T3DSceneClient>());
+                list.Add(Owner.RegisterInterface(this, new TorqueInterfaceWrap<T3DSceneClient>()));
         }
     }
 }

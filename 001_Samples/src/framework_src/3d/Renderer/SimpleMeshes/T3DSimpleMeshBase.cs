@@ -282,10 +282,12 @@ namespace RenveBex.Torque.T3D
          if (!this._mesh.IndexBuffer.IsNull)
          {
             this._mesh.IndexBuffer.Instance.ContentLost -= this._IBInstance_ContentLost;
+            this._mesh.IndexBuffer.Invalidate();
          }
          if (!this._mesh.VertexBuffer.IsNull)
          {
             this._mesh.VertexBuffer.Instance.ContentLost -= this._VBInstance_ContentLost;
+            this._mesh.VertexBuffer.Invalidate();
          }
          this._IsDisposed = true;
       }

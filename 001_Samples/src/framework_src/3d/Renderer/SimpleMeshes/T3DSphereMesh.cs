@@ -10,7 +10,7 @@ namespace RenveBex.Torque.T3D
 
    public class T3DSphereMesh : T3DSimpleMeshBase
    {
-      private static Dictionary<int, TriangleMesh> _sphereCache = new Dictionary<int, TriangleMesh>();
+      private static Dictionary<KeyValuePair<int, Microsoft.Xna.Framework.Vector4>, TriangleMesh> _sphereCache = new Dictionary<KeyValuePair<int, Microsoft.Xna.Framework.Vector4>, TriangleMesh>();
       private int _subdivideLevel;
       private float _radius;
       private Microsoft.Xna.Framework.Vector3 _center;
@@ -47,11 +47,12 @@ namespace RenveBex.Torque.T3D
       protected override void _CreateMesh()
       {
          this._subdivideLevel = Math.Max(0, this._subdivideLevel);
+         KeyValuePair<int, Microsoft.Xna.Framework.Vector4> key = new KeyValuePair<int, Microsoft.Xna.Framework.Vector4>(this._subdivideLevel, this.Color);
 
-         if (T3DSphereMesh._sphereCache.ContainsKey(this._subdivideLevel))
+         if (T3DSphereMesh._sphereCache.ContainsKey(key))
          {
             // use our cached mesh
-            this._mesh = T3DSphereMesh._sphereCache[this._subdivideLevel];
+            this._mesh = T3DSphereMesh._sphereCache[key];
 
             if (!this._mesh.VertexBuffer.IsNull && !this._mesh.IndexBuffer.IsNull)
                return;
@@ -92,7 +93,7 @@ namespace RenveBex.Torque.T3D
          this._mesh.VertexCount = verts.Length;
 
          // cache the mesh
-         T3DSphereMesh._sphereCache[this._subdivideLevel] = this._mesh;
+         T3DSphereMesh._sphereCache[key] = this._mesh;
 
          this._mesh.IndexBuffer.Instance.ContentLost += this._IBInstance_ContentLost;
          this._mesh.VertexBuffer.Instance.ContentLost += this._VBInstance_ContentLost;

@@ -64,7 +64,7 @@ namespace RenveBex.Torque.RenderManager
         public override int Compare(RenderInstance x, RenderInstance y)
         {
             Vector3 distance = x.SortPoint - CameraPosition;
-            return (int)(distance.LengthSquared() - (y.SortPoint - CameraPosition).LengthSquared());
+            return distance.LengthSquared().CompareTo((y.SortPoint - CameraPosition).LengthSquared());
         }
     }
 

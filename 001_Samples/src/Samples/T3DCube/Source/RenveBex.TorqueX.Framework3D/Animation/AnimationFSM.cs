@@ -97,6 +97,8 @@ namespace RenveBex.Torque.T3D
         {
             if (!base.Setup(manager)) return false;
 
+            foreach (Animation animation in _animationHash.Values)
+                animation.Setup(manager);
             _ProcessXMLAnimations();
 
             // Setup the start state.
@@ -129,8 +131,8 @@ namespace RenveBex.Torque.T3D
 
         public override void Stop()
         {
-            _isActive = false;
             FSM.Instance.SetState(this, _startState);
+            _isActive = false;
         }
 
         public override void SetPosition(float pos)
@@ -150,7 +152,8 @@ namespace RenveBex.Torque.T3D
             if (_animationHash.Contains(animName))
                 return;
 
-            animation.Setup(this.Manager);
+            if (this.Manager != null)
+                animation.Setup(this.Manager);
             FSM.Instance.RegisterState<T>(this, animName);
             _animationHash.Add(animName, animation);
         }

@@ -78,7 +78,8 @@ namespace RenveBex.Torque.T3D
         public void AddAnimation(Animation animation)
         {
             _animations.Add(animation);
-            animation.Setup(this);
+            if (Owner != null)
+                animation.Setup(this);
         }
 
         /// <summary>

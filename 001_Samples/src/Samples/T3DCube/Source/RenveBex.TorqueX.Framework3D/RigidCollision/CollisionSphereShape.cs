@@ -112,7 +112,7 @@ namespace RenveBex.Torque.T3D.RigidCollision
             {
                 Vector3 intersection = _center - queryData.Position;
                 intersection.Normalize();
-                intersection *= (queryData.Radius - _radius);
+                intersection *= (queryData.Radius + _radius - Vector3.Distance(_center, queryData.Position));
                 queryData.Intersection = intersection;
                 return true;
             }

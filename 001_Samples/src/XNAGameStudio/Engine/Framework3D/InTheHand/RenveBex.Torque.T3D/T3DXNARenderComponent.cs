@@ -187,7 +187,7 @@ namespace RenveBex.Torque.T3D
 
                 RenderMaterial material = MaterialManager.Lookup(materialName);
 
-                if (material == null)
+                if (material == null && _model.Instance.Meshes[i].MeshParts.Count > 0)
                 {
                     material = new XNABasicEffect(_model.Instance.Meshes[i].MeshParts[0].Effect);
                 }

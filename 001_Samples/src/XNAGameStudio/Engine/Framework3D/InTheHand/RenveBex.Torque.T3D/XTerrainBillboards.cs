@@ -68,7 +68,7 @@ namespace RenveBex.Torque.T3D
                     if (rayCastData.Intersection != Vector3.Zero)
                     {
                         selectedObjectSC.Position = rayCastData.Intersection;
-                        selectedObjectSC.Position = selectedObjectSC.Position + new Vector3(ObjectHeight/2);
+                        selectedObjectSC.Position = selectedObjectSC.Position + new Vector3(0, 0, ObjectHeight/2);
                         return;
                     }
 

@@ -280,7 +280,7 @@ namespace RenveBex.Torque.T3D.RigidCollision
             Vector3.Cross(ref dir, ref v0v2, out mvc);
             float det;
             Vector3.Dot(ref v0v1, ref mvc, out det);
-            if (det > 0.0f)
+            if (det >= 0.0f)
             {
                 return false;
             }
