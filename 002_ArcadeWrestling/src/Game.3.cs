@@ -27,87 +27,115 @@ namespace ArcadeWrestling
             //-------------------------wrestling moves
             fs = new FileStream("data/animations/frank.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/runningsplash.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/pressslam.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/pressslamrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/sleeper.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/sleeperrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/cobra.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/cobrarec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/ddt.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/ddtrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/sharpshooter.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/sharpshooterrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/rockbottom.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/rockbottomrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/victory.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/champion.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/ironclaw.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/ironclawrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/razor.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/razorrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/snap.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/snaprec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/trbutt.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/bossman.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/bossmanrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/fig4.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/fig4rec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/victorytag.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             GuiLoad1 g1 = new GuiLoad1();
             GUICanvas.Instance.SetContentControl(g1);
@@ -125,27 +153,35 @@ namespace ArcadeWrestling
         {
             fs = new FileStream("data/animations/championtag.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/powerslam.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/hotready.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/elim.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/elimrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/elimsuc.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/elimsucrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/flyingforearm.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             GuiLoad1 g12 = new GuiLoad1();
             GUICanvas.Instance.SetContentControl(g12);
@@ -163,63 +199,83 @@ namespace ArcadeWrestling
         {
             fs = new FileStream("data/animations/ropeelbow.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/bite.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/biterec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/moonsault.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/pedigree.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/pedigreerec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/angle.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/anglerec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/fu.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/furec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/goto.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/gotorec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/entrance.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/trflip.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/backsuplex.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/backsuplexrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/bostoncrab.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/bostoncrabrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/chairshot.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/powerbombsit.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             GuiLoad1 g13b = new GuiLoad1();
             GUICanvas.Instance.SetContentControl(g13b);
@@ -236,33 +292,42 @@ namespace ArcadeWrestling
         {
             fs = new FileStream("data/animations/rko.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/rkorec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/backbrain.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/backbrainrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/bearhug.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/bearhugrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/pplex.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
             fs = new FileStream("data/animations/pplexrec.dsq", FileMode.Open, FileAccess.Read);
             reader.ImportSequence(fs);
+            fs.Close();
 
 
 
             fs = new FileStream(_shapeFileFat, FileMode.Open, FileAccess.Read);
             ShapeReader r4 = new ShapeReader();
             dtsshapeFat = r4.ReadShape(fs);
+            fs.Close();
 
             r4.getShape().Sequences = reader.getShape().Sequences;
             r4.getShape().Triggers = reader.getShape().Triggers;
@@ -496,6 +561,7 @@ namespace ArcadeWrestling
 
                 fs = new FileStream("data/animations/pose.dsq", FileMode.Open, FileAccess.Read);
                 r.ImportSequence(fs);
+                fs.Close();
 
                 // get the file path
                 FileInfo fi = new FileInfo(_shapeFile);

@@ -581,6 +581,7 @@ namespace ArcadeWrestling
 
                 fs = new FileStream("data/animations/stand.dsq", FileMode.Open, FileAccess.Read);
                 reader.ImportSequence(fs);
+                fs.Close();
 
                 //fix the file paths for the loaded shape
                 FileInfo fi = new FileInfo(mesh);
@@ -639,6 +640,7 @@ namespace ArcadeWrestling
 
                 fs = new FileStream("data/animations/stand.dsq", FileMode.Open, FileAccess.Read);
                 reader.ImportSequence(fs);
+                fs.Close();
 
                 //fix the file paths for the loaded shape
                 FileInfo fi = new FileInfo(mesh);
