@@ -1,5 +1,6 @@
 // Stand-in for XNA Framework 3.1 storage (Microsoft.Xna.Framework.Storage). The title location is the
-// program's folder; a device's container is a folder beneath it.
+// program's folder; a device's container is a folder in its SavedGames folder, apart from the program's
+// own files (the game's container and its program are both named ArcadeWrestling).
 using System;
 using System.IO;
 
@@ -9,7 +10,7 @@ namespace Microsoft.Xna.Framework.Storage
     {
         public StorageContainer OpenContainer(string titleName)
         {
-            string path = System.IO.Path.Combine(StorageContainer.TitleLocation, titleName);
+            string path = System.IO.Path.Combine(StorageContainer.TitleLocation, "SavedGames", titleName);
             Directory.CreateDirectory(path);
             return new StorageContainer(path);
         }

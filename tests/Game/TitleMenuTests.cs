@@ -1,5 +1,7 @@
+using System.IO;
 using ArcadeWrestling;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Storage;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.Materials;
 using RenveBex.Torque.T2D;
@@ -212,6 +214,22 @@ namespace Tests.Wrestling
             Assert.Equal("easy", read.pmyDifficulty);
             Assert.Equal(data.pmyArena1, read.pmyArena1);
             Assert.Equal("1,2,3,0,1,2", read.pmyArena10);
+        }
+
+        [Fact]
+        public void OnTheConsoleAnEmptySaveGivesTheDefaults_AndTheNextSaveIsWritten()
+        {
+            GameRun.Start();
+            Game.Xbox360 = true;
+            Game.device = new StorageDevice();
+            string save = Path.Combine(Game.device.OpenContainer("ArcadeWrestling").Path, "savegame.sav");
+            File.WriteAllText(save, "");
+
+            XML.HighScoreData read = XML.LoadHighScores("savegame.sav");
+            Assert.Equal("Ben Eiteef", read.pmyName[0]);
+            XML.SaveHighScores(read);
+
+            Assert.Contains("<string>Ben Eiteef</string>", File.ReadAllText(save));
         }
     }
 }

@@ -169,12 +169,16 @@ namespace ArcadeWrestling
 
 
                     FileStream stream = File.Open(path, FileMode.Create);
-
-                    System.Xml.Serialization.XmlSerializer serializer = new XmlSerializer(typeof(XML.HighScoreData));
-                    serializer.Serialize(stream, data);
-
-                    stream.Close();
-                    container.Dispose();
+                    try
+                    {
+                        System.Xml.Serialization.XmlSerializer serializer = new XmlSerializer(typeof(XML.HighScoreData));
+                        serializer.Serialize(stream, data);
+                    }
+                    finally
+                    {
+                        stream.Close();
+                        container.Dispose();
+                    }
                 }
                 catch
                 {
@@ -252,11 +256,16 @@ namespace ArcadeWrestling
                     path = System.IO.Path.Combine(container.Path, "savegame.sav");
 
                     FileStream stream = File.Open(path, FileMode.OpenOrCreate, FileAccess.Read);
-
-                    System.Xml.Serialization.XmlSerializer serializer = new XmlSerializer(typeof(HighScoreData));
-                    data = (HighScoreData)serializer.Deserialize(stream);
-                    stream.Close();
-                    container.Dispose();
+                    try
+                    {
+                        System.Xml.Serialization.XmlSerializer serializer = new XmlSerializer(typeof(HighScoreData));
+                        data = (HighScoreData)serializer.Deserialize(stream);
+                    }
+                    finally
+                    {
+                        stream.Close();
+                        container.Dispose();
+                    }
                 }
                 catch
                 {
