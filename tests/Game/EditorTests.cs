@@ -6,6 +6,7 @@ using Microsoft.Xna.Framework.Storage;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.GUI;
 using RenveBex.Torque.T2D;
+using RenveBex.Torque.TS;
 using Xunit;
 using Assert = Xunit.Assert;
 using Game = ArcadeWrestling.Game;
@@ -60,7 +61,12 @@ namespace Tests.Wrestling
             ToEditor(8);
             Assert.Equal("New Wrestler 9", Game.currentCAW.myName);
 
-            GameRun.Press("Right", "Right", "Right", "Right", "P", "Down", "Right", "Right", "O");
+            GameRun.Press("Right", "Right", "Right", "Right", "P", "Down", "Right");
+            // Hair 5 dresses its own slot (1) in the wrestler's material, not slot 2 beside it.
+            BlankArtList<Material> slots = ((T2DShape3D)TorqueObjectDatabase.Instance.FindObject(Game.currentCAW.myName)).Shape.MaterialList;
+            Assert.Same(Game.wmaterials[0], slots[1]._renderMaterial);
+            Assert.Null(slots[2]._renderMaterial);
+            GameRun.Press("Right", "O");
             Assert.Equal(3, Game.currentCAWPositions[0]);
             Assert.Equal(Game.theColors[2], Game.wmaterials[0].ColorTint1);
             Assert.Equal(Game.theColors[3], Game.wmaterials[0].ColorTint3);

@@ -66,6 +66,25 @@ namespace Tests.Wrestling
             Assert.Equal("data/images/winner.png", Game.Match.message);
         }
 
+        // Two CPUs grappling in the japan style (as the pause menu's X sets it): neither presses, so the dice name the winner at once.
+        [Fact]
+        public void TwoCpusGrapplingInTheJapanStyleHaveTheirWinnerAtOnce()
+        {
+            MatchRun.ToMatch(0, new[] { "Computer AI", "Computer AI" });
+            Game.grapplestyle = "japan";
+            Wrestler a = Game.wrestlers[0], b = Game.wrestlers[1];
+            GameRun.Frames(1);
+            a.pcondition = "fine";
+            b.pcondition = "fine";
+            b.pmodel.Position = a.pmodel.Position + new Vector2(5, 0);
+
+            a.WrestlerUpdate();
+
+            Assert.Equal("fireproGrapple", b.pcondition);
+            Assert.Contains(a.firepro, new[] { "winner", "loser" });
+            Assert.Equal(a.firepro == "winner" ? "loser" : "winner", b.firepro);
+        }
+
         [Fact]
         public void DamageIsTheAmountByTheMatchFactorAndTheOptions_LevelsFallBelow155_81And10()
         {

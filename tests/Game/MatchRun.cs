@@ -33,6 +33,18 @@ namespace Tests.Wrestling
         // when, after `thenKeys` (each moving the menu on), the bell has rung.
         public static void ToMatch(int type, string[] controls, params string[] thenKeys)
         {
+            Pick(type, controls);
+            foreach (string key in thenKeys)
+            {
+                string before = Game.state;
+                Press(key, () => Game.state != before);
+            }
+            GameRun.RunUntil(() => Game.state == "match", 10);
+        }
+
+        // ToMatch's menus up to the last pick.
+        public static void Pick(int type, string[] controls)
+        {
             EditorTests.FirstRunToTitleMenu();
             Guide.IsTrialMode = type == 0;
             _playing.Clear();
@@ -56,12 +68,6 @@ namespace Tests.Wrestling
                 int pick = Game.currentWrestlerSelect;
                 Press("M", () => Game.state != "wselect" || Game.currentWrestlerSelect != pick);
             }
-            foreach (string key in thenKeys)
-            {
-                string before = Game.state;
-                Press(key, () => Game.state != before);
-            }
-            GameRun.RunUntil(() => Game.state == "match", 10);
         }
 
         // Leaves the result for the title: the keyboard wrestler presses A (M) if still in the ring, else through the

@@ -155,6 +155,18 @@ namespace Tests.Wrestling
             MatchRun.BackToTitle();
         }
 
+        // X (J) opens the rumble's options only once four are picked, as its prompt says; before, the picking goes on.
+        [Fact]
+        public void RumbleTakesXOnlyOnceFourArePicked()
+        {
+            MatchRun.Pick(3, HumanAnd(2));
+            MatchRun.Press("J", null);
+            Assert.Equal("wselect", Game.state);
+
+            MatchRun.Press("M", () => Game.playerControl == "Press X to begin");
+            MatchRun.Press("J", () => Game.state == "rumbleoptions");
+        }
+
         [Fact]
         public void SteelCageIsWonByClimbingOut()
         {

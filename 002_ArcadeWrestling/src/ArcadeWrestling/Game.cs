@@ -1258,7 +1258,7 @@ namespace ArcadeWrestling
                     GamePadButtons currentGamePadButtons = currentGPState.Buttons;
                     if (currentGamePadButtons.X == ButtonState.Pressed || GamePad.GetState(PlayerIndex.Two).Buttons.X == ButtonState.Pressed || GamePad.GetState(PlayerIndex.Three).Buttons.X == ButtonState.Pressed || GamePad.GetState(PlayerIndex.Four).Buttons.X == ButtonState.Pressed || Keyboard.GetState(controllingPlayer).IsKeyDown(Keys.J))
                     {
-                        if (Match.name == "rumble")
+                        if (Match.name == "rumble" && singleChampWrestlers.Length > 3)
                         {
                             Audio.Play("titleselectsfx");
                             T2DSceneObject rumbleOptions = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("rumbleOptions");

@@ -32,12 +32,13 @@ namespace ArcadeWrestling
 
             Damage = new GUIText();
             Damage.Style = cmsgTextStyle;
-            Damage.Position = new Vector2(33,25);
+            Damage.Position = new Vector2(33,54);
             Damage.Folder = this;
         }
 
         public override void OnRender(Vector2 offset, RectangleF updateRect)
         {
+            base.OnRender(offset, updateRect);
             if (Game.state == "options")
             {
                 Difficulty.Visible = true;

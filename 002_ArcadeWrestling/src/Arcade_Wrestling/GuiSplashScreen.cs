@@ -22,6 +22,7 @@ namespace ArcadeWrestling
 
         public override void OnRender(Vector2 offset, RectangleF updateRect)
         {
+            base.OnRender(offset, updateRect);
             if (Game.state == null && (InputHelper.IsNewPress(Buttons.Start) || InputHelper.IsNewPress(Keys.Enter)))
             {
                 Game.state = "beforebegin";

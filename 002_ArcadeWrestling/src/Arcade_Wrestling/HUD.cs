@@ -21,6 +21,7 @@ namespace ArcadeWrestling
 
 		public HUD()
 		{
+			_score = new GUIText();
 		}
 
 		public override void OnRender(Vector2 offset, RectangleF updateRect)

@@ -46,6 +46,7 @@ namespace ArcadeWrestling
 
         public override void OnRender(Vector2 offset, RectangleF updateRect)
         {
+            base.OnRender(offset, updateRect);
             bool choosing = Game.state == "controllerselect" || Game.state == "wselect";
             _prompt.Visible = choosing;
             _cawList.Visible = choosing;

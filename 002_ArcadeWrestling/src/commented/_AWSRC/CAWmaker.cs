@@ -630,7 +630,9 @@ namespace ArcadeWrestling
                     RenveBex.Torque.TS.Material x = new RenveBex.Torque.TS.Material();
                     x.Name = "nothing.png";
                     pcs.Shape.MaterialList[1] = x;
-                    pcs.Shape.MaterialList[2] = x;
+                    RenveBex.Torque.TS.Material x2 = new RenveBex.Torque.TS.Material();
+                    x2.Name = "nothing.png";
+                    pcs.Shape.MaterialList[2] = x2;
                     if (pick == 7)
                     {
                         pick -= 1;

@@ -513,8 +513,10 @@ namespace ArcadeWrestling {
                                 this.pfocus.firepro = "winner";
                             }
                         }
-                        this.firepro = "notyet";
-                        this.pfocus.firepro = "notyet";
+                        else {
+                            this.firepro = "notyet";
+                            this.pfocus.firepro = "notyet";
+                        }
                         if (this.pfocus.pcondition == "dizzy" || this.pfocus.pcondition == "regain") {
                             this.firepro = "winner";
                             this.pfocus.firepro = "loser";
