@@ -249,8 +249,8 @@ namespace Tests.Wrestling
             Assert.Equal("match", Game.state);
         }
 
-        // The player lets the CPU take them down a third time, then mashes the colour shown (green: A, M) while down:
-        // the bar fills and they get up.
+        // The player lets the CPU take them down a third time, then mashes the button of the colour shown (green A, blue X,
+        // yellow Y, red B) while down: the bar fills and they get up.
         [Fact]
         public void DownedAThirdTimeThePlayerGetsUpByMashingTheButtonShown()
         {

@@ -337,7 +337,7 @@ namespace ArcadeWrestling
                     bool someoneMakesYouShort = false;
                     for (int j = 0; j < wrestlers.Length; j++)
                     {
-                        if (wrestlers[i].pwhere == "outside")
+                        if (wrestlers[j].pwhere == "outside")
                         {
                             someoneMakesYouShort = true;
                         }

@@ -292,7 +292,7 @@ namespace ArcadeWrestling
             {
                 this.plevel = 2;
             }
-            if (this.penergy <81 && this.penergy > 11)
+            if (this.penergy <81 && this.penergy >= 10)
             {
                 this.plevel = 3;
             }

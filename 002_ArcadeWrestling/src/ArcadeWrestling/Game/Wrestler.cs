@@ -374,7 +374,7 @@ namespace ArcadeWrestling
                         }
                     }
 
-                    if (pfocus.pcondition == "down" || pfocus.pcondition == "downhit" || pcondition == "grappleReceive")
+                    if (pfocus.pcondition == "down" || pfocus.pcondition == "downhit" || pfocus.pcondition == "grappleReceive")
                     {
                         if (pstate == myMoves[6][0] || pstate == myMoves[7][0])
                         {

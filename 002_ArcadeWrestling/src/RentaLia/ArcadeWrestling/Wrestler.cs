@@ -116,7 +116,7 @@ namespace ArcadeWrestling
 
             System.Random r = new System.Random();
             int num;
-            num = 3;
+            num = r.Next(1, 5);
 
             if (num == 1)
             {
@@ -194,6 +194,7 @@ namespace ArcadeWrestling
                 {
                     if (pfocus.pstate != "grapple")
                     {
+                        pmodel.SetSequence("default", "stand", 0.1f);
                         pstate = "stand";
                         pcondition = "fine";
 

@@ -255,23 +255,21 @@ namespace ArcadeWrestling
                                 }
 
                             }
-
-                            audioCue.Stop(AudioStopOptions.AsAuthored);
-                            audioCue = Audio.Play("end");
-
-                            if (winner.pcontrol == "cpu")
-                            {
-                                Match.message = "data/images/loser.png";
-                            }
-                            else
-                            {
-                                Match.message = "data/images/winner.png";
-                            }
-                            Audio.Play("bellsfx");
-                            Audio.Play("cheersfx");
-
-                            audioCue.Stop(AudioStopOptions.AsAuthored);
                         }
+
+                        audioCue.Stop(AudioStopOptions.AsAuthored);
+                        audioCue = Audio.Play("end");
+
+                        if (winner.pcontrol == "cpu")
+                        {
+                            Match.message = "data/images/loser.png";
+                        }
+                        else
+                        {
+                            Match.message = "data/images/winner.png";
+                        }
+                        Audio.Play("bellsfx");
+                        Audio.Play("cheersfx");
                     }
                     else //sudden death
                     {

@@ -230,7 +230,7 @@ namespace ArcadeWrestling
 
                 v = GamePad.GetState(pi).ThumbSticks;
 
-                if (v.Left.Y < 0f || Keyboard.GetState(pi).IsKeyDown(Keys.Down))
+                if (pcondition == "topropewait" && (v.Left.Y < 0f || Keyboard.GetState(pi).IsKeyDown(Keys.Down)))
                 {
                     pcondition = "topropedown";
                     animate("topropedown", false);
@@ -436,6 +436,10 @@ namespace ArcadeWrestling
                                     }
                                     if (pwhere == "outside" && pmodel.Position.X > 50f && pmodel.Position.Y < 45f && pmodel.Position.Y > 3f)
                                     {
+                                        if (pchair)
+                                        {
+                                            dropchair();
+                                        }
                                         stop();
                                         pcondition = "enter";
                                         phittableStanding = false;
