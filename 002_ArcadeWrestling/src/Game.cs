@@ -24,6 +24,9 @@ using System.Xml.Serialization;
 
 namespace ArcadeWrestling
 {
+    /// <summary>
+    /// The main step for our world.
+    /// </summary>
     public partial class Game : TorqueGame
     {
         static Game _myGame;
