@@ -27,15 +27,15 @@ namespace RenveBex.Torque.T3D
 
         public override void UpdateControl(T3DControlComponent control, Move move, float dt)
         {
-            T3DGroundControlComponent control1 = (T3DGroundControlComponent)control;
+            T3DGroundControlComponent groundControl = (T3DGroundControlComponent)control;
 
-            if (control1.IsInContact || control1.ForceGravityOff)
+            if (groundControl.IsInContact || groundControl.ForceGravityOff)
             {
-                control1.Rigid.GravityScale = 0.0f;
+                groundControl.Rigid.GravityScale = 0.0f;
             }
             else
             {
-                control1.Rigid.GravityScale = control1.StartGravityScale;
+                groundControl.Rigid.GravityScale = groundControl.StartGravityScale;
             }
 
             float strafe = 0;
@@ -50,8 +50,8 @@ namespace RenveBex.Torque.T3D
             }
             #region basis vector determination
 
-            Vector3 normal = control1.GroundNormal;
-            Matrix groupTransform = control1.SceneGroup.Transform;
+            Vector3 normal = groundControl.GroundNormal;
+            Matrix groupTransform = groundControl.SceneGroup.Transform;
             Vector3 proj1 = (
                 MatrixUtil.MatrixGetRow(0, ref groupTransform));
             Vector3 p1 = Vector3.Cross(normal, proj1);
@@ -61,20 +61,20 @@ namespace RenveBex.Torque.T3D
             #region speed calculation
 
             float vel = (
-                ((float)Math.Asin(Math.Abs(strafe)) * control1.StrafeSpeed) +
-                ((float)Math.Asin(Math.Abs(forward)) * control1.ForwardSpeed)) * 2 / MathHelper.Pi;
+                ((float)Math.Asin(Math.Abs(strafe)) * groundControl.StrafeSpeed) +
+                ((float)Math.Asin(Math.Abs(forward)) * groundControl.ForwardSpeed)) * 2 / MathHelper.Pi;
 
 
             #endregion
-            float v3 = control1.Rigid.Velocity.Z;
-            Vector3 temp = (proj1 * -strafe + p1 * forward) * vel;
-            if (!control1.HasMadeContact) temp.Z = v3;
-            if (control1.GroundObject != null && control1.HasMadeContact)
+            float curVelocityZ = groundControl.Rigid.Velocity.Z;
+            Vector3 velocity = (proj1 * -strafe + p1 * forward) * vel;
+            if (!groundControl.HasMadeContact) velocity.Z = curVelocityZ;
+            if (groundControl.GroundObject != null && groundControl.HasMadeContact)
             {
-                control1.Rigid.Velocity = temp + control1.GroundObject.Velocity + control1.VelocityMod;
+                groundControl.Rigid.Velocity = velocity + groundControl.GroundObject.Velocity + groundControl.VelocityMod;
             }
-            else control1.Rigid.Velocity = temp + control1.VelocityMod;
-            control1.RelativeVelocity = temp;
+            else groundControl.Rigid.Velocity = velocity + groundControl.VelocityMod;
+            groundControl.RelativeVelocity = velocity;
         }
         #endregion
         #region overrides
@@ -82,9 +82,9 @@ namespace RenveBex.Torque.T3D
         public override string Execute(IFSMObject obj)
         {
             Assert.Fatal(obj is T3DGroundControlComponent, "OnGroundState.Execute - This state can only be added to a GroundPhysicsManagerComponent!");
-            T3DGroundControlComponent control1 = (T3DGroundControlComponent)obj;
-            if (control1 == null) return (null);
-            if (!control1.IsOnGround)
+            T3DGroundControlComponent groundControl = (T3DGroundControlComponent)obj;
+            if (groundControl == null) return (null);
+            if (!groundControl.IsOnGround)
             {
                 return "InAir";
             }
@@ -103,7 +103,7 @@ namespace RenveBex.Torque.T3D
 
         public override void UpdateControl(T3DControlComponent control, Move move, float dt)
         {
-            T3DGroundControlComponent control1 = (T3DGroundControlComponent)control;
+            T3DGroundControlComponent groundControl = (T3DGroundControlComponent)control;
             float strafe = 0;
             float forward = 0;
             if (move != null)
@@ -115,34 +115,34 @@ namespace RenveBex.Torque.T3D
                 }
             }
 
-            Vector3 velocity = control1.Rigid.Velocity;
+            Vector3 velocity = groundControl.Rigid.Velocity;
             float curVelocityZ = velocity.Z;
-            Matrix xform = control1.SceneGroup.Transform;
+            Matrix xform = groundControl.SceneGroup.Transform;
             Vector3 forwardDirection = MatrixUtil.MatrixGetRow(1, ref xform);
             Vector3 strafeDirection = MatrixUtil.MatrixGetRow(0, ref xform);
-            velocity = velocity + (strafeDirection * control1.AirControl * strafe) + (forwardDirection * control1.AirControl * forward);
+            velocity = velocity + (strafeDirection * groundControl.AirControl * strafe) + (forwardDirection * groundControl.AirControl * forward);
             velocity.Z = 0;
-            if (velocity.LengthSquared() > control1.ForwardSpeed * control1.ForwardSpeed)
+            if (velocity.LengthSquared() > groundControl.ForwardSpeed * groundControl.ForwardSpeed)
             {
                 velocity.Normalize();
-                velocity = velocity * control1.ForwardSpeed;
+                velocity = velocity * groundControl.ForwardSpeed;
             }
             velocity.Z = curVelocityZ;
-            control1.Rigid.Velocity = velocity;
+            groundControl.Rigid.Velocity = velocity;
         }
 
         public override void Enter(IFSMObject obj)
         {
             Assert.Fatal(obj is T3DGroundControlComponent, "InAirState.Enter - This state can only be added to a GroundPhysicsManagerComponent!");
-            T3DGroundControlComponent control1 = (T3DGroundControlComponent)obj;
-            control1.Rigid.GravityScale = control1.StartGravityScale;
+            T3DGroundControlComponent groundControl = (T3DGroundControlComponent)obj;
+            groundControl.Rigid.GravityScale = groundControl.StartGravityScale;
         }
 
         public override string Execute(IFSMObject obj)
         {
-            T3DGroundControlComponent control1 = (T3DGroundControlComponent)obj;
-            if (control1 == null) return (null);
-            if (control1.IsOnGround)
+            T3DGroundControlComponent groundControl = (T3DGroundControlComponent)obj;
+            if (groundControl == null) return (null);
+            if (groundControl.IsOnGround)
             {
                 return "OnGround";
             }
