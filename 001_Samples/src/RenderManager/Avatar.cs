@@ -173,12 +173,12 @@ namespace RenveBex.Torque.RenderManager
 
             this.avatarRender.World = Matrix.CreateRotationY(MathHelper.Pi);
 
-            FreeCameraComponent _cameraComponent = TorqueObjectDatabase.Instance.FindObject<TorqueObject>("Player").Components.FindComponent<FreeCameraComponent>();
+            FreeCameraComponent cameraComponent = TorqueObjectDatabase.Instance.FindObject<TorqueObject>("Player").Components.FindComponent<FreeCameraComponent>();
             this.avatarRender.Projection = Matrix.CreatePerspectiveFieldOfView(
-               _cameraComponent.FOV,
+               cameraComponent.FOV,
                GFXDevice.Instance.Device.Viewport.AspectRatio,
                0.01f,
-               _cameraComponent.FarDistance
+               cameraComponent.FarDistance
             );
 
             this.avatarRender.Draw(this.avatarAnimation.BoneTransforms, this.avatarExpression);

@@ -100,27 +100,27 @@ namespace RenveBex.Torque.T3D
                 data.Wrap == null ||
                 !(data.Wrap is T3DTSRenderComponent))
                 return false;
-            T3DTSRenderComponent divider = data.Wrap as T3DTSRenderComponent;
+            T3DTSRenderComponent render = data.Wrap as T3DTSRenderComponent;
             if (!string.IsNullOrEmpty(_sequenceFilename))
             {
-                divider.LoadSequence(_sequenceFilename);
-                _sequenceId = divider.Shape.Sequences.Length - 1;
+                render.LoadSequence(_sequenceFilename);
+                _sequenceId = render.Shape.Sequences.Length - 1;
             }
             else if (!string.IsNullOrEmpty(_sequenceName))
             {
-                _sequenceId = divider.Shape.FindSequence(_sequenceName);
+                _sequenceId = render.Shape.FindSequence(_sequenceName);
             }
             if (_sequenceId < 0)
                 return false;
 
-            ValueInPlaceInterface<Thread> interf3 = manager.Owner.Components.GetInterface<ValueInPlaceInterface<Thread>>("tsanimation", _threadName);
-            if (interf3 == null)
+            ValueInPlaceInterface<Thread> threadInterface = manager.Owner.Components.GetInterface<ValueInPlaceInterface<Thread>>("tsanimation", _threadName);
+            if (threadInterface == null)
             {
-                _thread = divider.AddThread(_threadName, _sequenceId, true);
+                _thread = render.AddThread(_threadName, _sequenceId, true);
             }
             else
             {
-                _thread = ((ValueInterface<Thread>)interf3).Value;
+                _thread = ((ValueInterface<Thread>)threadInterface).Value;
             }
             if (_thread == null) return false;
 

@@ -24,8 +24,8 @@ namespace RenveBex.Torque.T3D.RigidCollision
             Matrix.Invert(ref boxXfrom, out invBoxXform);
 			
             Vector3 localSpherePos;
-			Vector3 div = sphereXform.Translation;
-            Vector3.Transform(ref div, ref invBoxXform, out localSpherePos);
+			Vector3 spherePos = sphereXform.Translation;
+            Vector3.Transform(ref spherePos, ref invBoxXform, out localSpherePos);
 
             // Classify to find the region on each axis.
             // -1 means the sphere is outside of the min, +1 outside the max,

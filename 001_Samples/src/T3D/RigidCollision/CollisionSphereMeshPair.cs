@@ -44,19 +44,19 @@ namespace RenveBex.Torque.T3D.RigidCollision
                     float distToTrisSq = distToTris.LengthSquared();
                     if (distToTrisSq <= radiusSquared)
                     {
-                        Vector3 norm = v2 - v0;
-                        Vector3 norm2 = v1 - v0;
-                        Vector3 temp = Vector3.Cross(norm, norm2);
+                        Vector3 v02 = v2 - v0;
+                        Vector3 v01 = v1 - v0;
+                        Vector3 normal = Vector3.Cross(v02, v01);
                         if (distToTrisSq == 0)
                         {                                                  
-                            distToTris = temp;
+                            distToTris = normal;
                         }
                         else
                         {                                                        
                             distToTrisSq = (float)System.Math.Sqrt(distToTrisSq);
                         }
 
-                        if (Vector3.Dot(temp, distToTris) < 0)
+                        if (Vector3.Dot(normal, distToTris) < 0)
                         {                            
                             distToTris = distToTris * -1;
                         }

@@ -53,9 +53,9 @@ namespace RenveBex.Torque.T3D.RigidCollision
             float magnitude = delta.Length();
             if (magnitude == 0f) return;
             //what impulse will move us in that direction?
-            float num = _body1.GetStopConstant(_r, 1.0f / magnitude * delta);
+            float stopConstant = _body1.GetStopConstant(_r, 1.0f / magnitude * delta);
             //apply that impulse
-            _body1.ApplyImpulse(_r, delta / num);
+            _body1.ApplyImpulse(_r, delta / stopConstant);
         }
 
         protected override void _CopyTo(RigidConstraint constraint)

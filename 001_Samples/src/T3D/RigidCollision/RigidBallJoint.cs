@@ -55,8 +55,8 @@ namespace RenveBex.Torque.T3D.RigidCollision
                 _normal = (v1 - v2);
                 Assert.Fatal(_normal.Length() > 1.0E-10f, "test for min separation rather than 0?");
                 _normal.Normalize();
-                float num = _body1.GetStopConstant(_r1, _normal) + _body2.GetStopConstant(_r2, _normal);
-                _inertia = 1.0f / num;
+                float stopConstant = _body1.GetStopConstant(_r1, _normal) + _body2.GetStopConstant(_r2, _normal);
+                _inertia = 1.0f / stopConstant;
             }
         }
 
@@ -69,10 +69,10 @@ namespace RenveBex.Torque.T3D.RigidCollision
             if (f != 0)
             {
                 Vector3 dv = (1.0f / f) * a;
-                float num = _body1.GetStopConstant(_r1, dv) +
+                float stopConstant = _body1.GetStopConstant(_r1, dv) +
                     _body2.GetStopConstant(_r2, dv);
 
-                Vector3 impulse = a / num;
+                Vector3 impulse = a / stopConstant;
 
                 _body1.ApplyImpulse(_r1, -impulse);
                 _body2.ApplyImpulse(_r2, impulse);

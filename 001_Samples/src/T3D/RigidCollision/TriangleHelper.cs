@@ -91,10 +91,10 @@ namespace RenveBex.Torque.T3D.RigidCollision
         public static int GetClosestPoint(ref Vector3 v0, ref Vector3 v1, ref Vector3 v2, ref Vector3 qp, out Vector3 rp)
         {
             Vector3 v01 = v1 - v0;
-            Vector3 v01_2 = v2 - v0;
-            Vector3 v1C = qp - v0;
-            float d1 = Vector3.Dot(v01, v1C);
-            float d1_2 = Vector3.Dot(v01_2, v1C);
+            Vector3 v02 = v2 - v0;
+            Vector3 vcq = qp - v0;
+            float d1 = Vector3.Dot(v01, vcq);
+            float d1_2 = Vector3.Dot(v02, vcq);
             if (d1 <= 0.0 && d1_2 <= 0.0)
             {
                 // In v0 region...
@@ -102,9 +102,9 @@ namespace RenveBex.Torque.T3D.RigidCollision
                 return 0;
             }
 
-            Vector3 v2C = qp - v1;
-            float d2 = Vector3.Dot(v01, v2C);
-            float d2_2 = Vector3.Dot(v01_2, v2C);
+            Vector3 v1q = qp - v1;
+            float d2 = Vector3.Dot(v01, v1q);
+            float d2_2 = Vector3.Dot(v02, v1q);
             if (d2 >= 0.0 && d2_2 <= d2)
             {
                 // In v1 region...
@@ -112,9 +112,9 @@ namespace RenveBex.Torque.T3D.RigidCollision
                 return 1;
             }
 
-            Vector3 v3C = qp - v2;
-            float d3 = Vector3.Dot(v01, v3C);
-            float d3_2 = Vector3.Dot(v01_2, v3C);
+            Vector3 v2q = qp - v2;
+            float d3 = Vector3.Dot(v01, v2q);
+            float d3_2 = Vector3.Dot(v02, v2q);
             if (d3_2 >= 0.0 && d3 <= d3_2)
             {
                 // In v2 region...
@@ -136,7 +136,7 @@ namespace RenveBex.Torque.T3D.RigidCollision
             {
                 // In v02 screen...
                 float v = d1_2 / (d1_2 - d3_2);
-                rp = v0 + v01_2 * v;
+                rp = v0 + v02 * v;
                 return 6;
             }
 
@@ -153,7 +153,7 @@ namespace RenveBex.Torque.T3D.RigidCollision
             float denom = 1 / (va + vb + vc);
             float vv = vb * denom;
             float w = vc * denom;
-            rp = v0 + v01 * vv + v01_2 * w;
+            rp = v0 + v01 * vv + v02 * w;
             return 7;
         }
 
