@@ -68,7 +68,7 @@ namespace RenveBex.Torque.T3D
             rc.Body1 = Body1;
             rc.Body2 = Body2;
             rc.RigidManager = RigidManager;
-            rc.RigidConstraint = RigidConstraint == null ? null : (RigidConstraint)RigidConstraint.Clone();
+            rc.RigidConstraint = RigidConstraint == null ? null : RigidConstraint.Clone();
         }
         #endregion
 

@@ -30,7 +30,7 @@ namespace RenveBex.Torque.T3D
         public override SceneContainer Container
         {
             get { return _container; }
-            set { _container = (T3DSceneContainer)value; _container.SceneGraph = (BaseSceneGraph)this; }
+            set { _container = (T3DSceneContainer)value; _container.SceneGraph = this; }
         }
 
         public bool HasReflections

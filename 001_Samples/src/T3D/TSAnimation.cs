@@ -120,7 +120,7 @@ namespace RenveBex.Torque.T3D
             }
             else
             {
-                _thread = ((ValueInterface<Thread>)threadInterface).Value;
+                _thread = threadInterface.Value;
             }
             if (_thread == null) return false;
 

@@ -25,7 +25,7 @@ namespace RenveBex.Torque.T3D
             TorqueObject gameObj;
             for (int i = 0; i < Quantity; i++)
             {
-                gameObj = (TorqueObject)BillboardTemplate.Clone();
+                gameObj = BillboardTemplate.Clone();
                 T3DSceneComponent originSC = this.Components.FindComponent<T3DSceneComponent>();
                 T3DSceneComponent objectSC = gameObj.Components.FindComponent<T3DSceneComponent>();
 
