@@ -20,7 +20,7 @@ namespace RenveBex.Torque.T3D.RigidCollision
         #region Private member variables
 
         private int _count = 0;
-        internal CollisionContact[] _contacts = new CollisionContact[60];
+        internal CollisionContact[] _contacts = new CollisionContact[MaxContacts];
         #endregion
         #region public methods
 
