@@ -18,10 +18,10 @@ namespace RenveBex.Torque.T3D.RigidCollision
             Vector3 halfSize = b2.HalfSize;                                            
 			Matrix sphereXform = Transform1;
 			sphereXform.Translation = Vector3.Transform(s1.Center, sphereXform);
-			Matrix boxXfrom = Transform2;
-			boxXfrom.Translation = Vector3.Transform(b2.Center, boxXfrom);
+			Matrix boxXform = Transform2;
+			boxXform.Translation = Vector3.Transform(b2.Center, boxXform);
             Matrix invBoxXform;
-            Matrix.Invert(ref boxXfrom, out invBoxXform);
+            Matrix.Invert(ref boxXform, out invBoxXform);
 			
             Vector3 localSpherePos;
 			Vector3 spherePos = sphereXform.Translation;
@@ -63,7 +63,7 @@ namespace RenveBex.Torque.T3D.RigidCollision
                 CollisionContact contact = new CollisionContact();
                 contact.Id = 1;
                 contact.Position = sphereXform.Translation;
-                contact.Normal = MathUtil.MatrixUtil.MatrixGetRow(maxAxis, ref boxXfrom);
+                contact.Normal = MathUtil.MatrixUtil.MatrixGetRow(maxAxis, ref boxXform);
                 if (projVal < 0)
                 {
                     contact.Normal = contact.Normal * -1.0f;
@@ -87,9 +87,9 @@ namespace RenveBex.Torque.T3D.RigidCollision
             contactEnd.Id = 1;
             contactEnd.Depth = radialDist;
             Vector3 norm = localNormal / dist;
-            Vector3.TransformNormal(ref norm, ref boxXfrom, out contactEnd.Normal);
+            Vector3.TransformNormal(ref norm, ref boxXform, out contactEnd.Normal);
             Vector3 pos = localSpherePos - norm * radius;
-            Vector3.Transform(ref pos, ref boxXfrom, out contactEnd.Position);
+            Vector3.Transform(ref pos, ref boxXform, out contactEnd.Position);
             list.Add(ref contactEnd);
             return true;
         }
