@@ -719,12 +719,12 @@ namespace ArcadeWrestling
                         Yhit = false;
                         System.Random _random = new System.Random();
 
-                        for (int FyMran = singleChampWrestlers.Length - 1; FyMran > 0; FyMran--)
+                        for (int i = singleChampWrestlers.Length - 1; i > 0; i--)
                         {
-                            int randomIndex = _random.Next(FyMran + 1);
+                            int randomIndex = _random.Next(i + 1);
                             //Swap elements at randomIndex and i.
-                            Wrestler temp = singleChampWrestlers[FyMran];
-                            singleChampWrestlers[FyMran] = singleChampWrestlers[randomIndex];
+                            Wrestler temp = singleChampWrestlers[i];
+                            singleChampWrestlers[i] = singleChampWrestlers[randomIndex];
                             singleChampWrestlers[randomIndex] = temp;
                         }
 
