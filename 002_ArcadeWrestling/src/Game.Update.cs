@@ -3432,8 +3432,8 @@ namespace ArcadeWrestling
                         string description = "Please enter your wrestler's name.";
                         string defaultText = currentCAW.myName;
                         string input_Name = "GetText for Input PlayerOne";
-                        T2DSceneObject temp1 = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject(currentCAW.myName);
-                        temp1.MarkForDelete = true;
+                        T2DSceneObject previewCAW = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject(currentCAW.myName);
+                        previewCAW.MarkForDelete = true;
                         Guide.BeginShowKeyboardInput(controllingPlayer, title, description, defaultText, new AsyncCallback(this.GetText), input_Name);
                     }
                 }
