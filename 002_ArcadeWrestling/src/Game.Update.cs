@@ -2972,13 +2972,11 @@ namespace ArcadeWrestling
                     T2DSceneObject caret = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("arenacarrot");
 
                     ArenaToBeEditted++;
-                    float y = ArenaPosition + 6.0f;
-                    ArenaPosition = y;
+                    ArenaPosition += 6.0f;
                     if (ArenaToBeEditted > 9)
                     {
                         ArenaToBeEditted--;
-                        float y2 = ArenaPosition - 6.0f;
-                        ArenaPosition = y2;
+                        ArenaPosition -= 6.0f;
                     }
                     Vector2 vector = new Vector2(13.582f, ArenaPosition);
                     caret.SetPosition(vector, false);
@@ -2995,13 +2993,11 @@ namespace ArcadeWrestling
                     }
                     T2DSceneObject caret = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("arenacarrot");
                     ArenaToBeEditted--;
-                    float y = ArenaPosition - 6.0f;
-                    ArenaPosition = y;
+                    ArenaPosition -= 6.0f;
                     if (ArenaToBeEditted < 0)
                     {
                         ArenaToBeEditted = 0;
-                        float y2 = -28.7f;
-                        ArenaPosition = y2;
+                        ArenaPosition = -28.7f;
                     }
                     Vector2 vector = new Vector2(13.582f, ArenaPosition);
                     caret.SetPosition(vector, false);
