@@ -2327,8 +2327,7 @@ namespace ArcadeWrestling
 
                         if (subYsPos == 0)
                         {
-                            Match tempmatch = new Match("single", 1.0, 2, 1, true, true);
-                            Match = tempmatch;
+                            Match = new Match("single", 1.0, 2, 1, true, true);
                             currentWrestlerSelect = 1;
                             wrestlers = new Wrestler[2];
                             singlechampMode = false;
@@ -2361,8 +2360,7 @@ namespace ArcadeWrestling
                         {
                             if (subYsPos == 1)
                             {
-                                Match tempmatch = new Match("tag", 1.0, 4, 1, true, true);
-                                Match = tempmatch;
+                                Match = new Match("tag", 1.0, 4, 1, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[4];
                                 singlechampMode = false;
@@ -2370,8 +2368,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 2)
                             {
-                                Match tempmatch = new Match("royal", 1.0, 4, 3, false, false);
-                                Match = tempmatch;
+                                Match = new Match("royal", 1.0, 4, 3, false, false);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[4];
                                 singlechampMode = false;
@@ -2379,8 +2376,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 3)
                             {
-                                Match tempmatch = new Match("rumble", 1.0, 4, 4, false, false);
-                                Match = tempmatch;
+                                Match = new Match("rumble", 1.0, 4, 4, false, false);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[4];
                                 singleChampWrestlers = new Wrestler[1];
@@ -2390,8 +2386,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 4)
                             {
-                                Match tempmatch = new Match("single", 1.0, 2, 3, true, true);
-                                Match = tempmatch;
+                                Match = new Match("single", 1.0, 2, 3, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[2];
                                 singleChampWrestlers = new Wrestler[1];
@@ -2402,8 +2397,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 5)
                             {
-                                Match tempmatch = new Match("tag", 1.0, 2, 3, true, true);
-                                Match = tempmatch;
+                                Match = new Match("tag", 1.0, 2, 3, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[4];
                                 tagChampWrestlers = new Wrestler[1];
@@ -2415,8 +2409,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 6)
                             {
-                                Match tempmatch = new Match("cage", 1.0, 2, 1, true, false);
-                                Match = tempmatch;
+                                Match = new Match("cage", 1.0, 2, 1, true, false);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[2];
                                 singlechampMode = false;
@@ -2424,8 +2417,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 7)
                             {
-                                Match tempmatch = new Match("survival", 1.0, 3, 1, true, true);
-                                Match = tempmatch;
+                                Match = new Match("survival", 1.0, 3, 1, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[3];
                                 singlechampMode = false;
@@ -2433,8 +2425,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 8)
                             {
-                                Match tempmatch = new Match("survival", 1.0, 4, 1, true, true);
-                                Match = tempmatch;
+                                Match = new Match("survival", 1.0, 4, 1, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[4];
                                 singlechampMode = false;
@@ -2443,8 +2434,7 @@ namespace ArcadeWrestling
 
                             if (subYsPos == 9)
                             {
-                                Match tempmatch = new Match("steel-man", 1.0, 2, 3, true, true);
-                                Match = tempmatch;
+                                Match = new Match("steel-man", 1.0, 2, 3, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[2];
                                 singlechampMode = false;
@@ -2453,8 +2443,7 @@ namespace ArcadeWrestling
 
                             if (subYsPos == 10)
                             {
-                                Match tempmatch = new Match("steel-men", 1.0, 4, 4, true, true);
-                                Match = tempmatch;
+                                Match = new Match("steel-men", 1.0, 4, 4, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[4];
                                 singlechampMode = false;
