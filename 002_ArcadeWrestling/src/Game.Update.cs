@@ -94,8 +94,8 @@ namespace ArcadeWrestling
                 else if (tagchampMode == true)
                 {
                     tagChampNum++;
-                    int tagChampGUESS = (tagChampWrestlers.Length / 2) - tagChampNum;
-                    if (tagChampGUESS == -1)
+                    int victoriesLeft = (tagChampWrestlers.Length / 2) - tagChampNum;
+                    if (victoriesLeft == -1)
                     {
                         Match.message = "data/images/champ.png";
                         T2DParticleEffect objparticles1 = TorqueObjectDatabase.Instance.FindObject("confetti") as T2DParticleEffect;
@@ -131,18 +131,18 @@ namespace ArcadeWrestling
                     else
                     {
                         Match.message = "data/images/victories.png";
-                        if (tagChampGUESS == 1)
+                        if (victoriesLeft == 1)
                         {
                             victorymessage = "1 victory left until \nyour championship match!";
                         }
-                        else if (tagChampGUESS == 0)
+                        else if (victoriesLeft == 0)
                         {
                             difficulty = "hard";
                             victorymessage = "Get ready for \nyour championship match!";
                         }
                         else
                         {
-                            victorymessage = tagChampGUESS.ToString() + " victories left until \nyour championship match!";
+                            victorymessage = victoriesLeft.ToString() + " victories left until \nyour championship match!";
                         }
 
                         Audio.Play("next");
@@ -192,13 +192,13 @@ namespace ArcadeWrestling
                 else
                 {
                     singleChampNum++;
-                    int singleChampGUESS = (singleChampWrestlers.Length - 1) - singleChampNum;
+                    int victoriesLeft = (singleChampWrestlers.Length - 1) - singleChampNum;
 
                     if (singleChampNum == 3)
                     {
                         difficulty = "medium";
                     }
-                    if (singleChampGUESS == -1)
+                    if (victoriesLeft == -1)
                     {
                         Match.message = "data/images/champ.png";
                         T2DParticleEffect objparticles1 = TorqueObjectDatabase.Instance.FindObject("confetti") as T2DParticleEffect;
@@ -221,11 +221,11 @@ namespace ArcadeWrestling
                     else
                     {
                         Match.message = "data/images/victories.png";
-                        if (singleChampGUESS == 1)
+                        if (victoriesLeft == 1)
                         {
                             victorymessage = "1 victory left until \nyour championship match!";
                         }
-                        else if (singleChampGUESS == 0)
+                        else if (victoriesLeft == 0)
                         {
                             victorymessage = "Get ready for \nyour championship match!";
                             difficulty = "hard";
@@ -245,13 +245,13 @@ namespace ArcadeWrestling
                         }
                         else
                         {
-                            victorymessage = singleChampGUESS.ToString() + " victories left until \nyour championship match!";
+                            victorymessage = victoriesLeft.ToString() + " victories left until \nyour championship match!";
                         }
 
 
                         Audio.Play("next");
 
-                        if (singleChampGUESS == 1)
+                        if (victoriesLeft == 1)
                         {
                             Match.name = "cage";
                             Match.pin = false;
