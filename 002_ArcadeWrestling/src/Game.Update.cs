@@ -38,17 +38,17 @@ namespace ArcadeWrestling
             {
                 if (wrestlers[0].pcondition == "champ")
                 {
-                    T2DSceneObject obj = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("thebelt");
+                    T2DSceneObject belt = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("thebelt");
                     Vector2 apos = new Vector2(wrestlers[0].pmodel.MyHandX - 1, wrestlers[0].pmodel.MyHandY);
-                    obj.SetRotation(180.0f, true);
-                    obj.SetPosition(apos, true);
+                    belt.SetRotation(180.0f, true);
+                    belt.SetPosition(apos, true);
 
                     if (tagchampMode == true)
                     {
-                        T2DSceneObject obj2 = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("thebelttag");
+                        T2DSceneObject beltTag = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("thebelttag");
                         Vector2 apos2 = new Vector2(wrestlers[1].pmodel.MyHandX - 1, wrestlers[1].pmodel.MyHandY);
-                        obj2.SetRotation(180.0f, true);
-                        obj2.SetPosition(apos2, true);
+                        beltTag.SetRotation(180.0f, true);
+                        beltTag.SetPosition(apos2, true);
                     }
                 }
             }
