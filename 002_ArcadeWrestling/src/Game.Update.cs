@@ -38,17 +38,17 @@ namespace ArcadeWrestling
             {
                 if (wrestlers[0].pcondition == "champ")
                 {
-                    T2DSceneObject obj = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("thebelt");
+                    T2DSceneObject belt = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("thebelt");
                     Vector2 apos = new Vector2(wrestlers[0].pmodel.MyHandX - 1, wrestlers[0].pmodel.MyHandY);
-                    obj.SetRotation(180.0f, true);
-                    obj.SetPosition(apos, true);
+                    belt.SetRotation(180.0f, true);
+                    belt.SetPosition(apos, true);
 
                     if (tagchampMode == true)
                     {
-                        T2DSceneObject obj2 = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("thebelttag");
+                        T2DSceneObject beltTag = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("thebelttag");
                         Vector2 apos2 = new Vector2(wrestlers[1].pmodel.MyHandX - 1, wrestlers[1].pmodel.MyHandY);
-                        obj2.SetRotation(180.0f, true);
-                        obj2.SetPosition(apos2, true);
+                        beltTag.SetRotation(180.0f, true);
+                        beltTag.SetPosition(apos2, true);
                     }
                 }
             }
@@ -94,8 +94,8 @@ namespace ArcadeWrestling
                 else if (tagchampMode == true)
                 {
                     tagChampNum++;
-                    int tagChampGUESS = (tagChampWrestlers.Length / 2) - tagChampNum;
-                    if (tagChampGUESS == -1)
+                    int victoriesLeft = (tagChampWrestlers.Length / 2) - tagChampNum;
+                    if (victoriesLeft == -1)
                     {
                         Match.message = "data/images/champ.png";
                         T2DParticleEffect objparticles1 = TorqueObjectDatabase.Instance.FindObject("confetti") as T2DParticleEffect;
@@ -131,18 +131,18 @@ namespace ArcadeWrestling
                     else
                     {
                         Match.message = "data/images/victories.png";
-                        if (tagChampGUESS == 1)
+                        if (victoriesLeft == 1)
                         {
                             victorymessage = "1 victory left until \nyour championship match!";
                         }
-                        else if (tagChampGUESS == 0)
+                        else if (victoriesLeft == 0)
                         {
                             difficulty = "hard";
                             victorymessage = "Get ready for \nyour championship match!";
                         }
                         else
                         {
-                            victorymessage = tagChampGUESS.ToString() + " victories left until \nyour championship match!";
+                            victorymessage = victoriesLeft.ToString() + " victories left until \nyour championship match!";
                         }
 
                         Audio.Play("next");
@@ -192,13 +192,13 @@ namespace ArcadeWrestling
                 else
                 {
                     singleChampNum++;
-                    int singleChampGUESS = (singleChampWrestlers.Length - 1) - singleChampNum;
+                    int victoriesLeft = (singleChampWrestlers.Length - 1) - singleChampNum;
 
                     if (singleChampNum == 3)
                     {
                         difficulty = "medium";
                     }
-                    if (singleChampGUESS == -1)
+                    if (victoriesLeft == -1)
                     {
                         Match.message = "data/images/champ.png";
                         T2DParticleEffect objparticles1 = TorqueObjectDatabase.Instance.FindObject("confetti") as T2DParticleEffect;
@@ -221,11 +221,11 @@ namespace ArcadeWrestling
                     else
                     {
                         Match.message = "data/images/victories.png";
-                        if (singleChampGUESS == 1)
+                        if (victoriesLeft == 1)
                         {
                             victorymessage = "1 victory left until \nyour championship match!";
                         }
-                        else if (singleChampGUESS == 0)
+                        else if (victoriesLeft == 0)
                         {
                             victorymessage = "Get ready for \nyour championship match!";
                             difficulty = "hard";
@@ -245,13 +245,13 @@ namespace ArcadeWrestling
                         }
                         else
                         {
-                            victorymessage = singleChampGUESS.ToString() + " victories left until \nyour championship match!";
+                            victorymessage = victoriesLeft.ToString() + " victories left until \nyour championship match!";
                         }
 
 
                         Audio.Play("next");
 
-                        if (singleChampGUESS == 1)
+                        if (victoriesLeft == 1)
                         {
                             Match.name = "cage";
                             Match.pin = false;
@@ -719,12 +719,12 @@ namespace ArcadeWrestling
                         Yhit = false;
                         System.Random _random = new System.Random();
 
-                        for (int FyMran = singleChampWrestlers.Length - 1; FyMran > 0; FyMran--)
+                        for (int i = singleChampWrestlers.Length - 1; i > 0; i--)
                         {
-                            int randomIndex = _random.Next(FyMran + 1);
+                            int randomIndex = _random.Next(i + 1);
                             //Swap elements at randomIndex and i.
-                            Wrestler temp = singleChampWrestlers[FyMran];
-                            singleChampWrestlers[FyMran] = singleChampWrestlers[randomIndex];
+                            Wrestler temp = singleChampWrestlers[i];
+                            singleChampWrestlers[i] = singleChampWrestlers[randomIndex];
                             singleChampWrestlers[randomIndex] = temp;
                         }
 
@@ -2327,8 +2327,7 @@ namespace ArcadeWrestling
 
                         if (subYsPos == 0)
                         {
-                            Match tempmatch = new Match("single", 1.0, 2, 1, true, true);
-                            Match = tempmatch;
+                            Match = new Match("single", 1.0, 2, 1, true, true);
                             currentWrestlerSelect = 1;
                             wrestlers = new Wrestler[2];
                             singlechampMode = false;
@@ -2361,8 +2360,7 @@ namespace ArcadeWrestling
                         {
                             if (subYsPos == 1)
                             {
-                                Match tempmatch = new Match("tag", 1.0, 4, 1, true, true);
-                                Match = tempmatch;
+                                Match = new Match("tag", 1.0, 4, 1, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[4];
                                 singlechampMode = false;
@@ -2370,8 +2368,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 2)
                             {
-                                Match tempmatch = new Match("royal", 1.0, 4, 3, false, false);
-                                Match = tempmatch;
+                                Match = new Match("royal", 1.0, 4, 3, false, false);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[4];
                                 singlechampMode = false;
@@ -2379,8 +2376,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 3)
                             {
-                                Match tempmatch = new Match("rumble", 1.0, 4, 4, false, false);
-                                Match = tempmatch;
+                                Match = new Match("rumble", 1.0, 4, 4, false, false);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[4];
                                 singleChampWrestlers = new Wrestler[1];
@@ -2390,8 +2386,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 4)
                             {
-                                Match tempmatch = new Match("single", 1.0, 2, 3, true, true);
-                                Match = tempmatch;
+                                Match = new Match("single", 1.0, 2, 3, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[2];
                                 singleChampWrestlers = new Wrestler[1];
@@ -2402,8 +2397,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 5)
                             {
-                                Match tempmatch = new Match("tag", 1.0, 2, 3, true, true);
-                                Match = tempmatch;
+                                Match = new Match("tag", 1.0, 2, 3, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[4];
                                 tagChampWrestlers = new Wrestler[1];
@@ -2415,8 +2409,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 6)
                             {
-                                Match tempmatch = new Match("cage", 1.0, 2, 1, true, false);
-                                Match = tempmatch;
+                                Match = new Match("cage", 1.0, 2, 1, true, false);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[2];
                                 singlechampMode = false;
@@ -2424,8 +2417,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 7)
                             {
-                                Match tempmatch = new Match("survival", 1.0, 3, 1, true, true);
-                                Match = tempmatch;
+                                Match = new Match("survival", 1.0, 3, 1, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[3];
                                 singlechampMode = false;
@@ -2433,8 +2425,7 @@ namespace ArcadeWrestling
                             }
                             if (subYsPos == 8)
                             {
-                                Match tempmatch = new Match("survival", 1.0, 4, 1, true, true);
-                                Match = tempmatch;
+                                Match = new Match("survival", 1.0, 4, 1, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[4];
                                 singlechampMode = false;
@@ -2443,8 +2434,7 @@ namespace ArcadeWrestling
 
                             if (subYsPos == 9)
                             {
-                                Match tempmatch = new Match("steel-man", 1.0, 2, 3, true, true);
-                                Match = tempmatch;
+                                Match = new Match("steel-man", 1.0, 2, 3, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[2];
                                 singlechampMode = false;
@@ -2453,8 +2443,7 @@ namespace ArcadeWrestling
 
                             if (subYsPos == 10)
                             {
-                                Match tempmatch = new Match("steel-men", 1.0, 4, 4, true, true);
-                                Match = tempmatch;
+                                Match = new Match("steel-men", 1.0, 4, 4, true, true);
                                 currentWrestlerSelect = 1;
                                 wrestlers = new Wrestler[4];
                                 singlechampMode = false;
@@ -2972,13 +2961,11 @@ namespace ArcadeWrestling
                     T2DSceneObject caret = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("arenacarrot");
 
                     ArenaToBeEditted++;
-                    float y = ArenaPosition + 6.0f;
-                    ArenaPosition = y;
+                    ArenaPosition += 6.0f;
                     if (ArenaToBeEditted > 9)
                     {
                         ArenaToBeEditted--;
-                        float y2 = ArenaPosition - 6.0f;
-                        ArenaPosition = y2;
+                        ArenaPosition -= 6.0f;
                     }
                     Vector2 vector = new Vector2(13.582f, ArenaPosition);
                     caret.SetPosition(vector, false);
@@ -2995,13 +2982,11 @@ namespace ArcadeWrestling
                     }
                     T2DSceneObject caret = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("arenacarrot");
                     ArenaToBeEditted--;
-                    float y = ArenaPosition - 6.0f;
-                    ArenaPosition = y;
+                    ArenaPosition -= 6.0f;
                     if (ArenaToBeEditted < 0)
                     {
                         ArenaToBeEditted = 0;
-                        float y2 = -28.7f;
-                        ArenaPosition = y2;
+                        ArenaPosition = -28.7f;
                     }
                     Vector2 vector = new Vector2(13.582f, ArenaPosition);
                     caret.SetPosition(vector, false);
@@ -3432,8 +3417,8 @@ namespace ArcadeWrestling
                         string description = "Please enter your wrestler's name.";
                         string defaultText = currentCAW.myName;
                         string input_Name = "GetText for Input PlayerOne";
-                        T2DSceneObject temp1 = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject(currentCAW.myName);
-                        temp1.MarkForDelete = true;
+                        T2DSceneObject previewCAW = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject(currentCAW.myName);
+                        previewCAW.MarkForDelete = true;
                         Guide.BeginShowKeyboardInput(controllingPlayer, title, description, defaultText, new AsyncCallback(this.GetText), input_Name);
                     }
                 }
