@@ -257,12 +257,12 @@ namespace ArcadeWrestling
                             if (pfocus.pDirection == 1)
                             {
                                 pDirection = 1;
-                                pmodel.Rotation2 = new Vector3(3.1415927f, 1.5707964f, 1.5707964f);
+                                pmodel.Rotation2 = right;
                             }
                             else
                             {
                                 pDirection = -1;
-                                pmodel.Rotation2 = new Vector3(0f, 1.5707964f, 1.5707964f);
+                                pmodel.Rotation2 = left;
                             }
                             pcondition = "pin";
                             animate("pin", true);
@@ -360,7 +360,7 @@ namespace ArcadeWrestling
                                 stop();
                                 pmodel.SetPosition(_p, true);
                                 pDirection = 1;
-                                pmodel.Rotation2 = new Vector3(3.1415927f, 1.5707964f, 1.5707964f);
+                                pmodel.Rotation2 = right;
                                 pcondition = "cage";
                                 animate("cageout", true);
                                 startTheSecondMiniGame();
@@ -376,7 +376,7 @@ namespace ArcadeWrestling
                                     pmodel.Physics.VelocityX = 40f;
                                     pmodel.Physics.VelocityY = 0f;
                                     pDirection = 1;
-                                    pmodel.Rotation2 = new Vector3(3.1415927f, 1.5707964f, 1.5707964f);
+                                    pmodel.Rotation2 = right;
                                     animate("run", false);
                                     pcondition = "runInControl";
 
@@ -404,7 +404,7 @@ namespace ArcadeWrestling
                                     animate("ropeenter", true);
                                     pwhere = "insideoutside";
                                     pDirection = 1;
-                                    pmodel.Rotation2 = new Vector3(3.1415927f, 1.5707964f, 1.5707964f);
+                                    pmodel.Rotation2 = right;
                                     Vector2 _p = new Vector2(-51f, pmodel.Position.Y);
                                     pmodel.Position = _p;
                                 }
@@ -419,7 +419,7 @@ namespace ArcadeWrestling
                                         pmodel.Physics.VelocityX = -40f;
                                         pmodel.Physics.VelocityY = 0f;
                                         pDirection = -1;
-                                        pmodel.Rotation2 = new Vector3(0f, 1.5707964f, 1.5707964f);
+                                        pmodel.Rotation2 = left;
                                         animate("run", false);
                                         pcondition = "runInControl";
 
@@ -446,7 +446,7 @@ namespace ArcadeWrestling
                                         animate("ropeenter", true);
                                         pwhere = "insideoutside";
                                         pDirection = -1;
-                                        pmodel.Rotation2 = new Vector3(0f, 1.5707964f, 1.5707964f);
+                                        pmodel.Rotation2 = left;
                                         Vector2 _p = new Vector2(51f, pmodel.Position.Y);
                                         pmodel.Position = _p;
                                     }
@@ -1364,7 +1364,7 @@ namespace ArcadeWrestling
                     {
                         if (pmodel.Position.X > 24.4 && pmodel.Position.Y <= -9)
                         {
-                            pmodel.Rotation2 = new Vector3(0f, 1.5707964f, 1.5707964f);
+                            pmodel.Rotation2 = left;
                             Vector2 _c = new Vector2(25.3f, -14f);
                             pmodel.Position = _c;
                             stop();
@@ -1382,7 +1382,7 @@ namespace ArcadeWrestling
                     {
                         if (pmodel.Position.X < -24.4 && pmodel.Position.Y <= -9)
                         {
-                            pmodel.Rotation2 = new Vector3(3.1415927f, 1.5707964f, 1.5707964f);
+                            pmodel.Rotation2 = right;
                             Vector2 _c = new Vector2(-25.3f, -14f);
                             pmodel.Position = _c;
                             stop();

@@ -394,13 +394,13 @@ namespace ArcadeWrestling {
                                 float num2;
                                 if (this.pfocus.pDirection == -1) {
                                     num2 = this.pmodel.Position.X + 10f;
-                                    this.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
-                                    this.pfocus.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                                    this.pmodel.Rotation2 = right;
+                                    this.pfocus.pmodel.Rotation2 = left;
                                 }
                                 else {
                                     num2 = this.pmodel.Position.X - 10f;
-                                    this.pfocus.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
-                                    this.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                                    this.pfocus.pmodel.Rotation2 = right;
+                                    this.pmodel.Rotation2 = left;
                                 }
                                 this.pfocus.pmodel.Position = new Vector2(num2, num3);
                             }
@@ -421,12 +421,12 @@ namespace ArcadeWrestling {
                                 float num5;
                                 if (this.pDirection == -1) {
                                     num5 = this.pfocus.pmodel.Position.X + 10f;
-                                    this.pfocus.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
-                                    this.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                                    this.pfocus.pmodel.Rotation2 = right;
+                                    this.pmodel.Rotation2 = left;
                                 }
                                 else {
-                                    this.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
-                                    this.pfocus.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                                    this.pmodel.Rotation2 = right;
+                                    this.pfocus.pmodel.Rotation2 = left;
                                     num5 = this.pfocus.pmodel.Position.X - 10f;
                                 }
                                 this.pmodel.Position = new Vector2(num5, num4);
@@ -448,13 +448,13 @@ namespace ArcadeWrestling {
                             float num7;
                             if (this.pfocus.pDirection == -1) {
                                 num7 = this.pmodel.Position.X + 10f;
-                                this.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
-                                this.pfocus.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                                this.pmodel.Rotation2 = right;
+                                this.pfocus.pmodel.Rotation2 = left;
                             }
                             else {
                                 num7 = this.pmodel.Position.X - 10f;
-                                this.pfocus.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
-                                this.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                                this.pfocus.pmodel.Rotation2 = right;
+                                this.pmodel.Rotation2 = left;
                             }
                             this.pfocus.pmodel.Position = new Vector2(num7, num6);
                         }
@@ -475,12 +475,12 @@ namespace ArcadeWrestling {
                             float num9;
                             if (this.pDirection == -1) {
                                 num9 = this.pfocus.pmodel.Position.X + 10f;
-                                this.pfocus.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
-                                this.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                                this.pfocus.pmodel.Rotation2 = right;
+                                this.pmodel.Rotation2 = left;
                             }
                             else {
-                                this.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
-                                this.pfocus.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                                this.pmodel.Rotation2 = right;
+                                this.pfocus.pmodel.Rotation2 = left;
                                 num9 = this.pfocus.pmodel.Position.X - 10f;
                             }
                             this.pmodel.Position = new Vector2(num9, num8);
@@ -530,12 +530,12 @@ namespace ArcadeWrestling {
                         float num12;
                         if (this.pDirection == -1) {
                             num12 = this.pfocus.pmodel.Position.X + 10f;
-                            this.pfocus.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
-                            this.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                            this.pfocus.pmodel.Rotation2 = right;
+                            this.pmodel.Rotation2 = left;
                         }
                         else {
-                            this.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
-                            this.pfocus.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                            this.pmodel.Rotation2 = right;
+                            this.pfocus.pmodel.Rotation2 = left;
                             num12 = this.pfocus.pmodel.Position.X - 10f;
                         }
                         this.pmodel.Position = new Vector2(num12, num11);
@@ -679,12 +679,12 @@ namespace ArcadeWrestling {
                         float num4;
                         if (this.pDirection == -1) {
                             num4 = this.pfocus.pmodel.Position.X + 16f;
-                            this.pfocus.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
-                            this.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                            this.pfocus.pmodel.Rotation2 = right;
+                            this.pmodel.Rotation2 = left;
                         }
                         else {
-                            this.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
-                            this.pfocus.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                            this.pmodel.Rotation2 = right;
+                            this.pfocus.pmodel.Rotation2 = left;
                             num4 = this.pfocus.pmodel.Position.X - 16f;
                         }
                         this.pmodel.Position = new Vector2(num4, num3);
@@ -817,7 +817,7 @@ namespace ArcadeWrestling {
                     }
                     if (this.pcondition == "surv-exit") {
                         this.pDirection = 1;
-                        this.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
+                        this.pmodel.Rotation2 = right;
                         this.animate("walk", true);
                         this.pmodel.Physics.VelocityX = 20f;
                         if ((double)this.pboundsXRight - this.pmodel.Position.X < 4.0) {
@@ -877,11 +877,11 @@ namespace ArcadeWrestling {
             }
             if (pcondition == "fine") {
                 if ((this.pfocus.pmodel.MyRealX - this.pmodel.MyRealX) >= 0) {
-                    this.pmodel.Rotation2 = new Vector3(3.14159274f, 1.57079637f, 1.57079637f);
+                    this.pmodel.Rotation2 = right;
                     this.pDirection = 1;
                 }
                 else {
-                    this.pmodel.Rotation2 = new Vector3(0f, 1.57079637f, 1.57079637f);
+                    this.pmodel.Rotation2 = left;
                     this.pDirection = -1;
                 }
             }
