@@ -29,8 +29,8 @@ namespace ArcadeWrestling {
                 chairL.Layer = pmodel.Layer - 1;
 
                 if (pstate != "chairshot") {
-                    chairR.SetRotation((int)(20.0d), true);
-                    chairL.SetRotation((int)(-20.0d), true);
+                    chairR.SetRotation(20, true);
+                    chairL.SetRotation(-20, true);
                 }
 
                 // Set visibility by facing direction
@@ -132,10 +132,9 @@ namespace ArcadeWrestling {
                 if (!this.buttonY && !this.buttonB && !this.buttonA && !this.buttonX && (GamePad.GetState(this.pi).Buttons.A == ButtonState.Pressed || Keyboard.GetState(this.pi).IsKeyDown(Keys.M))) {
                     this.buttonA = true;
                     float n = 0f;
-                    n = 0f;
                     if (this.minigreen.Visible) {
                         n = this.miniwhite.Size.X + speed;
-                        if ((double)n > 36.25) {
+                        if (n > 36.25) {
                             this.minigreen.Visible = false;
                             this.miniwhite.Visible = false;
                             this.pminigame2Winner = true;
@@ -147,13 +146,13 @@ namespace ArcadeWrestling {
                         }
                     }
                     else {
-                        if ((string)Game.difficulty == "easy") {
+                        if (Game.difficulty == "easy") {
                             n = this.miniwhite.Size.X - speed * 1f;
                         }
-                        if ((string)Game.difficulty == "medium") {
+                        if (Game.difficulty == "medium") {
                             n = this.miniwhite.Size.X - speed * 2f;
                         }
-                        if ((string)Game.difficulty == "hard" || (double)n <= 0f) {
+                        if (Game.difficulty == "hard" || n <= 0f) {
                             n = 1f;
                         }
                     }
@@ -162,10 +161,9 @@ namespace ArcadeWrestling {
                 if (!this.buttonY && !this.buttonB && !this.buttonA && !this.buttonX && (GamePad.GetState(this.pi).Buttons.X == ButtonState.Pressed || Keyboard.GetState(this.pi).IsKeyDown(Keys.J))) {
                     this.buttonX = true;
                     float n = 0f;
-                    n = 0f;
                     if (this.miniblue.Visible) {
                         n = this.miniwhite.Size.X + speed;
-                        if ((double)n > 36.25) {
+                        if (n > 36.25) {
                             this.miniblue.Visible = false;
                             this.miniwhite.Visible = false;
                             this.pminigame2Winner = true;
@@ -177,13 +175,13 @@ namespace ArcadeWrestling {
                         }
                     }
                     else {
-                        if ((string)Game.difficulty == "easy") {
+                        if (Game.difficulty == "easy") {
                             n = this.miniwhite.Size.X - speed * 1f;
                         }
-                        if ((string)Game.difficulty == "medium") {
+                        if (Game.difficulty == "medium") {
                             n = this.miniwhite.Size.X - speed * 2f;
                         }
-                        if ((string)Game.difficulty == "hard" || (double)n <= 0f) {
+                        if (Game.difficulty == "hard" || n <= 0f) {
                             n = 1f;
                         }
                     }
@@ -192,10 +190,9 @@ namespace ArcadeWrestling {
                 if (!this.buttonY && !this.buttonB && !this.buttonA && !this.buttonX && (GamePad.GetState(this.pi).Buttons.Y == ButtonState.Pressed || Keyboard.GetState(this.pi).IsKeyDown(Keys.I))) {
                     this.buttonY = true;
                     float n = 0f;
-                    n = 0f;
                     if (this.miniyellow.Visible) {
                         n = this.miniwhite.Size.X + speed;
-                        if ((double)n > 36.25) {
+                        if (n > 36.25) {
                             this.miniyellow.Visible = false;
                             this.miniwhite.Visible = false;
                             this.pminigame2Winner = true;
@@ -207,13 +204,13 @@ namespace ArcadeWrestling {
                         }
                     }
                     else {
-                        if ((string)Game.difficulty == "easy") {
+                        if (Game.difficulty == "easy") {
                             n = this.miniwhite.Size.X - speed * 1f;
                         }
-                        if ((string)Game.difficulty == "medium") {
+                        if (Game.difficulty == "medium") {
                             n = this.miniwhite.Size.X - speed * 2f;
                         }
-                        if ((string)Game.difficulty == "hard" || (double)n <= 0f) {
+                        if (Game.difficulty == "hard" || n <= 0f) {
                             n = 1f;
                         }
                     }
@@ -222,10 +219,9 @@ namespace ArcadeWrestling {
                 if (!this.buttonY && !this.buttonB && !this.buttonA && !this.buttonX && (GamePad.GetState(this.pi).Buttons.B == ButtonState.Pressed || Keyboard.GetState(this.pi).IsKeyDown(Keys.K))) {
                     this.buttonB = true;
                     float n = 0f;
-                    n = 0f;
                     if (this.minired.Visible) {
                         n = this.miniwhite.Size.X + speed;
-                        if ((double)n > 36.25) {
+                        if (n > 36.25) {
                             this.minired.Visible = false;
                             this.miniwhite.Visible = false;
                             this.pminigame2Winner = true;
@@ -237,13 +233,13 @@ namespace ArcadeWrestling {
                         }
                     }
                     else {
-                        if ((string)Game.difficulty == "easy") {
+                        if (Game.difficulty == "easy") {
                             n = this.miniwhite.Size.X - speed * 1f;
                         }
-                        if ((string)Game.difficulty == "medium") {
+                        if (Game.difficulty == "medium") {
                             n = this.miniwhite.Size.X - speed * 2f;
                         }
-                        if ((string)Game.difficulty == "hard" || (double)n <= 0f) {
+                        if (Game.difficulty == "hard" || n <= 0f) {
                             n = 1f;
                         }
                     }
@@ -315,16 +311,14 @@ namespace ArcadeWrestling {
                         this.stop();
                         this.animate("oprope", true);
                         this.pcondition = "onrope";
-                        Vector2 v2 = new Vector2((float)this.pboundsXRight, this.pmodel.Position.Y);
-                        this.pmodel.Position = v2;
+                        this.pmodel.Position = new Vector2((float)this.pboundsXRight, this.pmodel.Position.Y);
                     }
                     // Same thing, on the left ropes
                     if (this.pDirection == 1 && this.pmodel.Position.X < this.pboundsXLeft) {
                         this.stop();
                         this.animate("oprope", true);
                         this.pcondition = "onrope";
-                        Vector2 v2 = new Vector2((float)this.pboundsXLeft, this.pmodel.Position.Y);
-                        this.pmodel.Position = v2;
+                        this.pmodel.Position = new Vector2((float)this.pboundsXLeft, this.pmodel.Position.Y);
                     }
                 }
                 // Opponent on the ropes in a cage match: cage move
@@ -376,8 +370,7 @@ namespace ArcadeWrestling {
                         }
                         if (this.pcontrol == "cpu" && this.pfocus.pcontrol == "cpu") {
                             System.Random random = new System.Random();
-                            int num = random.Next(1, 3);
-                            if (num == 1) {
+                            if (random.Next(1, 3) == 1) {
                                 this.pfocus.pfocus = Game.wrestlers[this.pnum];
                                 if (this.pmodel.Position.X < this.pfocus.pmodel.Position.X) {
                                     this.pDirection = 1;
@@ -390,19 +383,19 @@ namespace ArcadeWrestling {
                                 this.animate("grapplerec", false);
                                 this.pfocus.animate("grapple", false);
 
-                                float num3 = this.pmodel.Position.Y;
-                                float num2;
+                                float y = this.pmodel.Position.Y;
+                                float x;
                                 if (this.pfocus.pDirection == -1) {
-                                    num2 = this.pmodel.Position.X + 10f;
+                                    x = this.pmodel.Position.X + 10f;
                                     this.pmodel.Rotation2 = right;
                                     this.pfocus.pmodel.Rotation2 = left;
                                 }
                                 else {
-                                    num2 = this.pmodel.Position.X - 10f;
+                                    x = this.pmodel.Position.X - 10f;
                                     this.pfocus.pmodel.Rotation2 = right;
                                     this.pmodel.Rotation2 = left;
                                 }
-                                this.pfocus.pmodel.Position = new Vector2(num2, num3);
+                                this.pfocus.pmodel.Position = new Vector2(x, y);
                             }
                             else { 
                                 this.pfocus.pfocus = Game.wrestlers[this.pnum];
@@ -417,19 +410,19 @@ namespace ArcadeWrestling {
                                 this.animate("grapple", false);
                                 this.pfocus.animate("grapplerec", false);
 
-                                float num4 = this.pfocus.pmodel.Position.Y;
-                                float num5;
+                                float y = this.pfocus.pmodel.Position.Y;
+                                float x;
                                 if (this.pDirection == -1) {
-                                    num5 = this.pfocus.pmodel.Position.X + 10f;
+                                    x = this.pfocus.pmodel.Position.X + 10f;
                                     this.pfocus.pmodel.Rotation2 = right;
                                     this.pmodel.Rotation2 = left;
                                 }
                                 else {
                                     this.pmodel.Rotation2 = right;
                                     this.pfocus.pmodel.Rotation2 = left;
-                                    num5 = this.pfocus.pmodel.Position.X - 10f;
+                                    x = this.pfocus.pmodel.Position.X - 10f;
                                 }
-                                this.pmodel.Position = new Vector2(num5, num4);
+                                this.pmodel.Position = new Vector2(x, y);
                             }
                         } else if (this.pfocus.phitCount < this.phitCount && !this.pfocus.pDizzyBeforeIWasGrappled) {
                             this.pfocus.pfocus = Game.wrestlers[this.pnum];
@@ -444,19 +437,19 @@ namespace ArcadeWrestling {
                             this.animate("grapplerec", false);
                             this.pfocus.animate("grapple", false);
 
-                            float num6 = this.pmodel.Position.Y;
-                            float num7;
+                            float y = this.pmodel.Position.Y;
+                            float x;
                             if (this.pfocus.pDirection == -1) {
-                                num7 = this.pmodel.Position.X + 10f;
+                                x = this.pmodel.Position.X + 10f;
                                 this.pmodel.Rotation2 = right;
                                 this.pfocus.pmodel.Rotation2 = left;
                             }
                             else {
-                                num7 = this.pmodel.Position.X - 10f;
+                                x = this.pmodel.Position.X - 10f;
                                 this.pfocus.pmodel.Rotation2 = right;
                                 this.pmodel.Rotation2 = left;
                             }
-                            this.pfocus.pmodel.Position = new Vector2(num7, num6);
+                            this.pfocus.pmodel.Position = new Vector2(x, y);
                         }
                         else {
                             this.pfocus.pfocus = Game.wrestlers[this.pnum];
@@ -471,19 +464,19 @@ namespace ArcadeWrestling {
                             this.animate("grapple", false);
                             this.pfocus.animate("grapplerec", false);
 
-                            float num8 = this.pfocus.pmodel.Position.Y;
-                            float num9;
+                            float y = this.pfocus.pmodel.Position.Y;
+                            float x;
                             if (this.pDirection == -1) {
-                                num9 = this.pfocus.pmodel.Position.X + 10f;
+                                x = this.pfocus.pmodel.Position.X + 10f;
                                 this.pfocus.pmodel.Rotation2 = right;
                                 this.pmodel.Rotation2 = left;
                             }
                             else {
                                 this.pmodel.Rotation2 = right;
                                 this.pfocus.pmodel.Rotation2 = left;
-                                num9 = this.pfocus.pmodel.Position.X - 10f;
+                                x = this.pfocus.pmodel.Position.X - 10f;
                             }
-                            this.pmodel.Position = new Vector2(num9, num8);
+                            this.pmodel.Position = new Vector2(x, y);
                         }
                         Game.Instance.Engine.RealTimeSchedule.Schedule(500, new ScheduledEventDelegate(StartTheMiniGame), this);
                         if (this.pDirection == -1) {
@@ -503,8 +496,7 @@ namespace ArcadeWrestling {
                         }
                         if (this.pcontrol == "cpu" && this.pfocus.pcontrol == "cpu") {
                             System.Random random2 = new System.Random();
-                            int num10 = random2.Next(1, 3);
-                            if (num10 == 1) {
+                            if (random2.Next(1, 3) == 1) {
                                 this.firepro = "winner";
                                 this.pfocus.firepro = "loser";
                             }
@@ -526,19 +518,19 @@ namespace ArcadeWrestling {
                         this.animate("grapplefirepro", false);
                         this.pfocus.animate("grapplefirepro", false);
 
-                        float num11 = this.pfocus.pmodel.Position.Y;
-                        float num12;
+                        float y = this.pfocus.pmodel.Position.Y;
+                        float x;
                         if (this.pDirection == -1) {
-                            num12 = this.pfocus.pmodel.Position.X + 10f;
+                            x = this.pfocus.pmodel.Position.X + 10f;
                             this.pfocus.pmodel.Rotation2 = right;
                             this.pmodel.Rotation2 = left;
                         }
                         else {
                             this.pmodel.Rotation2 = right;
                             this.pfocus.pmodel.Rotation2 = left;
-                            num12 = this.pfocus.pmodel.Position.X - 10f;
+                            x = this.pfocus.pmodel.Position.X - 10f;
                         }
-                        this.pmodel.Position = new Vector2(num12, num11);
+                        this.pmodel.Position = new Vector2(x, y);
                     }
                 }
 
@@ -623,10 +615,7 @@ namespace ArcadeWrestling {
                 // Irish whip: running out of control
                 if (pcondition == "runOutOfControl") {
                     if (this.pDirection == 1 && this.pboundsXRight - this.pmodel.Position.X < 4.0f && this.pstate == "run" && this.pwhere == "ring") {
-                        double num = (double)this.pboundsXRight - 3.0;
-                        float xPos = 0f;
-                        xPos = (float)num;
-                        this.pmodel.Position = new Vector2(xPos, this.pmodel.Position.Y);
+                        this.pmodel.Position = new Vector2((float)(this.pboundsXRight - 3.0), this.pmodel.Position.Y);
                         if (Game.Match.name == "cage") {
                             this.animate("cageiwhiprec", true);
                             this.pcondition = "strikeReceive";
@@ -642,10 +631,7 @@ namespace ArcadeWrestling {
                     }
                     // The irish whip (right to left)
                     if (this.pDirection == -1 && this.pmodel.Position.X - this.pboundsXLeft < 4.0f && this.pstate == "run" && this.pwhere == "ring") {
-                        double num2 = (double)this.pboundsXLeft + 3.0;
-                        float xPos = 0f;
-                        xPos = (float)num2;
-                        this.pmodel.Position = new Vector2(xPos, this.pmodel.Position.Y);
+                        this.pmodel.Position = new Vector2((float)(this.pboundsXLeft + 3.0), this.pmodel.Position.Y);
                         if (Game.Match.name == "cage") {
                             this.animate("cageiwhiprec", true);
                             this.pcondition = "strikeReceive";
@@ -675,37 +661,31 @@ namespace ArcadeWrestling {
                             this.animate(this.pfocus.myMoves[14][1], true);
                         }
 
-                        float num3 = this.pfocus.pmodel.Position.Y;
-                        float num4;
+                        float y = this.pfocus.pmodel.Position.Y;
+                        float x;
                         if (this.pDirection == -1) {
-                            num4 = this.pfocus.pmodel.Position.X + 16f;
+                            x = this.pfocus.pmodel.Position.X + 16f;
                             this.pfocus.pmodel.Rotation2 = right;
                             this.pmodel.Rotation2 = left;
                         }
                         else {
                             this.pmodel.Rotation2 = right;
                             this.pfocus.pmodel.Rotation2 = left;
-                            num4 = this.pfocus.pmodel.Position.X - 16f;
+                            x = this.pfocus.pmodel.Position.X - 16f;
                         }
-                        this.pmodel.Position = new Vector2(num4, num3);
+                        this.pmodel.Position = new Vector2(x, y);
                     }
                 }
                 if (pcondition == "runInControl") {
                     if (this.pDirection == 1 && this.pboundsXRight - this.pmodel.Position.X < 4.0f && this.pstate == "run" && this.pwhere == "ring") {
-                        double num = (double)this.pboundsXRight - 3.0;
-                        float xPos = 0f;
-                        xPos = (float)num;
-                        this.pmodel.Position = new Vector2(xPos, this.pmodel.Position.Y);
+                        this.pmodel.Position = new Vector2((float)(this.pboundsXRight - 3.0), this.pmodel.Position.Y);
                         this.animate("bounce", false);
                         Game.Instance.Engine.RealTimeSchedule.Schedule(800, new ScheduledEventDelegate(Game.resetRopes));
                         this.stop();
                     }
                     // The irish whip (right to left)
                     if (this.pDirection == -1 && this.pmodel.Position.X - this.pboundsXLeft < 4.0f && this.pstate == "run" && this.pwhere == "ring") {
-                        double num2 = (double)this.pboundsXLeft + 3.0;
-                        float xPos = 0f;
-                        xPos = (float)num2;
-                        this.pmodel.Position = new Vector2(xPos, this.pmodel.Position.Y);
+                        this.pmodel.Position = new Vector2((float)(this.pboundsXLeft + 3.0), this.pmodel.Position.Y);
                         this.animate("bounce", false);
                         Game.Instance.Engine.RealTimeSchedule.Schedule(800, new ScheduledEventDelegate(Game.resetRopes));
                         this.stop();
@@ -801,15 +781,15 @@ namespace ArcadeWrestling {
 
                 // When in survival mode, all wrestlers who aren't the last one standing must find their way out of the ring
             } else if (Game.Match.name == "survival") {
-                int num = 0;
+                int active = 0;
                 for (int i = 0; i < Game.wrestlers.Length; i++) {
-                    if ((bool)Game.wrestlers[i].pactive) {
-                        num++;
+                    if (Game.wrestlers[i].pactive) {
+                        active++;
                     }
                 }
 
                 // Checks for if you're more than just one wrestler left standing
-                if (num > 1) {
+                if (active > 1) {
                     if (this.pcondition == "down" && this.pcondition != "surv-getup") {
                         this.animate("getup", false);
                         this.pcondition = "surv-getup";
@@ -825,8 +805,7 @@ namespace ArcadeWrestling {
                             this.pcondition = "surv-out";
                             this.phittableStanding = false;
                             this.animate("ropeexit", true);
-                            Vector2 xPos = new Vector2((float)this.pboundsXRight + 3f, this.pmodel.Position.Y);
-                            this.pmodel.Position = xPos;
+                            this.pmodel.Position = new Vector2((float)this.pboundsXRight + 3f, this.pmodel.Position.Y);
                         }
                     }
                 }
@@ -835,9 +814,8 @@ namespace ArcadeWrestling {
             // Match start setup
             if (this.pcondition == "waitingformatch" && Game.state == "match") {
                 T2DSceneObject shadowTemp = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("shadow");
-                T2DSceneObject shadow = (T2DSceneObject)((TorqueObject)shadowTemp).Clone();
-                Vector2 position = new Vector2(pmodel.Position.X, pmodel.Position.Y);
-                shadow.Position = position;
+                T2DSceneObject shadow = (T2DSceneObject)shadowTemp.Clone();
+                shadow.Position = new Vector2(pmodel.Position.X, pmodel.Position.Y);
                 TorqueObjectDatabase.Instance.Register(shadow);
                 shadow.Layer = 30;
                 pshadow = shadow;
