@@ -59,7 +59,6 @@ namespace ArcadeWrestling
                     }
                     if (ran == 1 || ran == 2)
                     {
-                        Random s = new Random();
                         int ran2 = r.Next(1, 3);
                         w.stop();
                         w.pfocus.stop();
@@ -147,8 +146,6 @@ namespace ArcadeWrestling
                                 {
                                     w.pmodel.Physics.VelocityX = 0;
                                     w.pfocus.pmodel.Physics.VelocityX = 0;
-                                    Random cc = new Random();
-                                    int anim = cc.Next(1, 3);
 
                                     Vector2 temp = new Vector2(w.pfocus.pmodel.Position.X - 5 * w.pfocus.pDirection, w.pfocus.pmodel.Position.Y);
                                     w.pfocus.pmodel.Position = temp;
@@ -190,8 +187,6 @@ namespace ArcadeWrestling
                                 {
                                     w.pmodel.Physics.VelocityX = 0;
                                     w.pfocus.pmodel.Physics.VelocityX = 0;
-                                    Random cc = new Random();
-                                    int anim = cc.Next(1, 3);
                                     Vector2 temp = new Vector2(w.pfocus.pmodel.Position.X - 5 * w.pfocus.pDirection, w.pfocus.pmodel.Position.Y);
                                     w.pfocus.pmodel.Position = temp;
                                     w.pcondition = "move";
@@ -704,9 +699,9 @@ namespace ArcadeWrestling
                                             if (Game.Match.name == "cage" && w.pfocus.penergy < 100)
                                             {
                                                 Random rmm = new Random();
-                                                int expodwejo = rmm.Next(1, 50);
-                                                expodwejo = 3;
-                                                if (expodwejo == 3)
+                                                int chance = rmm.Next(1, 50);
+                                                chance = 3;
+                                                if (chance == 3)
                                                 {
                                                     w.pAICondition = "climbCage";
                                                 }
@@ -808,21 +803,21 @@ namespace ArcadeWrestling
                                     w.pmyPinCount = 0;
                                     w.phittableStanding = false;
                                     w.pfocus.phittableStanding = false;
-                                    Random phyjdis = new Random();
-                                    int mikemole;
+                                    Random getRandom = new Random();
+                                    int randomnumber;
                                     if (w.pfocus.penergy > 10)
                                     {
-                                        mikemole = phyjdis.Next(1, 30);
+                                        randomnumber = getRandom.Next(1, 30);
                                     }
                                     else
                                     {
-                                        mikemole = phyjdis.Next(0, 3);
+                                        randomnumber = getRandom.Next(0, 3);
                                     }
                                     if (w.pfocus.penergy < 0)
                                     {
-                                        mikemole = 1;
+                                        randomnumber = 1;
                                     }
-                                    if (mikemole == 1)
+                                    if (randomnumber == 1)
                                     {
                                         w.pfocus.animate("pinrec3", true);
                                     }
