@@ -160,7 +160,7 @@ namespace ArcadeWrestling
             float newbest;
             bool allothersdone = true;
             Wrestler newenemy = this.pfocus;
-            int numcontrolledby2 = 0;
+            int othersActive = 0;
             if (this.pfocus.pactive == false || this.pfocus.pfocus != Game.wrestlers[this.pnum] || this.pfocus.pcondition=="down" ||  this.pfocus.pcondition == "done" || this.pfocus.pstate == "enter" || this.pfocus.pcondition == "surv-exit")
             {//change focus
                 for (int i = 0; i < Game.wrestlers.Length; i++)
@@ -171,7 +171,7 @@ namespace ArcadeWrestling
                     if (Game.wrestlers[i].pactive == true && Game.wrestlers[i].pnum != this.pnum)
                     {
                         allothersdone = false;
-                        numcontrolledby2++;
+                        othersActive++;
                     }
                     if (newbest < best && Game.wrestlers[i].pactive == true && Game.wrestlers[i].pnum != this.pnum)
                     {
@@ -220,10 +220,9 @@ namespace ArcadeWrestling
                 }
                 else
                 {
-                    if (numcontrolledby2 == 2)//next to the last guy down
+                    if (othersActive == 2)//next to the last guy down
                     {
-                        Wrestler priorm = newenemy;
-                        if (priorm.pstate == "down" && this.pcontrol == "cpu")
+                        if (newenemy.pstate == "down" && this.pcontrol == "cpu")
                         {
                             //find the other person controlling
                             for (int i = 0; i < Game.wrestlers.Length; i++)
