@@ -91,8 +91,7 @@ namespace ArcadeWrestling
 
         public float distanceCheck(Wrestler obj)
         {
-            float theDistance = Math.Abs(pmodel.Position.X - obj.pmodel.Position.X) + Math.Abs(pmodel.Position.Y - obj.pmodel.Position.Y) * 2;
-            return theDistance;
+            return Math.Abs(pmodel.Position.X - obj.pmodel.Position.X) + Math.Abs(pmodel.Position.Y - obj.pmodel.Position.Y) * 2;
 
         }
 
@@ -102,7 +101,7 @@ namespace ArcadeWrestling
             T2DSceneObject other = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject(obj);
             float xDistance = Math.Abs(pmodel.Position.X - other.Position.X);
             float yDistance = Math.Abs(pmodel.Position.Y - other.Position.Y);
-            if ((Math.Abs(pmodel.Position.X - other.Position.X) < xx && Math.Abs(pmodel.Position.Y - other.Position.Y) < yy))
+            if ((xDistance < xx && yDistance < yy))
             {
                 return true;
             }
@@ -406,8 +405,7 @@ namespace ArcadeWrestling
             }
             if (pcondition == "surv-out")
             {
-                Vector2 n0 = new Vector2(-100000, 0);
-                pmodel.SetPosition(n0, true);
+                pmodel.SetPosition(new Vector2(-100000, 0), true);
                 pstate = "done";
                 pcondition = ("done");
 
@@ -417,8 +415,7 @@ namespace ArcadeWrestling
             {
                 stopTheSecondMiniGame();
                 pactive = false;
-                Vector2 n1 = new Vector2(-100000, 0);
-                pmodel.SetPosition(n1, true);
+                pmodel.SetPosition(new Vector2(-100000, 0), true);
                 pstate = "done";
                 pcondition = ("done");
                 if (Game.Match.name == "rumble")
