@@ -214,8 +214,7 @@ namespace ArcadeWrestling
                         pstate = "downhitfeet";
                         pcondition = "strikeReceive";
                         pmodel.SetSequence("default", "downhithead", 0.1f);
-                        Vector2 tempos = new Vector2(pmodel.MyRealX, pmodel.Position.Y);
-                        pmodel.Position = tempos;
+                        pmodel.Position = new Vector2(pmodel.MyRealX, pmodel.Position.Y);
                         energyDown(3);
                     }
                 }
@@ -244,8 +243,7 @@ namespace ArcadeWrestling
                             pstate = "downhitfeet";
                             pcondition = "strikeReceive";
                             pmodel.SetSequence("default", "downhithead", 0.1f);
-                            Vector2 tempos = new Vector2(pmodel.MyRealX, pmodel.Position.Y);
-                            pmodel.Position = tempos;
+                            pmodel.Position = new Vector2(pmodel.MyRealX, pmodel.Position.Y);
                             energyDown(2);
                         }
                     }
@@ -306,15 +304,13 @@ namespace ArcadeWrestling
                                     pfocus.animate("backdropout", true);
                                     pfocus.pcondition = "roperev";
                                     animate("backdropoutrec", true);
-                                    Vector2 temposr = new Vector2(pfocus.pmodel.MyRealX, pfocus.pmodel.Position.Y);
-                                    pfocus.pmodel.Position = temposr;
+                                    pfocus.pmodel.Position = new Vector2(pfocus.pmodel.MyRealX, pfocus.pmodel.Position.Y);
                                     float xLine = (float)(pboundsXRight - 15);
                                     if (pDirection == -1)
                                     {
                                         xLine = (float)(pboundsXLeft + 15);
                                     }
-                                    Vector2 temposl = new Vector2(xLine, pmodel.Position.Y);
-                                    pmodel.Position = temposl;
+                                    pmodel.Position = new Vector2(xLine, pmodel.Position.Y);
 
                                     phitCount = 0;
                                     pcondition = "exit";
@@ -685,7 +681,7 @@ namespace ArcadeWrestling
                         T2DSceneObject newObj3 = newObj.Clone() as T2DSceneObject;
                         Vector2 pImpact = new Vector2(pfocus.pmodel.Position.X, pfocus.pmodel.Position.Y - 15);
                         newObj3.Position = pImpact;
-                        newObj3.Layer = -0;
+                        newObj3.Layer = 0;
                         TorqueObjectDatabase.Instance.Register(newObj3);
                     }
                     if (pmyPinCount == 2)
@@ -695,7 +691,7 @@ namespace ArcadeWrestling
                         T2DSceneObject newObj3 = newObj.Clone() as T2DSceneObject;
                         Vector2 pImpact = new Vector2(pfocus.pmodel.Position.X, pfocus.pmodel.Position.Y - 15);
                         newObj3.Position = pImpact;
-                        newObj3.Layer = -0;
+                        newObj3.Layer = 0;
                         TorqueObjectDatabase.Instance.Register(newObj3);
 
                     }
@@ -722,7 +718,7 @@ namespace ArcadeWrestling
                                 T2DSceneObject newObj3 = newObj.Clone() as T2DSceneObject;
                                 Vector2 pImpact = new Vector2(pfocus.pmodel.Position.X, pfocus.pmodel.Position.Y - 15);
                                 newObj3.Position = pImpact;
-                                newObj3.Layer = -0;
+                                newObj3.Layer = 0;
                                 TorqueObjectDatabase.Instance.Register(newObj3);
 
 
@@ -747,7 +743,7 @@ namespace ArcadeWrestling
                                 T2DSceneObject newObj3 = newObj.Clone() as T2DSceneObject;
                                 Vector2 pImpact = new Vector2(pfocus.pmodel.Position.X, pfocus.pmodel.Position.Y - 15);
                                 newObj3.Position = pImpact;
-                                newObj3.Layer = -0;
+                                newObj3.Layer = 0;
                                 TorqueObjectDatabase.Instance.Register(newObj3);
                                 Audio.Play("bellsfx");
                                 Audio.Play("cheersfx");
@@ -761,7 +757,7 @@ namespace ArcadeWrestling
                                 T2DSceneObject newObj3 = newObj.Clone() as T2DSceneObject;
                                 Vector2 pImpact = new Vector2(pfocus.pmodel.Position.X, pfocus.pmodel.Position.Y - 15);
                                 newObj3.Position = pImpact;
-                                newObj3.Layer = -0;
+                                newObj3.Layer = 0;
                                 TorqueObjectDatabase.Instance.Register(newObj3);
                                 Audio.Play("bellsfx");
                                 Audio.Play("cheersfx");
