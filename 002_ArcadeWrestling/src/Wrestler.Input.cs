@@ -39,22 +39,20 @@ namespace ArcadeWrestling
                     {
                         firepro = "loser";
                         pfocus.firepro = "winner";
-                        T2DSceneObject _s = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("starspin");
-                        T2DSceneObject _p = _s.Clone() as T2DSceneObject;
-                        TorqueObjectDatabase.Instance.Register(_p);
-                        _p.Position = new Vector2(pfocus.pmodel.MyFeetX, pfocus.pmodel.MyFeetY + 2f);
-                        _p.Layer = pfocus.pmodel.Layer - 1;
+                        T2DSceneObject star = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("starspin").Clone() as T2DSceneObject;
+                        TorqueObjectDatabase.Instance.Register(star);
+                        star.Position = new Vector2(pfocus.pmodel.MyFeetX, pfocus.pmodel.MyFeetY + 2f);
+                        star.Layer = pfocus.pmodel.Layer - 1;
                     }
                     if (firepro == "ready")
                     {
                         firepro = "winner";
                         pfocus.firepro = "loser";
 
-                        T2DSceneObject _s = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("starspin");
-                        T2DSceneObject _p = _s.Clone() as T2DSceneObject;
-                        TorqueObjectDatabase.Instance.Register(_p);
-                        _p.Position = new Vector2(pmodel.MyFeetX, pmodel.MyFeetY + 2f);
-                        _p.Layer = pmodel.Layer - 1;
+                        T2DSceneObject star = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("starspin").Clone() as T2DSceneObject;
+                        TorqueObjectDatabase.Instance.Register(star);
+                        star.Position = new Vector2(pmodel.MyFeetX, pmodel.MyFeetY + 2f);
+                        star.Layer = pmodel.Layer - 1;
                         Audio.Play("pupsound");
                     }
                 }
@@ -107,11 +105,10 @@ namespace ArcadeWrestling
                 if (pmini != "" && pmini == pminigoal && pfocus.pmini != pminigoal)
                 {
                     pmyQT.Visible = false;
-                    T2DSceneObject _s = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("starspin");
-                    T2DSceneObject _p = _s.Clone() as T2DSceneObject;
-                    TorqueObjectDatabase.Instance.Register(_p);
-                    _p.Position = new Vector2(pmodel.MyFeetX, pmodel.MyFeetY + 2f);
-                    _p.Layer = pmodel.Layer - 1;
+                    T2DSceneObject star = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("starspin").Clone() as T2DSceneObject;
+                    TorqueObjectDatabase.Instance.Register(star);
+                    star.Position = new Vector2(pmodel.MyFeetX, pmodel.MyFeetY + 2f);
+                    star.Layer = pmodel.Layer - 1;
 
                     if (pmini == "a")
                     {
@@ -234,9 +231,7 @@ namespace ArcadeWrestling
                 {
                     pcondition = "topropedown";
                     animate("topropedown", false);
-                    float a = pmodel.Position.Y + 4f;
-                    Vector2 b = new Vector2(pmodel.Position.X, a);
-                    pmodel.Position = b;
+                    pmodel.Position = new Vector2(pmodel.Position.X, pmodel.Position.Y + 4f);
                     pwhere = "ring";
                 }
             }
@@ -356,9 +351,9 @@ namespace ArcadeWrestling
                             }
                             else
                             {
-                                Vector2 _p = new Vector2(pmodel.Position.X, -8.9f);
+                                Vector2 cageTop = new Vector2(pmodel.Position.X, -8.9f);
                                 stop();
-                                pmodel.SetPosition(_p, true);
+                                pmodel.SetPosition(cageTop, true);
                                 pDirection = 1;
                                 pmodel.Rotation2 = right;
                                 pcondition = "cage";
@@ -387,8 +382,7 @@ namespace ArcadeWrestling
                                         phittableStanding = false;
                                         animate("ropeexit", true);
                                         pwhere = "insideoutside";
-                                        Vector2 _p = new Vector2((float)pboundsXRight + 3f, pmodel.Position.Y);
-                                        pmodel.Position = _p;
+                                        pmodel.Position = new Vector2((float)pboundsXRight + 3f, pmodel.Position.Y);
                                     }
                                 }
 
@@ -405,8 +399,7 @@ namespace ArcadeWrestling
                                     pwhere = "insideoutside";
                                     pDirection = 1;
                                     pmodel.Rotation2 = right;
-                                    Vector2 _p = new Vector2(-51f, pmodel.Position.Y);
-                                    pmodel.Position = _p;
+                                    pmodel.Position = new Vector2(-51f, pmodel.Position.Y);
                                 }
                             }
                             else
@@ -430,8 +423,7 @@ namespace ArcadeWrestling
                                             phittableStanding = false;
                                             animate("ropeexit", true);
                                             pwhere = "insideoutside";
-                                            Vector2 _p = new Vector2((float)pboundsXLeft - 3f, pmodel.Position.Y);
-                                            pmodel.Position = _p;
+                                            pmodel.Position = new Vector2((float)pboundsXLeft - 3f, pmodel.Position.Y);
                                         }
                                     }
                                     if (pwhere == "outside" && pmodel.Position.X > 50f && pmodel.Position.Y < 45f && pmodel.Position.Y > 3f)
@@ -447,8 +439,7 @@ namespace ArcadeWrestling
                                         pwhere = "insideoutside";
                                         pDirection = -1;
                                         pmodel.Rotation2 = left;
-                                        Vector2 _p = new Vector2(51f, pmodel.Position.Y);
-                                        pmodel.Position = _p;
+                                        pmodel.Position = new Vector2(51f, pmodel.Position.Y);
                                     }
                                 }
                                 else
@@ -1365,8 +1356,7 @@ namespace ArcadeWrestling
                         if (pmodel.Position.X > 24.4 && pmodel.Position.Y <= -9)
                         {
                             pmodel.Rotation2 = left;
-                            Vector2 _c = new Vector2(25.3f, -14f);
-                            pmodel.Position = _c;
+                            pmodel.Position = new Vector2(25.3f, -14f);
                             stop();
                             pcondition = "topropetr";
                             animate("toproperight", true);
@@ -1383,8 +1373,7 @@ namespace ArcadeWrestling
                         if (pmodel.Position.X < -24.4 && pmodel.Position.Y <= -9)
                         {
                             pmodel.Rotation2 = right;
-                            Vector2 _c = new Vector2(-25.3f, -14f);
-                            pmodel.Position = _c;
+                            pmodel.Position = new Vector2(-25.3f, -14f);
                             stop();
                             pcondition = "topropetl";
                             animate("toprope", true);

@@ -312,9 +312,9 @@ namespace ArcadeWrestling
                         }
                         if (w.pmodel.Position.Y < -8.9f)
                         {
-                            Vector2 yo = new Vector2(w.pmodel.Position.X, -8.9f);
+                            Vector2 cageTop = new Vector2(w.pmodel.Position.X, -8.9f);
                             w.stop();
-                            w.pmodel.SetPosition(yo, true);
+                            w.pmodel.SetPosition(cageTop, true);
                             w.pDirection = 1;
                             w.pmodel.Rotation2 = new Vector3(MathHelper.Pi, MathHelper.PiOver2, MathHelper.PiOver2);
                             w.pcondition = "cage";
