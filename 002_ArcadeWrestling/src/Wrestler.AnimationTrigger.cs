@@ -133,22 +133,22 @@ namespace ArcadeWrestling
                 {
                     if (pDirection == -1)
                     {
-                        T2DStaticSprite wt = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("wt") as T2DStaticSprite;
+                        T2DStaticSprite wt = TorqueObjectDatabase.Instance.FindObject("wt") as T2DStaticSprite;
                         Resource<Microsoft.Xna.Framework.Graphics.Texture> rtexturewt = ResourceManager.Instance.LoadTexture("data/images/" + ArenaMaker.ropeArrayVertBend[Game.Arenas[Game.theArenaToDisplay][0]]);
                         (wt.Material as SimpleMaterial).SetTexture(rtexturewt.Instance);
 
-                        T2DStaticSprite wm = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("wm") as T2DStaticSprite;
+                        T2DStaticSprite wm = TorqueObjectDatabase.Instance.FindObject("wm") as T2DStaticSprite;
                         Resource<Microsoft.Xna.Framework.Graphics.Texture> rtexturewm = ResourceManager.Instance.LoadTexture("data/images/" + ArenaMaker.ropeArrayVertBend[Game.Arenas[Game.theArenaToDisplay][1]]);
                         (wm.Material as SimpleMaterial).SetTexture(rtexturewm.Instance);
 
                     }
                     if (pDirection == 1)
                     {
-                        T2DStaticSprite et = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("et") as T2DStaticSprite;
+                        T2DStaticSprite et = TorqueObjectDatabase.Instance.FindObject("et") as T2DStaticSprite;
                         Resource<Microsoft.Xna.Framework.Graphics.Texture> rtextureet = ResourceManager.Instance.LoadTexture("data/images/" + ArenaMaker.ropeArrayVertBend[Game.Arenas[Game.theArenaToDisplay][0]]);
                         (et.Material as SimpleMaterial).SetTexture(rtextureet.Instance);
 
-                        T2DStaticSprite em = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("em") as T2DStaticSprite;
+                        T2DStaticSprite em = TorqueObjectDatabase.Instance.FindObject("em") as T2DStaticSprite;
                         Resource<Microsoft.Xna.Framework.Graphics.Texture> rtextureem = ResourceManager.Instance.LoadTexture("data/images/" + ArenaMaker.ropeArrayVertBend[Game.Arenas[Game.theArenaToDisplay][1]]);
                         (em.Material as SimpleMaterial).SetTexture(rtextureem.Instance);
                     }
@@ -275,9 +275,8 @@ namespace ArcadeWrestling
                             }
                             else
                             {
-                                Random rrrandom = new Random();
-                                int xrand = rrrandom.Next(1, 3);
-                                if (xrand == 1)
+                                Random random = new Random();
+                                if (random.Next(1, 3) == 1)
                                 {
                                     Game.slam(pcontrol, pfocus.pcontrol);
                                     Game.ShakeTheCamera();
@@ -503,21 +502,21 @@ namespace ArcadeWrestling
                                         }
                                         if (pfocus.pmodel.Position.X > (pmodel.Position.X))
                                         {
-                                            T2DSceneObject newObj3 = TorqueObjectDatabase.Instance.FindObject("bangright") as T2DSceneObject;
-                                            T2DSceneObject newObj7 = newObj3.Clone() as T2DSceneObject;
+                                            T2DSceneObject newObj = TorqueObjectDatabase.Instance.FindObject("bangright") as T2DSceneObject;
+                                            T2DSceneObject bang = newObj.Clone() as T2DSceneObject;
                                             Vector2 pBan = new Vector2(pfocus.pmodel.Position.X + 7 + pfocus.pmodel.Shape.Meshes[2].Center.Y, pfocus.pmodel.Position.Y - 1 - pfocus.pmodel.Shape.Meshes[2].Center.Z * pmodel.ShapeScale.X);
 
-                                            newObj7.Position = pBan;
-                                            TorqueObjectDatabase.Instance.Register(newObj7);
+                                            bang.Position = pBan;
+                                            TorqueObjectDatabase.Instance.Register(bang);
                                         }
 
                                         if (pfocus.pmodel.Position.X < (pmodel.Position.X))
                                         {
-                                            T2DSceneObject newObj3 = TorqueObjectDatabase.Instance.FindObject("bangleft") as T2DSceneObject;
-                                            T2DSceneObject newObj7 = newObj3.Clone() as T2DSceneObject;
+                                            T2DSceneObject newObj = TorqueObjectDatabase.Instance.FindObject("bangleft") as T2DSceneObject;
+                                            T2DSceneObject bang = newObj.Clone() as T2DSceneObject;
                                             Vector2 pBan = new Vector2(pfocus.pmodel.Position.X - 7 + pfocus.pmodel.Shape.Meshes[2].Center.Y, pfocus.pmodel.Position.Y - 1 - pfocus.pmodel.Shape.Meshes[2].Center.Z * pmodel.ShapeScale.X);
-                                            newObj7.Position = pBan;
-                                            TorqueObjectDatabase.Instance.Register(newObj7);
+                                            bang.Position = pBan;
+                                            TorqueObjectDatabase.Instance.Register(bang);
                                         }
 
                                         Game.ShakeTheCamera();
@@ -572,27 +571,27 @@ namespace ArcadeWrestling
                                         }
                                         if (pfocus.pmodel.Position.X > (pmodel.Position.X))
                                         {
-                                            T2DSceneObject newObj3 = TorqueObjectDatabase.Instance.FindObject("bangright") as T2DSceneObject;
-                                            T2DSceneObject newObj7 = newObj3.Clone() as T2DSceneObject;
+                                            T2DSceneObject newObj = TorqueObjectDatabase.Instance.FindObject("bangright") as T2DSceneObject;
+                                            T2DSceneObject bang = newObj.Clone() as T2DSceneObject;
                                             Vector2 pBan = new Vector2(pfocus.pmodel.Position.X + 7 + pfocus.pmodel.Shape.Meshes[2].Center.Y, pfocus.pmodel.Position.Y - 1 -pfocus.pmodel.Shape.Meshes[2].Center.Z * pmodel.ShapeScale.X);
                                             if (pstate == "kick")
                                             {
                                                 pBan.Y += 8;
                                             }
-                                            newObj7.Position = pBan;
-                                            TorqueObjectDatabase.Instance.Register(newObj7);
+                                            bang.Position = pBan;
+                                            TorqueObjectDatabase.Instance.Register(bang);
                                         }
                                         if (pfocus.pmodel.Position.X < (pmodel.Position.X))
                                         {
-                                            T2DSceneObject newObj3 = TorqueObjectDatabase.Instance.FindObject("bangleft") as T2DSceneObject;
-                                            T2DSceneObject newObj7 = newObj3.Clone() as T2DSceneObject;
+                                            T2DSceneObject newObj = TorqueObjectDatabase.Instance.FindObject("bangleft") as T2DSceneObject;
+                                            T2DSceneObject bang = newObj.Clone() as T2DSceneObject;
                                             Vector2 pBan = new Vector2(pfocus.pmodel.Position.X - 7 + pfocus.pmodel.Shape.Meshes[2].Center.Y, pfocus.pmodel.Position.Y - 1 - pfocus.pmodel.Shape.Meshes[2].Center.Z * pmodel.ShapeScale.X);
                                             if (pstate == "kick")
                                             {
                                                 pBan.Y += 8;
                                             }
-                                            newObj7.Position = pBan;
-                                            TorqueObjectDatabase.Instance.Register(newObj7);
+                                            bang.Position = pBan;
+                                            TorqueObjectDatabase.Instance.Register(bang);
                                         }
                                     }
                                 }
@@ -662,11 +661,11 @@ namespace ArcadeWrestling
 
 
                     T2DSceneObject newObj = TorqueObjectDatabase.Instance.FindObject("impact") as T2DSceneObject;
-                    T2DSceneObject newObj2 = newObj.Clone() as T2DSceneObject;
+                    T2DSceneObject impact = newObj.Clone() as T2DSceneObject;
                     Vector2 pImpact = new Vector2(pmodel.MyRealX+1, pmodel.Position.Y);
-                    newObj2.Position = pImpact;
-                    TorqueObjectDatabase.Instance.Register(newObj2);
-                    newObj2.Layer = 26;
+                    impact.Position = pImpact;
+                    TorqueObjectDatabase.Instance.Register(impact);
+                    impact.Layer = 26;
                 }
 
                 //pin
@@ -678,21 +677,21 @@ namespace ArcadeWrestling
                     {
                         Audio.Play("punchsfx");
                         newObj = TorqueObjectDatabase.Instance.FindObject("one") as T2DSceneObject;
-                        T2DSceneObject newObj3 = newObj.Clone() as T2DSceneObject;
+                        T2DSceneObject countSprite = newObj.Clone() as T2DSceneObject;
                         Vector2 pImpact = new Vector2(pfocus.pmodel.Position.X, pfocus.pmodel.Position.Y - 15);
-                        newObj3.Position = pImpact;
-                        newObj3.Layer = 0;
-                        TorqueObjectDatabase.Instance.Register(newObj3);
+                        countSprite.Position = pImpact;
+                        countSprite.Layer = 0;
+                        TorqueObjectDatabase.Instance.Register(countSprite);
                     }
                     if (pmyPinCount == 2)
                     {
                         Audio.Play("punchsfx");
                         newObj = TorqueObjectDatabase.Instance.FindObject("two") as T2DSceneObject;
-                        T2DSceneObject newObj3 = newObj.Clone() as T2DSceneObject;
+                        T2DSceneObject countSprite = newObj.Clone() as T2DSceneObject;
                         Vector2 pImpact = new Vector2(pfocus.pmodel.Position.X, pfocus.pmodel.Position.Y - 15);
-                        newObj3.Position = pImpact;
-                        newObj3.Layer = 0;
-                        TorqueObjectDatabase.Instance.Register(newObj3);
+                        countSprite.Position = pImpact;
+                        countSprite.Layer = 0;
+                        TorqueObjectDatabase.Instance.Register(countSprite);
 
                     }
                     if (pmyPinCount == 3)
@@ -715,11 +714,11 @@ namespace ArcadeWrestling
                                 pfocus.pdecision = "loser";
                                 pdecision = "winner";
 
-                                T2DSceneObject newObj3 = newObj.Clone() as T2DSceneObject;
+                                T2DSceneObject countSprite = newObj.Clone() as T2DSceneObject;
                                 Vector2 pImpact = new Vector2(pfocus.pmodel.Position.X, pfocus.pmodel.Position.Y - 15);
-                                newObj3.Position = pImpact;
-                                newObj3.Layer = 0;
-                                TorqueObjectDatabase.Instance.Register(newObj3);
+                                countSprite.Position = pImpact;
+                                countSprite.Layer = 0;
+                                TorqueObjectDatabase.Instance.Register(countSprite);
 
 
                                 Audio.Play("bellsfx");
@@ -740,11 +739,11 @@ namespace ArcadeWrestling
                                 pfocus.plevel = 1;
                                 pfocus.penergy = 230;
 
-                                T2DSceneObject newObj3 = newObj.Clone() as T2DSceneObject;
+                                T2DSceneObject countSprite = newObj.Clone() as T2DSceneObject;
                                 Vector2 pImpact = new Vector2(pfocus.pmodel.Position.X, pfocus.pmodel.Position.Y - 15);
-                                newObj3.Position = pImpact;
-                                newObj3.Layer = 0;
-                                TorqueObjectDatabase.Instance.Register(newObj3);
+                                countSprite.Position = pImpact;
+                                countSprite.Layer = 0;
+                                TorqueObjectDatabase.Instance.Register(countSprite);
                                 Audio.Play("bellsfx");
                                 Audio.Play("cheersfx");
                                 Audio.Play("punchsfx");
@@ -754,11 +753,11 @@ namespace ArcadeWrestling
                             {
 
                                 pfocus.pactive = false;
-                                T2DSceneObject newObj3 = newObj.Clone() as T2DSceneObject;
+                                T2DSceneObject countSprite = newObj.Clone() as T2DSceneObject;
                                 Vector2 pImpact = new Vector2(pfocus.pmodel.Position.X, pfocus.pmodel.Position.Y - 15);
-                                newObj3.Position = pImpact;
-                                newObj3.Layer = 0;
-                                TorqueObjectDatabase.Instance.Register(newObj3);
+                                countSprite.Position = pImpact;
+                                countSprite.Layer = 0;
+                                TorqueObjectDatabase.Instance.Register(countSprite);
                                 Audio.Play("bellsfx");
                                 Audio.Play("cheersfx");
                                 Audio.Play("punchsfx");
