@@ -44,9 +44,9 @@ namespace ArcadeWrestling
         {
             if (Game.state=="match")
             {
-                Wrestler win = (Wrestler)scheduleEventArguments.DataToSend;
+                Wrestler entrant = (Wrestler)scheduleEventArguments.DataToSend;
 
-                if (win.pcondition == "entering" || win.pcondition == "entering2")
+                if (entrant.pcondition == "entering" || entrant.pcondition == "entering2")
                 {
 
                     T2DStaticSprite r = (T2DStaticSprite)TorqueObjectDatabase.Instance.FindObject("reveal");
@@ -59,21 +59,21 @@ namespace ArcadeWrestling
                         r.VisibilityLevel = 0;
                     }
 
-                    if (win.pscale < 3.5)
+                    if (entrant.pscale < 3.5)
                     {
-                        win.pscale += 0.023f;
+                        entrant.pscale += 0.023f;
                     }
                     else
                     {
-                        win.pscale = 3.5f;
+                        entrant.pscale = 3.5f;
                     }
-                    win.pmodel.ShapeScale = new Vector3(win.pscale);
-                    scaleup2(win);
+                    entrant.pmodel.ShapeScale = new Vector3(entrant.pscale);
+                    scaleup2(entrant);
                 }
                 else
                 {
-                    win.pscale = 3.5f;
-                    win.pmodel.ShapeScale = new Vector3(win.pscale);
+                    entrant.pscale = 3.5f;
+                    entrant.pmodel.ShapeScale = new Vector3(entrant.pscale);
                 }
             }
         }
