@@ -114,31 +114,30 @@ namespace ArcadeWrestling
         {
 
             System.Random r = new System.Random();
-            int num;
-            num = r.Next(1, 5);
+            int next = r.Next(1, 5);
 
-            if (num == 1)
+            if (next == 1)
             {
                 miniblue.Visible = true;
                 minired.Visible = false;
                 minigreen.Visible = false;
                 miniyellow.Visible = false;
             }
-            if (num == 2)
+            if (next == 2)
             {
                 miniblue.Visible = false;
                 minired.Visible = true;
                 minigreen.Visible = false;
                 miniyellow.Visible = false;
             }
-            if (num == 3)
+            if (next == 3)
             {
                 miniblue.Visible = false;
                 minired.Visible = false;
                 minigreen.Visible = true;
                 miniyellow.Visible = false;
             }
-            if (num == 4)
+            if (next == 4)
             {
                 miniblue.Visible = false;
                 minired.Visible = false;
