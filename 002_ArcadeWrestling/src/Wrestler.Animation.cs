@@ -91,8 +91,7 @@ namespace ArcadeWrestling
 
         public float distanceCheck(Wrestler obj)
         {
-            float theDistance = Math.Abs(pmodel.Position.X - obj.pmodel.Position.X) + Math.Abs(pmodel.Position.Y - obj.pmodel.Position.Y) * 2;
-            return theDistance;
+            return Math.Abs(pmodel.Position.X - obj.pmodel.Position.X) + Math.Abs(pmodel.Position.Y - obj.pmodel.Position.Y) * 2;
 
         }
 
@@ -102,7 +101,7 @@ namespace ArcadeWrestling
             T2DSceneObject other = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject(obj);
             float xDistance = Math.Abs(pmodel.Position.X - other.Position.X);
             float yDistance = Math.Abs(pmodel.Position.Y - other.Position.Y);
-            if ((Math.Abs(pmodel.Position.X - other.Position.X) < xx && Math.Abs(pmodel.Position.Y - other.Position.Y) < yy))
+            if ((xDistance < xx && yDistance < yy))
             {
                 return true;
             }
@@ -115,31 +114,30 @@ namespace ArcadeWrestling
         {
 
             System.Random r = new System.Random();
-            int num;
-            num = r.Next(1, 5);
+            int next = r.Next(1, 5);
 
-            if (num == 1)
+            if (next == 1)
             {
                 miniblue.Visible = true;
                 minired.Visible = false;
                 minigreen.Visible = false;
                 miniyellow.Visible = false;
             }
-            if (num == 2)
+            if (next == 2)
             {
                 miniblue.Visible = false;
                 minired.Visible = true;
                 minigreen.Visible = false;
                 miniyellow.Visible = false;
             }
-            if (num == 3)
+            if (next == 3)
             {
                 miniblue.Visible = false;
                 minired.Visible = false;
                 minigreen.Visible = true;
                 miniyellow.Visible = false;
             }
-            if (num == 4)
+            if (next == 4)
             {
                 miniblue.Visible = false;
                 minired.Visible = false;
@@ -406,8 +404,7 @@ namespace ArcadeWrestling
             }
             if (pcondition == "surv-out")
             {
-                Vector2 n0 = new Vector2(-100000, 0);
-                pmodel.SetPosition(n0, true);
+                pmodel.SetPosition(new Vector2(-100000, 0), true);
                 pstate = "done";
                 pcondition = ("done");
 
@@ -417,8 +414,7 @@ namespace ArcadeWrestling
             {
                 stopTheSecondMiniGame();
                 pactive = false;
-                Vector2 n1 = new Vector2(-100000, 0);
-                pmodel.SetPosition(n1, true);
+                pmodel.SetPosition(new Vector2(-100000, 0), true);
                 pstate = "done";
                 pcondition = ("done");
                 if (Game.Match.name == "rumble")

@@ -44,9 +44,9 @@ namespace ArcadeWrestling
         {
             if (Game.state=="match")
             {
-                Wrestler win = (Wrestler)scheduleEventArguments.DataToSend;
+                Wrestler entrant = (Wrestler)scheduleEventArguments.DataToSend;
 
-                if (win.pcondition == "entering" || win.pcondition == "entering2")
+                if (entrant.pcondition == "entering" || entrant.pcondition == "entering2")
                 {
 
                     T2DStaticSprite r = (T2DStaticSprite)TorqueObjectDatabase.Instance.FindObject("reveal");
@@ -59,21 +59,21 @@ namespace ArcadeWrestling
                         r.VisibilityLevel = 0;
                     }
 
-                    if (win.pscale < 3.5)
+                    if (entrant.pscale < 3.5)
                     {
-                        win.pscale += 0.023f;
+                        entrant.pscale += 0.023f;
                     }
                     else
                     {
-                        win.pscale = 3.5f;
+                        entrant.pscale = 3.5f;
                     }
-                    win.pmodel.ShapeScale = new Vector3(win.pscale);
-                    scaleup2(win);
+                    entrant.pmodel.ShapeScale = new Vector3(entrant.pscale);
+                    scaleup2(entrant);
                 }
                 else
                 {
-                    win.pscale = 3.5f;
-                    win.pmodel.ShapeScale = new Vector3(win.pscale);
+                    entrant.pscale = 3.5f;
+                    entrant.pmodel.ShapeScale = new Vector3(entrant.pscale);
                 }
             }
         }
@@ -160,7 +160,7 @@ namespace ArcadeWrestling
             float newbest;
             bool allothersdone = true;
             Wrestler newenemy = this.pfocus;
-            int numcontrolledby2 = 0;
+            int othersActive = 0;
             if (this.pfocus.pactive == false || this.pfocus.pfocus != Game.wrestlers[this.pnum] || this.pfocus.pcondition=="down" ||  this.pfocus.pcondition == "done" || this.pfocus.pstate == "enter" || this.pfocus.pcondition == "surv-exit")
             {//change focus
                 for (int i = 0; i < Game.wrestlers.Length; i++)
@@ -171,7 +171,7 @@ namespace ArcadeWrestling
                     if (Game.wrestlers[i].pactive == true && Game.wrestlers[i].pnum != this.pnum)
                     {
                         allothersdone = false;
-                        numcontrolledby2++;
+                        othersActive++;
                     }
                     if (newbest < best && Game.wrestlers[i].pactive == true && Game.wrestlers[i].pnum != this.pnum)
                     {
@@ -220,10 +220,9 @@ namespace ArcadeWrestling
                 }
                 else
                 {
-                    if (numcontrolledby2 == 2)//next to the last guy down
+                    if (othersActive == 2)//next to the last guy down
                     {
-                        Wrestler priorm = newenemy;
-                        if (priorm.pstate == "down" && this.pcontrol == "cpu")
+                        if (newenemy.pstate == "down" && this.pcontrol == "cpu")
                         {
                             //find the other person controlling
                             for (int i = 0; i < Game.wrestlers.Length; i++)

@@ -39,22 +39,20 @@ namespace ArcadeWrestling
                     {
                         firepro = "loser";
                         pfocus.firepro = "winner";
-                        T2DSceneObject _s = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("starspin");
-                        T2DSceneObject _p = _s.Clone() as T2DSceneObject;
-                        TorqueObjectDatabase.Instance.Register(_p);
-                        _p.Position = new Vector2(pfocus.pmodel.MyFeetX, pfocus.pmodel.MyFeetY + 2f);
-                        _p.Layer = pfocus.pmodel.Layer - 1;
+                        T2DSceneObject star = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("starspin").Clone() as T2DSceneObject;
+                        TorqueObjectDatabase.Instance.Register(star);
+                        star.Position = new Vector2(pfocus.pmodel.MyFeetX, pfocus.pmodel.MyFeetY + 2f);
+                        star.Layer = pfocus.pmodel.Layer - 1;
                     }
                     if (firepro == "ready")
                     {
                         firepro = "winner";
                         pfocus.firepro = "loser";
 
-                        T2DSceneObject _s = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("starspin");
-                        T2DSceneObject _p = _s.Clone() as T2DSceneObject;
-                        TorqueObjectDatabase.Instance.Register(_p);
-                        _p.Position = new Vector2(pmodel.MyFeetX, pmodel.MyFeetY + 2f);
-                        _p.Layer = pmodel.Layer - 1;
+                        T2DSceneObject star = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("starspin").Clone() as T2DSceneObject;
+                        TorqueObjectDatabase.Instance.Register(star);
+                        star.Position = new Vector2(pmodel.MyFeetX, pmodel.MyFeetY + 2f);
+                        star.Layer = pmodel.Layer - 1;
                         Audio.Play("pupsound");
                     }
                 }
@@ -107,11 +105,10 @@ namespace ArcadeWrestling
                 if (pmini != "" && pmini == pminigoal && pfocus.pmini != pminigoal)
                 {
                     pmyQT.Visible = false;
-                    T2DSceneObject _s = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("starspin");
-                    T2DSceneObject _p = _s.Clone() as T2DSceneObject;
-                    TorqueObjectDatabase.Instance.Register(_p);
-                    _p.Position = new Vector2(pmodel.MyFeetX, pmodel.MyFeetY + 2f);
-                    _p.Layer = pmodel.Layer - 1;
+                    T2DSceneObject star = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("starspin").Clone() as T2DSceneObject;
+                    TorqueObjectDatabase.Instance.Register(star);
+                    star.Position = new Vector2(pmodel.MyFeetX, pmodel.MyFeetY + 2f);
+                    star.Layer = pmodel.Layer - 1;
 
                     if (pmini == "a")
                     {
@@ -234,9 +231,7 @@ namespace ArcadeWrestling
                 {
                     pcondition = "topropedown";
                     animate("topropedown", false);
-                    float a = pmodel.Position.Y + 4f;
-                    Vector2 b = new Vector2(pmodel.Position.X, a);
-                    pmodel.Position = b;
+                    pmodel.Position = new Vector2(pmodel.Position.X, pmodel.Position.Y + 4f);
                     pwhere = "ring";
                 }
             }
@@ -257,12 +252,12 @@ namespace ArcadeWrestling
                             if (pfocus.pDirection == 1)
                             {
                                 pDirection = 1;
-                                pmodel.Rotation2 = new Vector3(3.1415927f, 1.5707964f, 1.5707964f);
+                                pmodel.Rotation2 = right;
                             }
                             else
                             {
                                 pDirection = -1;
-                                pmodel.Rotation2 = new Vector3(0f, 1.5707964f, 1.5707964f);
+                                pmodel.Rotation2 = left;
                             }
                             pcondition = "pin";
                             animate("pin", true);
@@ -356,11 +351,11 @@ namespace ArcadeWrestling
                             }
                             else
                             {
-                                Vector2 _p = new Vector2(pmodel.Position.X, -8.9f);
+                                Vector2 cageTop = new Vector2(pmodel.Position.X, -8.9f);
                                 stop();
-                                pmodel.SetPosition(_p, true);
+                                pmodel.SetPosition(cageTop, true);
                                 pDirection = 1;
-                                pmodel.Rotation2 = new Vector3(3.1415927f, 1.5707964f, 1.5707964f);
+                                pmodel.Rotation2 = right;
                                 pcondition = "cage";
                                 animate("cageout", true);
                                 startTheSecondMiniGame();
@@ -376,7 +371,7 @@ namespace ArcadeWrestling
                                     pmodel.Physics.VelocityX = 40f;
                                     pmodel.Physics.VelocityY = 0f;
                                     pDirection = 1;
-                                    pmodel.Rotation2 = new Vector3(3.1415927f, 1.5707964f, 1.5707964f);
+                                    pmodel.Rotation2 = right;
                                     animate("run", false);
                                     pcondition = "runInControl";
 
@@ -387,8 +382,7 @@ namespace ArcadeWrestling
                                         phittableStanding = false;
                                         animate("ropeexit", true);
                                         pwhere = "insideoutside";
-                                        Vector2 _p = new Vector2((float)pboundsXRight + 3f, pmodel.Position.Y);
-                                        pmodel.Position = _p;
+                                        pmodel.Position = new Vector2((float)pboundsXRight + 3f, pmodel.Position.Y);
                                     }
                                 }
 
@@ -404,9 +398,8 @@ namespace ArcadeWrestling
                                     animate("ropeenter", true);
                                     pwhere = "insideoutside";
                                     pDirection = 1;
-                                    pmodel.Rotation2 = new Vector3(3.1415927f, 1.5707964f, 1.5707964f);
-                                    Vector2 _p = new Vector2(-51f, pmodel.Position.Y);
-                                    pmodel.Position = _p;
+                                    pmodel.Rotation2 = right;
+                                    pmodel.Position = new Vector2(-51f, pmodel.Position.Y);
                                 }
                             }
                             else
@@ -419,7 +412,7 @@ namespace ArcadeWrestling
                                         pmodel.Physics.VelocityX = -40f;
                                         pmodel.Physics.VelocityY = 0f;
                                         pDirection = -1;
-                                        pmodel.Rotation2 = new Vector3(0f, 1.5707964f, 1.5707964f);
+                                        pmodel.Rotation2 = left;
                                         animate("run", false);
                                         pcondition = "runInControl";
 
@@ -430,8 +423,7 @@ namespace ArcadeWrestling
                                             phittableStanding = false;
                                             animate("ropeexit", true);
                                             pwhere = "insideoutside";
-                                            Vector2 _p = new Vector2((float)pboundsXLeft - 3f, pmodel.Position.Y);
-                                            pmodel.Position = _p;
+                                            pmodel.Position = new Vector2((float)pboundsXLeft - 3f, pmodel.Position.Y);
                                         }
                                     }
                                     if (pwhere == "outside" && pmodel.Position.X > 50f && pmodel.Position.Y < 45f && pmodel.Position.Y > 3f)
@@ -446,9 +438,8 @@ namespace ArcadeWrestling
                                         animate("ropeenter", true);
                                         pwhere = "insideoutside";
                                         pDirection = -1;
-                                        pmodel.Rotation2 = new Vector3(0f, 1.5707964f, 1.5707964f);
-                                        Vector2 _p = new Vector2(51f, pmodel.Position.Y);
-                                        pmodel.Position = _p;
+                                        pmodel.Rotation2 = left;
+                                        pmodel.Position = new Vector2(51f, pmodel.Position.Y);
                                     }
                                 }
                                 else
@@ -1364,9 +1355,8 @@ namespace ArcadeWrestling
                     {
                         if (pmodel.Position.X > 24.4 && pmodel.Position.Y <= -9)
                         {
-                            pmodel.Rotation2 = new Vector3(0f, 1.5707964f, 1.5707964f);
-                            Vector2 _c = new Vector2(25.3f, -14f);
-                            pmodel.Position = _c;
+                            pmodel.Rotation2 = left;
+                            pmodel.Position = new Vector2(25.3f, -14f);
                             stop();
                             pcondition = "topropetr";
                             animate("toproperight", true);
@@ -1382,9 +1372,8 @@ namespace ArcadeWrestling
                     {
                         if (pmodel.Position.X < -24.4 && pmodel.Position.Y <= -9)
                         {
-                            pmodel.Rotation2 = new Vector3(3.1415927f, 1.5707964f, 1.5707964f);
-                            Vector2 _c = new Vector2(-25.3f, -14f);
-                            pmodel.Position = _c;
+                            pmodel.Rotation2 = right;
+                            pmodel.Position = new Vector2(-25.3f, -14f);
                             stop();
                             pcondition = "topropetl";
                             animate("toprope", true);
