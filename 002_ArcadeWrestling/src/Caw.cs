@@ -33,7 +33,7 @@ namespace ArcadeWrestling
             Size = new Vector2( 800, 600 );
             GUITextStyle cmsgTextStyle = new GUIMLTextStyle();
             cmsgTextStyle.FontType = "data/fonts/Emu";
-            cmsgTextStyle.TextColor[CustomColor.c0] = Color.White;
+            cmsgTextStyle.TextColor[CustomColor.ColorBase] = Color.White;
             GUITextStyle blah36 = new GUIMLTextStyle();
             blah36.FontType = "data/fonts/Emu";
             GUITextStyle boldShadowed = new GUIMLTextStyle();
@@ -41,9 +41,9 @@ namespace ArcadeWrestling
             GUITextStyle _cmsgTextStyle = new GUIMLTextStyle();
             _cmsgTextStyle.FontType = "data/fonts/Emu";
            
-            blah36.TextColor[CustomColor.c0] = Color.White;
-            boldShadowed.TextColor[CustomColor.c0] = Color.Black;
-            _cmsgTextStyle.TextColor[CustomColor.c0] = Color.White;        
+            blah36.TextColor[CustomColor.ColorBase] = Color.White;
+            boldShadowed.TextColor[CustomColor.ColorBase] = Color.Black;
+            _cmsgTextStyle.TextColor[CustomColor.ColorBase] = Color.White;        
 
             cawList = new GUIMLText();
             cawList.Style = cmsgTextStyle; 

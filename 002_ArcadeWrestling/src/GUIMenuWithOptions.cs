@@ -22,7 +22,7 @@ namespace ArcadeWrestling
             Style = myStyle;
             Size = new Vector2( 800, 600 );
             GUITextStyle cmsgTextStyle = new GUITextStyle();
-            cmsgTextStyle.TextColor[CustomColor.c0] = Color.White;
+            cmsgTextStyle.TextColor[CustomColor.ColorBase] = Color.White;
             cmsgTextStyle.FontType = "data/fonts/Emu";
 
             Difficulty = new GUIText();

@@ -22,7 +22,7 @@ namespace ArcadeWrestling
             Size = new Vector2(800, 600);
             GUITextStyle textStyle = new GUIMLTextStyle();
             textStyle.FontType = "data/fonts/Emu";
-            textStyle.TextColor[CustomColor.c0] = Color.White;
+            textStyle.TextColor[CustomColor.ColorBase] = Color.White;
 
             _prompt = new GUIMLText();
             _prompt.Style = textStyle;
