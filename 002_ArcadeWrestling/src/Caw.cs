@@ -34,14 +34,14 @@ namespace ArcadeWrestling
             GUITextStyle cmsgTextStyle = new GUIMLTextStyle();
             cmsgTextStyle.FontType = "data/fonts/Emu";
             cmsgTextStyle.TextColor[CustomColor.ColorBase] = Color.White;
-            GUITextStyle blah36 = new GUIMLTextStyle();
-            blah36.FontType = "data/fonts/Emu";
+            GUITextStyle nameStyle = new GUIMLTextStyle();
+            nameStyle.FontType = "data/fonts/Emu";
             GUITextStyle boldShadowed = new GUIMLTextStyle();
             boldShadowed.FontType = "data/fonts/Emu";
             GUITextStyle _cmsgTextStyle = new GUIMLTextStyle();
             _cmsgTextStyle.FontType = "data/fonts/Emu";
            
-            blah36.TextColor[CustomColor.ColorBase] = Color.White;
+            nameStyle.TextColor[CustomColor.ColorBase] = Color.White;
             boldShadowed.TextColor[CustomColor.ColorBase] = Color.Black;
             _cmsgTextStyle.TextColor[CustomColor.ColorBase] = Color.White;        
 
@@ -68,13 +68,13 @@ namespace ArcadeWrestling
             cawdsName.Position = new Vector2(422,83);
 
             cawName = new GUIText();
-            cawName.Style = blah36;
+            cawName.Style = nameStyle;
             cawName.Position = new Vector2(420,81);
 
             cawdsName.Folder = this;
             cawName.Folder = this;
             arenaAtt = new GUIText();
-            arenaAtt.Style = blah36;
+            arenaAtt.Style = nameStyle;
             arenaAtt.Position = new Vector2(166,243);
             arenaAtt.Folder = this;
             arenaAtt.Visible = false;
@@ -107,8 +107,8 @@ namespace ArcadeWrestling
 
                 if (cawName.Text == " ")
                 {
-                    T2DSceneObject cawcol = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("nameOops");
-                    cawcol.Visible = true;
+                    T2DSceneObject nameOops = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("nameOops");
+                    nameOops.Visible = true;
                     Game.state = "nameOops";
                     T2DSceneObject caw = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject(Game.currentCAW.myName);
                     caw.MarkForDelete = true;  
@@ -118,9 +118,9 @@ namespace ArcadeWrestling
                     cawdsName.Visible = true;
                     cawdsName.Text = Game.currentCAW.myName;
                     cawColor.Visible = true;
-                    cawColor.Text = "Current Color: " + Game.theColorNames[Game.currentCAWColors[Game.CawLookYsPos]].ToString();
+                    cawColor.Text = "Current Color: " + Game.theColorNames[Game.currentCAWColors[Game.CawLookYsPos]];
                     cawdsColor.Visible = true;
-                    cawdsColor.Text = "Current Color: " + Game.theColorNames[Game.currentCAWColors[Game.CawLookYsPos]].ToString();
+                    cawdsColor.Text = "Current Color: " + Game.theColorNames[Game.currentCAWColors[Game.CawLookYsPos]];
                 }
             }
             else
