@@ -34,9 +34,9 @@ namespace ArcadeWrestling
         public static void CreateLight()
         {
             //create a new sun object that will provide some lights for our shape
-            T2DSceneObject obj2 = new T2DSceneObject();
-            obj2.Name = "Sun";
-            obj2.Position = new Vector2(-200, 0);
+            T2DSceneObject sun = new T2DSceneObject();
+            sun.Name = "Sun";
+            sun.Position = new Vector2(-200, 0);
 
             DirectionalLight SunLight = new DirectionalLight();
             SunLight.ConstantAttenuation = 1.0f;
@@ -51,10 +51,10 @@ namespace ArcadeWrestling
             lightComp.LightList.Add(SunLight);
 
             //add our light component to the object
-            obj2.Components.AddComponent(lightComp);
+            sun.Components.AddComponent(lightComp);
 
             //register our new object and add it to the scene!
-            TorqueObjectDatabase.Instance.Register(obj2);
+            TorqueObjectDatabase.Instance.Register(sun);
         }
 
         public static void CreateTitleRing()
@@ -88,8 +88,7 @@ namespace ArcadeWrestling
                 Assert.Fatal(false, string.Format("Specified shape file not found: {0}", mesh));
             }
             obj.ShapeScale = new Vector3(1);
-            Vector2 vect = new Vector2(1,25);
-            obj.SetPosition(vect,true);
+            obj.SetPosition(new Vector2(1,25),true);
 
             TorqueObjectDatabase.Instance.Register(obj);
         }
@@ -122,7 +121,7 @@ namespace ArcadeWrestling
 
         public static void RumbleController(float leftMotor, float rightMotor, int milliseconds, string control)
         {
-            PlayerIndex myController = 0;
+            PlayerIndex myController = PlayerIndex.One;
             switch (control)
             {
                 case ("one"):
@@ -367,7 +366,6 @@ namespace ArcadeWrestling
             GUIStyle gst = new GUIStyle();
             GUISceneview gsc = new GUISceneview();
             gsc.Style = gst;
-            gsc.Style = gst;
             gsc.Size = new Vector2(800, 600);
    
             GUICanvas.Instance.SetContentControl(gsc);
@@ -472,8 +470,7 @@ namespace ArcadeWrestling
 
             T2DShape3D shape = (T2DShape3D)TorqueObjectDatabase.Instance.FindObject("prev");
 
-            Vector2 poss = new Vector2(-17, 21);
-            shape.Position = poss;
+            shape.Position = new Vector2(-17, 21);
         }
 
 
@@ -517,12 +514,12 @@ namespace ArcadeWrestling
 
         public static void FirePro(object sender, ScheduledEventArguments scheduleEventArguments)
         {
-            Wrestler refe = (Wrestler)scheduleEventArguments.DataToSend;
+            Wrestler wrestler = (Wrestler)scheduleEventArguments.DataToSend;
 
-            if (refe.firepro == "ready")
+            if (wrestler.firepro == "ready")
             {
-                refe.firepro = "loser";
-                refe.pfocus.firepro = "winner";
+                wrestler.firepro = "loser";
+                wrestler.pfocus.firepro = "winner";
             }
         }
 
@@ -597,8 +594,7 @@ namespace ArcadeWrestling
             cawlook.SetPosition(Vector2.Zero, true);
 
             cawlook.Rotation2 = new Vector3(50 * (float)Math.PI / 180, 90 * (float)Math.PI / 180, 90 * (float)Math.PI / 180);
-            Vector2 with = new Vector2(21, 20);
-            cawlook.Position = with;
+            cawlook.Position = new Vector2(21, 20);
 
             cawlook.Layer = 0;
 
@@ -624,9 +620,7 @@ namespace ArcadeWrestling
             T2DShape3D cawlook = new T2DShape3D();
             cawlook.Name = currentCAW.myName;
 
-            Vector2 poss = new Vector2(-27, -28);
-          
-            carrotObj.SetPosition(poss, false);
+            carrotObj.SetPosition(new Vector2(-27, -28), false);
 
             string mesh = "data/shapes/testguy.dts";
             if (File.Exists(mesh))
@@ -657,8 +651,7 @@ namespace ArcadeWrestling
             cawlook.SetPosition(Vector2.Zero, true);
 
             cawlook.Rotation2 = new Vector3(50 * (float)Math.PI / 180, 90 * (float)Math.PI / 180, 90 * (float)Math.PI / 180);
-            Vector2 with = new Vector2(21, 20);
-            cawlook.Position = with;
+            cawlook.Position = new Vector2(21, 20);
             cawlook.Layer = 1;
             cawlook.AddThread("default", null, true);
             
