@@ -137,9 +137,9 @@ namespace ArcadeWrestling
             reader.ImportSequence(fs);
             fs.Close();
 
-            GuiLoad1 g1 = new GuiLoad1();
-            GUICanvas.Instance.SetContentControl(g1);
-            g1.Bitmap = "data\\images\\loading2b";
+            GuiLoad1 guiload = new GuiLoad1();
+            GUICanvas.Instance.SetContentControl(guiload);
+            guiload.Bitmap = "data\\images\\loading2b";
 
             Game.Instance.Engine.RealTimeSchedule.Schedule(500, load2b);
         }
@@ -183,9 +183,9 @@ namespace ArcadeWrestling
             reader.ImportSequence(fs);
             fs.Close();
 
-            GuiLoad1 g12 = new GuiLoad1();
-            GUICanvas.Instance.SetContentControl(g12);
-            g12.Bitmap = "data\\images\\loading3";
+            GuiLoad1 guiload = new GuiLoad1();
+            GUICanvas.Instance.SetContentControl(guiload);
+            guiload.Bitmap = "data\\images\\loading3";
 
             Game.Instance.Engine.RealTimeSchedule.Schedule(500, load3);
         }
@@ -277,9 +277,9 @@ namespace ArcadeWrestling
             reader.ImportSequence(fs);
             fs.Close();
 
-            GuiLoad1 g13b = new GuiLoad1();
-            GUICanvas.Instance.SetContentControl(g13b);
-            g13b.Bitmap = "data\\images\\loading3b";
+            GuiLoad1 guiload = new GuiLoad1();
+            GUICanvas.Instance.SetContentControl(guiload);
+            guiload.Bitmap = "data\\images\\loading3b";
 
             Game.Instance.Engine.RealTimeSchedule.Schedule(500, load3b);
         }
@@ -325,18 +325,18 @@ namespace ArcadeWrestling
 
 
             fs = new FileStream(_shapeFileFat, FileMode.Open, FileAccess.Read);
-            ShapeReader r4 = new ShapeReader();
-            dtsshapeFat = r4.ReadShape(fs);
+            ShapeReader fatReader = new ShapeReader();
+            dtsshapeFat = fatReader.ReadShape(fs);
             fs.Close();
 
-            r4.getShape().Sequences = reader.getShape().Sequences;
-            r4.getShape().Triggers = reader.getShape().Triggers;
-            r4.getShape().GroundRotations = reader.getShape().GroundRotations;
-            r4.getShape().GroundTranslations = reader.getShape().GroundTranslations;
-            r4.getShape().Sequences = reader.getShape().Sequences;
-            r4.getShape().NodeRotations = reader.getShape().NodeRotations;
-            r4.getShape().NodeTranslations = reader.getShape().NodeTranslations;
-            r4.getShape().Names = reader.getShape().Names;
+            fatReader.getShape().Sequences = reader.getShape().Sequences;
+            fatReader.getShape().Triggers = reader.getShape().Triggers;
+            fatReader.getShape().GroundRotations = reader.getShape().GroundRotations;
+            fatReader.getShape().GroundTranslations = reader.getShape().GroundTranslations;
+            fatReader.getShape().Sequences = reader.getShape().Sequences;
+            fatReader.getShape().NodeRotations = reader.getShape().NodeRotations;
+            fatReader.getShape().NodeTranslations = reader.getShape().NodeTranslations;
+            fatReader.getShape().Names = reader.getShape().Names;
 
             fi = new FileInfo(_shapeFileFat);
             dtsshapeFat.FilePath = fi.DirectoryName;
@@ -412,8 +412,7 @@ namespace ArcadeWrestling
 
             tempSO1.Rotation2 = new Vector3(0.87266463f,(((float)System.Math.PI)/2.0f), (((float)System.Math.PI) / 2.0f));
 
-            Vector2 pos = new Vector2(21.0f, 20);
-            tempSO1.Position = pos;
+            tempSO1.Position = new Vector2(21.0f, 20);
 
             tempSO1.Components.AddComponent(new T2DPhysicsComponent());
             tempSO1.AddThread("default", null, true);
@@ -461,9 +460,7 @@ namespace ArcadeWrestling
                 }
             }
 
-            Vector2 result = new Vector2(x, y);
-
-            cam.Position = result;
+            cam.Position = new Vector2(x, y);
 
         }
         public void setCamTarget()
@@ -528,12 +525,12 @@ namespace ArcadeWrestling
             else
             {
                 T2DSceneObject camTarget = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject("camTarget");
-                float derp = 0;
+                float y = 0;
                 shakeDirection *= -1;
-                derp = camTarget.Position.Y + shakeDirection;
-                float bump = camTarget.Position.X;
+                y = camTarget.Position.Y + shakeDirection;
+                float x = camTarget.Position.X;
 
-                camTarget.Position = new Vector2(bump, derp);
+                camTarget.Position = new Vector2(x, y);
             }
         }
 
@@ -583,8 +580,7 @@ namespace ArcadeWrestling
 
             prev.Rotation2 = new Vector3(0.87266463f, (((float)System.Math.PI) / 2.0f), (((float)System.Math.PI) / 2.0f));
 
-            Vector2 pos = new Vector2(-17, 21);
-            prev.Position = pos;
+            prev.Position = new Vector2(-17, 21);
 
 
             prev.Layer = 0;
