@@ -105,20 +105,20 @@ namespace ArcadeWrestling
         public static void nextMove()
         {
             string movetype = positionToMovetype(Game.cawmoveYsPos);
-            int os = getNumber(Game.currentCAW.myMoves[Game.cawmoveYsPos][0],movetype);
+            int moveNum = getNumber(Game.currentCAW.myMoves[Game.cawmoveYsPos][0],movetype);
             bool found = false;
             for (int i = 0; i < theMoves.Length; i++)
             {
-                os++;
-                if (os >= theMoves.Length)
+                moveNum++;
+                if (moveNum >= theMoves.Length)
                 {
-                    os = 0;
+                    moveNum = 0;
                 }
-                if (movetype == theMoves[os][3] && found == false)
+                if (movetype == theMoves[moveNum][3] && found == false)
                 {
                     found = true;
-                    Game.currentCAW.myMoves[Game.cawmoveYsPos][0] = theMoves[os][0];
-                    Game.currentCAW.myMoves[Game.cawmoveYsPos][1] = theMoves[os][1];
+                    Game.currentCAW.myMoves[Game.cawmoveYsPos][0] = theMoves[moveNum][0];
+                    Game.currentCAW.myMoves[Game.cawmoveYsPos][1] = theMoves[moveNum][1];
                 }
             }
             showMovePreview();
@@ -130,20 +130,20 @@ namespace ArcadeWrestling
         public static void prevMove()
         {
             string movetype = positionToMovetype(Game.cawmoveYsPos);
-            int os = getNumber(Game.currentCAW.myMoves[Game.cawmoveYsPos][0],movetype);
+            int moveNum = getNumber(Game.currentCAW.myMoves[Game.cawmoveYsPos][0],movetype);
             bool found = false;
             for (int i = 0; i < theMoves.Length; i++)
             {
-                os--;
-                if (os < 0)
+                moveNum--;
+                if (moveNum < 0)
                 {
-                    os = theMoves.Length - 1;
+                    moveNum = theMoves.Length - 1;
                 }
-                if (movetype == theMoves[os][3] && found == false)
+                if (movetype == theMoves[moveNum][3] && found == false)
                 {
                     found = true;
-                    Game.currentCAW.myMoves[Game.cawmoveYsPos][0] = theMoves[os][0];
-                    Game.currentCAW.myMoves[Game.cawmoveYsPos][1] = theMoves[os][1];
+                    Game.currentCAW.myMoves[Game.cawmoveYsPos][0] = theMoves[moveNum][0];
+                    Game.currentCAW.myMoves[Game.cawmoveYsPos][1] = theMoves[moveNum][1];
                 }
             }
             showMovePreview();
