@@ -352,9 +352,8 @@ namespace ArcadeWrestling
         {
             if(state == "match")
             {
-                Wrestler x = (Wrestler)scheduleEventArguments.DataToSend;
-                Vector2 thepos = new Vector2(-0.428F, -34.5F);
-                wrestlers[x.pnum].pmodel.SetPosition(thepos, true);
+                Wrestler w = (Wrestler)scheduleEventArguments.DataToSend;
+                wrestlers[w.pnum].pmodel.SetPosition(new Vector2(-0.428F, -34.5F), true);
 
             }
         }
@@ -679,10 +678,10 @@ namespace ArcadeWrestling
 
         public static void ringTheBell(object sender, ScheduledEventArguments scheduleEventArguments)
         {
-            T2DParticleEffect t = TorqueObjectDatabase.Instance.FindObject("confetti") as T2DParticleEffect;
-            t.StopEffect(false);
+            T2DParticleEffect confetti = TorqueObjectDatabase.Instance.FindObject("confetti") as T2DParticleEffect;
+            confetti.StopEffect(false);
             state = "match";
-            t.Visible = true;
+            confetti.Visible = true;
             if (Match.name == "steel-man" || Match.name == "steel-men")
             {
                 Instance.Engine.RealTimeSchedule.Schedule(1000, setTimer);
