@@ -66,8 +66,7 @@ namespace ArcadeWrestling
             Attributes = at.Split(delimiter);
             for (int i = 0; i < 13; i++)
             {
-                Int32 a = Convert.ToInt32(Attributes[i]);
-                myAtt[i] = (a);
+                myAtt[i] = Convert.ToInt32(Attributes[i]);
             }
             output.myAppearanceAttributes = myAtt;
 
@@ -80,8 +79,7 @@ namespace ArcadeWrestling
             Colors = col.Split(_delimiter);
             for (int i = 0; i < 13; i++)
             {
-                Int32 c = Convert.ToInt32(Colors[i]);
-                myC[i] = (c);
+                myC[i] = Convert.ToInt32(Colors[i]);
             }
             output.myColors = myC;
 
