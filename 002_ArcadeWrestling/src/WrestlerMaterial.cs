@@ -376,7 +376,7 @@ namespace ArcadeWrestling
             TorqueEventManager.ListenEvents<bool>(GFXDevice.Instance.DeviceReset, OnDeviceReset);
         }
 
-        public void OnDeviceReset(string eventName, bool blah)
+        public void OnDeviceReset(string eventName, bool data)
         {
             _invalidated = true;
         }
