@@ -391,16 +391,16 @@ namespace ArcadeWrestling
             tempSO1.Shape = shape;
 
             tempSO1.Shape.Triggers = Game.dtsshape.Triggers;
-            tempSO1.Shape.GroundRotations = Game.dtsshape.GroundRotations;
             // copy rotations from parent
-            tempSO1.Shape.GroundTranslations = Game.dtsshape.GroundTranslations;
+            tempSO1.Shape.GroundRotations = Game.dtsshape.GroundRotations;
             // copy translations from parent
-            tempSO1.Shape.Sequences = Game.dtsshape.Sequences;
+            tempSO1.Shape.GroundTranslations = Game.dtsshape.GroundTranslations;
             // copy sequences from parent
-            tempSO1.Shape.NodeRotations = Game.dtsshape.NodeRotations;
+            tempSO1.Shape.Sequences = Game.dtsshape.Sequences;
             // copy node rotations from parent
-            tempSO1.Shape.NodeTranslations = Game.dtsshape.NodeTranslations;
+            tempSO1.Shape.NodeRotations = Game.dtsshape.NodeRotations;
             // copy node translations from parent
+            tempSO1.Shape.NodeTranslations = Game.dtsshape.NodeTranslations;
             tempSO1.Shape.Names = Game.dtsshape.Names;
 
 
