@@ -14,8 +14,7 @@ namespace RenveBex.Torque.GUI
 {
     public enum CustomColor
     {
-        ColorBase,
-        c0
+        ColorBase
     }
 
     public class GUIStyle
